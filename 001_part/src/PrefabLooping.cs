@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class PrefabLooping : MonoBehaviour
+{
+	public PrefabLooping() {}
+
+	public virtual void Start()
+	{
+		// The interval is picked once, so every burst repeats at that same interval, starting
+		// immediately.
+		InvokeRepeating("Burst", 0, Random.Range(intervalMin, intervalMax));
+	}
+
+	public virtual void Burst()
+	{
+		if(!gameObject.activeSelf) return;
+		GameObject obj = null;
+		Vector3 pos = transform.position;
+		// Each axis shifts within plus or minus positionFactor of this object.
+		pos.x = pos.x + Random.Range(-positionFactor, positionFactor);
+		pos.y = pos.y + Random.Range(-positionFactor, positionFactor);
+		pos.z = pos.z + Random.Range(-positionFactor, positionFactor);
+		obj = (GameObject) GameObject.Instantiate(FXLoop, pos, transform.rotation);
+		// About killtime divided by the interval copies are alive at once.
+		GameObject.Destroy(obj.gameObject, killtime);
+	}
+
+	public virtual void Main() {}
+}

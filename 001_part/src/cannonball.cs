@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Declares no Unity message methods, so Unity calls nothing on it.
+/// </summary>
+[Serializable]
+public class cannonball : MonoBehaviour
+{
+	public cannonball() {}
+	public virtual void Main() {}
+}

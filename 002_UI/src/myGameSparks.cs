@@ -1,0 +1,52 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Singleton kept across scene loads. Any later copy destroys its own GameObject in Awake, so d
+/// always returns the first instance.
+/// </summary>
+public class myGameSparks : MonoBehaviour {
+
+    private static myGameSparks s;
+	public bool gsConnected = false;
+
+    public static myGameSparks d
+    {
+        get
+        {
+            return s;
+        }
+    }
+    void Awake()
+    {
+        if (s)
+        {
+            DestroyImmediate(gameObject);
+            return;
+        }
+        s = this;
+        DontDestroyOnLoad(gameObject);
+    }
+
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void FixedUpdate () {
+	
+	}
+	
+	public void ConnectNow()
+	{
+		
+	}
+
+	public void DisconnectNow()
+	{
+
+	}
+
+}
