@@ -4,6 +4,11 @@ using UnityEngine;
 [Serializable]
 public partial class FPS : MonoBehaviour
 {
+	public float updateInterval;
+	private float timeleft;
+	private float accum;
+	private int frames;
+
 	public FPS()
 	{
 		updateInterval = 0.5f;

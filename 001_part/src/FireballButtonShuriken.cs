@@ -1,9 +1,13 @@
 using System;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 [Serializable]
 public partial class FireballButtonShuriken : MonoBehaviour
 {
+	public int speed;
+	public ParticleSystem fireball;
+
 	public FireballButtonShuriken()
 	{
 		speed = 200;

@@ -1,9 +1,16 @@
 using System;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 [Serializable]
 public partial class PrefabLooping : MonoBehaviour
 {
+	public float intervalMin;
+	public float intervalMax;
+	public float positionFactor;
+	public GameObject FXLoop;
+	public float killtime;
+
 	public PrefabLooping() {}
 
 	public virtual void Start()

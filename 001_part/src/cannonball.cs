@@ -5,7 +5,7 @@ using UnityEngine;
 /// Declares no Unity message methods, so Unity calls nothing on it.
 /// </summary>
 [Serializable]
-public class cannonball : MonoBehaviour
+public partial class cannonball : MonoBehaviour
 {
 	public cannonball() {}
 	public virtual void Main() {}

@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class hitMarker : MonoBehaviour
 {
+	private float theTime;
+
 	public hitMarker() {}
 
 	public virtual void FixedUpdate()
@@ -11,6 +13,8 @@ public partial class hitMarker : MonoBehaviour
 		// The sine term spans 0 to 1, so scale pulses 0.25 to 1.25 about every 0.9 s.
 		theTime = 0.5f * (Mathf.Sin(Time.time * 7) + 1) + 0.25f;
 		transform.localScale = new Vector3(theTime, theTime, theTime);
+		// Sin mapped to 0..1 plus 1, so the size pulses between 1 and 2 about 1.1 times a second.
+		projectorScript.orthographicSize = ((Mathf.Sin(Time.time * 7f)+1f)*0.5f)+1f;
 	}
 
 	public virtual void Main() {}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class cannonball : MonoBehaviour
+public partial class cannonball : MonoBehaviour
 {
 	public bool weAreCollider;
 	public GameObject positioner;
