@@ -3,7 +3,6 @@ using System;
 using UnityEngine.SceneManagement;
 using Combu;
 using UnityEngine.UI;
-using Facebook.Unity;
 using UnityEngine.Advertisements;
 using DG.Tweening;
 

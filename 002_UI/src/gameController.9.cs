@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using TNet;
-using MiniJSON;
 using System;
 using UnityEngine.UI;
 using DG.Tweening;

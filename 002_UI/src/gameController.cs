@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UnityEngine.Networking;
-using UnityEngine.Networking.Match;
-using UnityEngine.Networking.Types;
 using UnityEngine.Advertisements;
 using System;
-using AntiCheatSystem;
 
-using ProductEnums;
 using UnityEngine.UI;
 
 public partial class gameController : MonoBehaviour {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public static class Time
+	public static partial class Time
 	{
 		internal static double timeD, deltaTimeD = Engine.Step, unscaledTimeD;
 		public static float time => (float)timeD;
@@ -53,7 +53,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Input the host sets through StandIn; a press is down for one frame and held until released.</summary>
-	public static class Input
+	public static partial class Input
 	{
 		static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
 		static readonly List<(string name, bool press)> queued = new List<(string, bool)>();
@@ -101,7 +101,7 @@ namespace UnityEngine
 	}
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public class AsyncOperation : YieldInstruction
+	public partial class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 	}
@@ -118,7 +118,7 @@ namespace UnityEngine
 
 	public sealed class GUIText : Behaviour { }
 	public sealed class Projector : Behaviour { public float orthographicSize { get; set; } }
-	public class ParticleSystem : Component
+	public partial class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;

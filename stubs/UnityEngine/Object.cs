@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Object
+	public partial class Object
 	{
 		static int nextId;
 		internal int id = ++nextId;
@@ -51,7 +51,7 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public sealed class GameObject : Object
+	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
@@ -146,7 +146,7 @@ namespace UnityEngine
 		public bool CompareTag(string t) => tag == t;
 	}
 
-	public class Component : Object
+	public partial class Component : Object
 	{
 		internal GameObject owner;
 		public GameObject gameObject => owner;
@@ -172,7 +172,7 @@ namespace UnityEngine
 		internal virtual Component CloneState() => (Component)MemberwiseClone();
 	}
 
-	public class Behaviour : Component
+	public partial class Behaviour : Component
 	{
 		bool enabledFlag = true;
 		public bool enabled
@@ -188,7 +188,7 @@ namespace UnityEngine
 		public bool isActiveAndEnabled => enabledFlag && owner != null && owner.activeInHierarchy;
 	}
 
-	public class MonoBehaviour : Behaviour
+	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, onEnableCalled;
 
