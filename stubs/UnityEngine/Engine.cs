@@ -20,8 +20,8 @@ namespace UnityEngine
 		internal static int assetDepth, deferDepth, fixedCount;
 		static double fixedAccum;
 
-		/// <summary>Work other stand-ins do each frame: physics in the fixed step, tweens after Update.</summary>
-		internal static readonly List<Action> fixedHooks = new List<Action>(), frameHooks = new List<Action>();
+		/// <summary>Work other stand-ins do each frame: physics in the fixed step, tweens after Update, scene loads at the end.</summary>
+		internal static readonly List<Action> fixedHooks = new List<Action>(), frameHooks = new List<Action>(), endHooks = new List<Action>();
 		/// <summary>Resets of other stand-ins' state, added by their module initializers.</summary>
 		internal static readonly List<Action> resets = new List<Action>();
 
@@ -479,6 +479,7 @@ namespace UnityEngine
 			Each("LateUpdate");
 			Resume(Phase.EndOfFrame);
 			ProcessDestroys();
+			foreach (Action a in endHooks.ToArray()) a();
 			Input.EndFrame();
 		}
 
