@@ -784,6 +784,43 @@ public partial class gameController : MonoBehaviour
     }
     
     /// <summary>
+    /// Waits until both islands are placed: our own in StartOnlineGame, the opponent's once its
+    /// layout has arrived. Then the host stamps the start in server time and sends it, the guest
+    /// waits for it, and both count down from that same moment.
+    /// </summary>
+    IEnumerator WaitForPlacedBuildings(bool isNewGame)
+    {
+        // Only a new game places buildings, so only a new game waits for them.
+        if (isNewGame)
+        {
+            while (!hostBuildingsPlaced || !guestBuildingsPlaced)
+            {
+                yield return null;
+            }
+        }
+        
+        if (host)
+        {
+            onlineStartTime = TNManager.serverTime;
+            tnetRFCscript.SendGameStartTime(onlineStartTime);
+        }
+        else
+        {
+            // SetOnlineStartTime fills this in when the host's time arrives.
+            while (onlineStartTime == 0)
+            {
+                yield return null;
+            }
+        }
+        
+        onlineGameStarting = false;
+        // The versus screen comes off as the match starts, as in the simulated online game.
+        vsCameraObject.SetActive(false);
+        vsRotator.SetActive(false);
+        StartCoroutine(StartGameCountdown());
+    }
+    
+    /// <summary>
     /// Moves the right-hand buttons and reload meter to the left edge by resetting their anchors
     /// and positions. These are fixed offsets, so the right-hand layout is not restored here.
     /// </summary>
@@ -918,6 +955,48 @@ public partial class gameController : MonoBehaviour
                 mpCountdownMenu.SetActive(false);
                 StartCoroutine(StartGameCountdown());
             }
+        }
+    }
+
+    /// <summary>
+    /// Claims the red side for the single-player, two-player and tutorial starts, which have
+    /// already initialized the buildings. Both islands are laid out and placed before the first
+    /// yield, because the callers go straight on to the tiles and the villagers. With red taken,
+    /// BlueSelected hands out both launchers without a wait. The tutorial skips the countdown and
+    /// starts its own at the end.
+    /// </summary>
+    IEnumerator RedSelected(bool skipCountdown)
+    {
+        RandomizeBuildingPosition(true);
+        PlaceHostBuildings();
+        RandomizeBuildingPosition(false);
+        PlaceGuestBuildings();
+        redPlayer = true;
+
+        if (!skipCountdown)
+        {
+            // The caller shows the side buttons after this, and the countdown hides them, so it
+            // starts a frame later.
+            yield return null;
+            StartCoroutine(StartGameCountdown());
+        }
+    }
+
+    /// <summary>
+    /// The blue-side counterpart of RedSelected, for a single-player game where the player is blue
+    /// and the bot plays red: the player's island is placed first, then the bot's.
+    /// </summary>
+    IEnumerator BlueSelectedWithAI(bool skipCountdown)
+    {
+        RandomizeBuildingPosition(false);
+        PlaceGuestBuildings();
+        RandomizeBuildingPosition(true);
+        PlaceHostBuildings();
+
+        if (!skipCountdown)
+        {
+            yield return null;
+            StartCoroutine(StartGameCountdown());
         }
     }
 

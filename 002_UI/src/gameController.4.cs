@@ -5,6 +5,14 @@ using DG.Tweening;
 
 public partial class gameController : MonoBehaviour {
 
+	/// <summary>
+	/// Fades the match in as the countdown starts. None of the fields holds a fade sprite or
+	/// screen to fade, so for now there is nothing to fade and the countdown simply goes on.
+	/// </summary>
+	IEnumerator QuickFadeIn(){
+		yield break;
+	}
+
 	IEnumerator StartGameCountdown(){
 		StartCoroutine(QuickFadeIn());
 		selectRed.SetActive(false);
@@ -250,6 +258,89 @@ public partial class gameController : MonoBehaviour {
 		}
 
 		UpdateRedCoins();
+	}
+
+	/// <summary>
+	/// A standing red building falls, to a blue shot or because its side has quit. With withSound
+	/// false the caller plays one explosion for all the buildings it takes down.
+	/// </summary>
+	public void RedBuildingHit(int a, Vector3 hitPosition, bool withSound){
+		redBuildingHealth[a] = -1;
+		if(withSound){
+			audioRight.PlayOneShot(snd_explode);
+		}
+		BlueCannonBallExplosion((int)(redPositions[redBuildingsHex[a]].z * -100f), hitPosition);
+		BlueBuildingExplosionPlay((int)(redPositions[redBuildingsHex[a]].z * -100f), redBuildingsGroup[a].transform.position);
+		redBuildingsGroup[a].SendMessage("BuildingDestroyed");
+
+		int healthyBuildings = 0;
+		for (int i = 0; i < 10; i++){
+			if(redBuildingHealth[i] == 1){
+				healthyBuildings++;
+			}
+		}
+		redBuildingsActive = healthyBuildings;
+		UpdateRedShieldText();
+
+		// With no repair under way the builders take this one. The gun tower is never repaired.
+		if(redBuildingToRepair == -1 && a != 0){
+			redBuildingToRepair = a;
+			if(host || (!host && singlePlayerGame)){
+				redVillagers.BroadcastMessage("BuildingToRepair", false, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		UpdateBlueCoins();
+	}
+
+	public void BlueBuildingHit(int a, Vector3 hitPosition, bool withSound){
+		blueBuildingHealth[a] = -1;
+		if(withSound){
+			audioLeft.PlayOneShot(snd_explode);
+		}
+		RedCannonBallExplosion((int)(bluePositions[blueBuildingsHex[a]].z * 100f), hitPosition);
+		RedBuildingExplosionPlay((int)(bluePositions[blueBuildingsHex[a]].z * 100f), blueBuildingsGroup[a].transform.position);
+		blueBuildingsGroup[a].SendMessage("BuildingDestroyed");
+
+		int healthyBuildings = 0;
+		for (int i = 0; i < 10; i++){
+			if(blueBuildingHealth[i] == 1){
+				healthyBuildings++;
+			}
+		}
+		blueBuildingsActive = healthyBuildings;
+		UpdateBlueShieldText();
+
+		if(blueBuildingToRepair == -1 && a != 0){
+			blueBuildingToRepair = a;
+			if(!onlineGame || !host){
+				blueVillagers.BroadcastMessage("BuildingToRepair", false, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		UpdateRedCoins();
+	}
+
+	/// <summary>
+	/// Shield percent is (active buildings - 1) * 11.1, rounded; a single standing building means the
+	/// shields are down.
+	/// </summary>
+	public void UpdateRedShieldText(){
+		if(redBuildingsActive == 1){
+			shieldsRightText.text = "Down!";
+			StartCoroutine(FlashShieldsRightText());
+		}else{
+			shieldsRightText.text = Mathf.Round((redBuildingsActive - 1) * 11.1f) + "%";
+		}
+	}
+
+	public void UpdateBlueShieldText(){
+		if(blueBuildingsActive == 1){
+			shieldsLeftText.text = "Down!";
+			StartCoroutine(FlashShieldsLeftText());
+		}else{
+			shieldsLeftText.text = Mathf.Round((blueBuildingsActive - 1) * 11.1f) + "%";
+		}
 	}
 
 	void RestoringBlueForceField(){

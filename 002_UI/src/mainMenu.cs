@@ -299,7 +299,7 @@ public class mainMenu : MonoBehaviour {
   public GameObject blockInput;
 
   //send match request
-  public System.Collections.Generic.List<DisplayMatch> availableMatches;
+  public System.Collections.Generic.List<WagerLevel> availableMatches;
 
   string lastPendingRequest;
   public GameObject vsMenu;
@@ -445,7 +445,7 @@ public class mainMenu : MonoBehaviour {
       depthScript.enabled = true;
     }
 
-    availableMatches = new System.Collections.Generic.List<DisplayMatch> ();
+    availableMatches = new System.Collections.Generic.List<WagerLevel> ();
     IslandGameobjects = new GameObject[10];         //place the buildings
     IslandActiveBuildings = new bool[35];           //red bricks marked off
     FillMainMenuIsland (false);
@@ -1685,7 +1685,7 @@ public class mainMenu : MonoBehaviour {
 
     GameObject tempTile = null;
     GameObject tempDoubleSidedObj = null;
-    gc.PlaceTiles (true);
+    gc.PlaceTiles (true, false, false);
     for (int i = 0; i < 35; i ++) {
       if (gc.redTileNumber [i] < 0) {
         if (cornerCam) {
@@ -2169,12 +2169,12 @@ public class mainMenu : MonoBehaviour {
         availableMatches.Sort ();
 
         if (availableMatches.Count > 0) {
-          if (availableMatches [0].wager == newWagerInt) {
-            Vector3 potentialOpponents = new Vector3 (availableMatches [0].requestID, -1, -1);
-            if (availableMatches.Count > 1 && availableMatches [1].wager == newWagerInt)
-              potentialOpponents.y = availableMatches [1].requestID;
-            if (availableMatches.Count > 2 && availableMatches [2].wager == newWagerInt)
-              potentialOpponents.z = availableMatches [2].requestID;
+          if (availableMatches [0].Wager == newWagerInt) {
+            Vector3 potentialOpponents = new Vector3 (availableMatches [0].Index, -1, -1);
+            if (availableMatches.Count > 1 && availableMatches [1].Wager == newWagerInt)
+              potentialOpponents.y = availableMatches [1].Index;
+            if (availableMatches.Count > 2 && availableMatches [2].Wager == newWagerInt)
+              potentialOpponents.z = availableMatches [2].Index;
 
             StartCoroutine (JoinMatchRequest (potentialOpponents));
           }

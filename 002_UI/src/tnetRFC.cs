@@ -349,6 +349,10 @@ public class tnetRFC : TNBehaviour
     {
         StartCoroutine(gameControl.WaitForNextPowerUp(serverTime, rightOrLeft, powerUpIndex));
     }
+    public void AnnouncePowerup(int powerUpType, int powerUpSide)
+    {
+        tno.Send("AnnouncingPowerup", Target.Others, powerUpType, powerUpSide);
+    }
     public void SendGameStartTime(long startTime)
     {
         tno.Send("SetOnlineStartTime", Target.Others, startTime); ;
@@ -927,7 +931,7 @@ public class tnetRFC : TNBehaviour
     [RFC]
     public void IncomingMatchRequest(int levelFinder, int wagerFinder, int idFinder)
     {
-        mainMenuScript.availableMatches.Add(new db(levelFinder, wagerFinder, idFinder));
+        mainMenuScript.availableMatches.Add(new WagerLevel(levelFinder, wagerFinder, idFinder));
     }
     public void CancelMatchRequest()
     {
@@ -943,7 +947,7 @@ public class tnetRFC : TNBehaviour
         requestingOpponent = false;
         for (int i = 0; i < mainMenuScript.availableMatches.Count; i++)
         {
-            if (mainMenuScript.availableMatches[i].kl == idFinder)
+            if (mainMenuScript.availableMatches[i].Index == idFinder)
             {
                 mainMenuScript.availableMatches.RemoveAt(i);
             }
@@ -988,7 +992,7 @@ public class tnetRFC : TNBehaviour
     {
         for (int i = 0; i < mainMenuScript.availableMatches.Count; i++)
         {
-            if (mainMenuScript.availableMatches[i].kl == idFinder)
+            if (mainMenuScript.availableMatches[i].Index == idFinder)
             {
                 mainMenuScript.availableMatches.RemoveAt(i);
             }
