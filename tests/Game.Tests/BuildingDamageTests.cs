@@ -17,8 +17,8 @@ public class BuildingDamageTests : GameTest
 
 	public BuildingDamageTests()
 	{
-		gc = new GameObject("gameController").AddComponent<gameController>();
-		Fill(gc);
+		Scene.Start();
+		gc = GameObject.Find("gameController").GetComponent<gameController>();
 		gc.blueBuildingsHex = new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
 		gc.redBuildingsHex = new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
 		gc.blueBuildingHealth = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement.SceneManager: a load replaces the scene's objects with the host's build.
+// Stand-in for UnityEngine.SceneManagement.SceneManager: a load replaces the scene's objects with the host's build
+// of the game's one scene.
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +7,7 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+		internal static Action builder;
 		static readonly List<(string name, AsyncOperation op)> pending = new List<(string, AsyncOperation)>();
 
 		/// <summary>As in Unity the load is not immediate: it happens in the frame, after Update and coroutines.</summary>
@@ -14,7 +15,7 @@ namespace UnityEngine.SceneManagement
 
 		internal static AsyncOperation Queue(string name, AsyncOperation op)
 		{
-			if (!builders.ContainsKey(name))
+			if (builder == null)
 			{
 				Debug.LogError($"Scene '{name}' couldn't be loaded: it is not in the build settings.");
 				return null;
@@ -32,11 +33,11 @@ namespace UnityEngine.SceneManagement
 				pending.RemoveAt(0);
 				foreach (GameObject g in Engine.gameObjects.ToArray())
 					if (g.transform.parentT == null && !g.keepOnLoad) Engine.DestroyNow(g);
-				Engine.Load(builders[name]);
+				Engine.Load(builder);
 				if (op != null) op.isDone = true;
 			}
 		}
 
-		internal static void Reset() { builders.Clear(); pending.Clear(); }
+		internal static void Reset() { builder = null; pending.Clear(); }
 	}
 }

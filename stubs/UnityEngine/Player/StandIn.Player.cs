@@ -9,8 +9,8 @@ namespace UnityEngine
 	{
 		/// <summary>What Resources.Load returns for the path (cleared by Reset).</summary>
 		public static void Resource(string path, Object asset) => Resources.registered[path] = asset;
-		/// <summary>The builder SceneManager.LoadScene runs for the scene name, as a scene build (cleared by Reset).</summary>
-		public static void Scene(string name, Action build) => SceneManager.builders[name] = build;
+		/// <summary>The builder of the game's one scene, which SceneManager.LoadScene runs as a scene build (cleared by Reset).</summary>
+		public static void Scene(Action build) => SceneManager.builder = build;
 		/// <summary>The screen's size in pixels (1920x1080 after Reset).</summary>
 		public static void ScreenSize(int width, int height) { Screen.width = width; Screen.height = height; }
 		/// <summary>The URLs the game opened through Application.OpenURL, in order.</summary>

@@ -1,0 +1,220 @@
+// The game's one scene as Unity loads it: the scene's scripts on objects named as the code finds
+// them, their serialized fields filled as the scene held them (blank placeholders for the missing art), and the
+// Resources prefabs the code loads. A reflection pass, not a per-field scene.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Combu;
+using TNet;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Scene
+{
+	// The scene's scripts, on objects named as the code finds them (GameObject.Find, or the field that holds them).
+	// Not here: scripts that live on Resources prefabs or instantiated objects (buildings, sideItem, villager, the
+	// artillery cannonballs, mascots' villagerMenuVersion, tnetRFC, unlock cards, list rows); the Apple TV menu
+	// (mainMenuTVOS); other scenes (phpRegisterPlayer's tester gate, reloadVVScene's reload scene); samples and
+	// leftovers nothing finds (BadGuyTest, aaa_deleteme, demoScriptReference, myLeaderboard, IconSelectionManager,
+	// a stale copy of launcherSelectionManager; layoutController and its pieces; SRF's Unselectable; 001_part's
+	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are here
+	// as the named objects the code finds, without their scripts: those run on scene values the code never shows
+	// (shark ids, sides and waypoints).
+	static readonly (string name, Type type)[] scripts = new[] {
+		("mainMenu", typeof(mainMenu)), ("gameController", typeof(gameController)), ("tnetMultiplayer", typeof(tnetMultiplayer)),
+		("combu", typeof(combu)), ("CombuManager", typeof(CombuManager)), ("InternetReachabilityVerifier", typeof(InternetReachabilityVerifier)),
+		("ads", typeof(ads)), ("MyIAP", typeof(MyIAP)), ("myGameSparks", typeof(myGameSparks)),
+		("friendsPage", typeof(friendsMenu)), ("selectVillagers", typeof(villagerSelectionManager)),
+		("selectLauncher", typeof(launcherSelectionManager)), ("selectIconMenu", typeof(IconSelectionMenu)),
+		("cannonBallMotion", typeof(cannonBallMotion)), ("keyboardControl", typeof(keyboardControl)),
+		("launcherTouchLeft", typeof(launcherControl)), ("launcherTouchRight", typeof(launcherControl)),
+		("tnet", typeof(tnetHolder)), ("calvinButton", typeof(guestButton)), ("fireButton", typeof(guestButton)),
+		("nessieButton", typeof(guestButton)), ("sonnyButton", typeof(guestButton)),
+	}.Concat(Enumerable.Range(0, 10).SelectMany(i => new[] {
+		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) })).ToArray();
+
+	// Plain scene objects the code finds by name (positions, goals, gears, sharks, the island editor's circles).
+	static readonly string[] named = new[] { "redMascotPosition", "blueMascotPosition", "unlockCardPosition", "redRebuildStatus", "blueRebuildStatus" }
+		.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "redGoal0" + i, "blueGoal0" + i, "redGear" + i, "blueGear" + i, "redShark" + i, "blueShark" + i }))
+		.Concat(Enumerable.Range(0, 35).Select(i => "circletest" + i.ToString("00"))).ToArray();
+
+	// Fields that name a scene object by another name.
+	static readonly Dictionary<string, string> alias = new Dictionary<string, string> {
+		["launcherControlLeftScript"] = "launcherTouchLeft", ["launcherControlRightScript"] = "launcherTouchRight",
+		["launcherScript"] = "launcherTouchLeft", // the keyboard plays blue, the left launcher
+		["selectVillagersMenu"] = "selectVillagers", ["selectLauncherMenu"] = "selectLauncher", ["friendMenu"] = "friendsPage",
+	};
+
+	// What the code fetches from an object besides what its field is typed as (x.GetComponent<T>()): the object had it.
+	static readonly Dictionary<string, Type[]> extra = new Dictionary<string, Type[]> {
+		["customizeButton"] = new[] { typeof(UISprite), typeof(Collider) }, ["leaderboardButton"] = new[] { typeof(UISprite), typeof(Collider) },
+		["achievementsButton"] = new[] { typeof(UISprite), typeof(Collider) }, ["quitButton"] = new[] { typeof(UISprite), typeof(Collider) },
+		["topButtons"] = new[] { typeof(UIWidget) }, ["bottomButtons"] = new[] { typeof(UIWidget) }, ["myCamera"] = new[] { typeof(TCP2_CameraDepth) },
+		["friendListObject"] = new[] { typeof(UIGrid) }, ["buildingSprite"] = new[] { typeof(SpriteRenderer) },
+		["responseRespectButton"] = new[] { typeof(Collider) }, ["responseNeutralButton"] = new[] { typeof(Collider) },
+		["responseDisrespectButton"] = new[] { typeof(Collider) }, ["c_tiles"] = new[] { typeof(c_tile), typeof(UISprite), typeof(Collider) },
+		["circletest"] = new[] { typeof(UISprite) }, ["redGear"] = new[] { typeof(Animator) }, ["blueGear"] = new[] { typeof(Animator) },
+	};
+
+	// Prefab fields (assets, not scene objects) and the scripts the code expects on the copies.
+	static readonly Dictionary<string, Type[]> prefabFields = new Dictionary<string, Type[]> {
+		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnlinePrefab"] = new[] { typeof(TNUdpLobbyClient) },
+		["lobbyLocalPrefab"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
+		["unlockCardLauncher"] = new[] { typeof(unlockCardLaunchers) }, ["unlockCardVillager"] = new[] { typeof(unlockCardVillagers) },
+		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost) },
+		["challengeFriendPrefab"] = new Type[0], ["leaderboardCashPrefab"] = new Type[0], ["tnetPrefab"] = new Type[0],
+	};
+
+	// Array sizes the code indexes, where not 10 (read from the loops and indexes of the code).
+	static readonly Dictionary<string, int> sizes = new Dictionary<string, int> {
+		["coinPricesText"] = 6, ["jemsPricesText"] = 6, ["c_tiles"] = 35, ["loadLevelText"] = 5, ["saveLevelText"] = 5,
+		["spinningVillagerSprite"] = 5, ["spinningLauncherSprite"] = 4, ["musicTracks"] = 4, ["cannonBallLong"] = 181, ["cannonBallShort"] = 181,
+		["redPositions"] = 35, ["bluePositions"] = 35, ["redPosOnePlayer"] = 35, ["cliffHexPositions"] = 35, ["targetLoc"] = 35,
+		["tileGridLocation"] = 35, ["redBricks"] = 35, ["blueBricks"] = 35, ["redTileNumber"] = 35, ["blueTileNumber"] = 35,
+		["redCompleted"] = 35, ["blueCompleted"] = 35, ["hexQuads"] = 9, ["redSideItems"] = 9, ["blueSideItems"] = 9,
+		["redSideItemPosition"] = 9, ["blueSideItemPosition"] = 9, ["allBuildingInfo"] = 42, ["redTowerForceFieldLayers"] = 2,
+		["blueTowerForceFieldLayers"] = 2, ["redWaterSplashElements"] = 5, ["blueWaterSplashElements"] = 5,
+		["redExplosionElements"] = 9, ["blueExplosionElements"] = 9, ["selectedVillagerIcon"] = 5,
+	};
+
+	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
+	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	// Labels whose text the code int.Parse's: the scene held "0".
+	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
+	// Placeholder names that are tags the code looks objects up by.
+	static readonly string[] tags = { "rotator" };
+
+	static readonly Assembly game = typeof(mainMenu).Assembly;
+	static Dictionary<string, Object> sceneObjects;
+
+	/// <summary>Host settings, the Resources prefabs, the builder for SceneManager.LoadScene, then the scene itself.</summary>
+	public static void Start()
+	{
+		CryptoPlayerPrefs.SetString("serverIP", "127.0.0.1:5127");
+		RegisterResources();
+		StandIn.Scene(Build);
+		StandIn.Load(Build);
+	}
+
+	/// <summary>The scene's objects (run as a scene build, so Awake waits until every field is set).</summary>
+	public static void Build()
+	{
+		sceneObjects = new Dictionary<string, Object>();
+		foreach (string n in named) sceneObjects[n] = Placeholder(typeof(GameObject), n, Prefix(n), null);
+		var all = scripts.Select(s => (MonoBehaviour)New(s.name).AddComponent(s.type)).ToArray();
+		foreach (MonoBehaviour s in all.Where(s => s.GetType().Assembly == game))
+			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
+			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
+		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+	}
+
+	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
+	static string Prefix(string n) => n.TrimEnd("0123456789".ToCharArray());
+
+	/// <summary>Every public or [SerializeField] object field and array of the script, as the scene (or prefab) held it.</summary>
+	static void Fill(MonoBehaviour script, Dictionary<string, Object> own, Transform parent, bool inScene)
+	{
+		for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(script) != null) continue;
+				Type e = f.FieldType.GetElementType();
+				if (f.FieldType.IsArray && (e.IsValueType || typeof(Object).IsAssignableFrom(e)))
+				{
+					var a = Array.CreateInstance(e, sizes.TryGetValue(f.Name, out int n) ? n : 10);
+					if (!e.IsValueType) for (int i = 0; i < a.Length; i++) a.SetValue(Ref(script, e, f.Name + i, f.Name, own, parent, inScene), i);
+					f.SetValue(script, a);
+				}
+				else if (typeof(Object).IsAssignableFrom(f.FieldType)) f.SetValue(script, Ref(script, f.FieldType, f.Name, f.Name, own, parent, inScene));
+			}
+	}
+
+	/// <summary>What a field of that type and name points at.</summary>
+	static Object Ref(MonoBehaviour script, Type type, string name, string field, Dictionary<string, Object> own, Transform parent, bool inScene)
+	{
+		if (alias.TryGetValue(name, out string a)) name = a;
+		if (own.TryGetValue(name, out Object o) || inScene && sceneObjects.TryGetValue(name, out o)) return As(o, type);
+		if (typeof(Component).IsAssignableFrom(type) && script.GetComponent(type) is Component mine) return mine; // the object's own
+		var of = scripts.Where(s => s.type == type).ToArray();
+		if (inScene && of.Length == 1) return As(sceneObjects[of[0].name], type); // the scene's one script of that type
+		if (type.Assembly == game) return null; // set by the code at run time, or not in this scene
+		if (prefabFields.TryGetValue(name, out Type[] carried)) return own[name] = Prefab(name, carried);
+		if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) // an asset: Material, AudioClip, Sprite…
+		{
+			o = (Object)Activator.CreateInstance(type, true);
+			o.name = name;
+			return own[name] = o;
+		}
+		return As(own[name] = Placeholder(type, name, field, parent, inScene), type);
+	}
+
+	static Object As(Object o, Type type)
+	{
+		if (type == typeof(GameObject) || !(o is GameObject g)) return o;
+		return g.GetComponent(type) ?? g.AddComponent(type);
+	}
+
+	/// <summary>A blank object named after the field: with the component it is typed as and what the code fetches from it.</summary>
+	static GameObject Placeholder(Type type, string name, string field, Transform parent, bool inScene = true)
+	{
+		GameObject go = inScene ? new GameObject(name) : StandIn.Asset(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		if (tags.Contains(name)) go.tag = name;
+		foreach (Type t in (extra.TryGetValue(field, out Type[] ts) ? ts : new Type[0]).Append(type).Where(t => t != typeof(GameObject) && go.GetComponent(t) == null))
+			if (go.AddComponent(t) is MonoBehaviour s && t.Assembly == game) Fill(s, new Dictionary<string, Object>(), go.transform, inScene);
+		if (zeros.Contains(name) && go.GetComponent<UILabel>() is UILabel l) l.text = "0";
+		return go;
+	}
+
+	/// <summary>A prefab (outside the scene) carrying the scripts, their fields filled as the prefab held them: its parts are its children.</summary>
+	static GameObject Prefab(string name, params Type[] carried)
+	{
+		GameObject p = StandIn.Asset(name, carried);
+		foreach (Type t in carried.Where(t => t.Assembly == game)) Fill((MonoBehaviour)p.GetComponent(t), new Dictionary<string, Object>(), p.transform, false);
+		return p;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject c = StandIn.Asset(name, typeof(UISprite));
+		c.transform.SetParent(parent.transform, false);
+		return c;
+	}
+
+	/// <summary>A prefab for each path Resources.Load is given, carrying the scripts the code expects on it
+	/// (islands 0-1: a selected island above 1 falls back to 1; launcher types 1-4; villagers 1-10; mascots 1-6).</summary>
+	static void RegisterResources()
+	{
+		GameObject Add(string path, params Type[] carried)
+		{
+			GameObject p = Prefab(path.Substring(path.LastIndexOf('/') + 1), carried);
+			StandIn.Resource(path, p);
+			return p;
+		}
+		string[] buildingNames = { "building1", "building2", "farm1", "farm2", "smallTower1", "smallTower2", "smallTower3", "tower1", "tower2", "gunTower_1", "gunTower_2", "gunTower_3", "gunTower_4" };
+		for (int i = 0; i <= 1; i++)
+		{
+			string island = "prefabs/island" + i;
+			foreach (string team in new[] { "red", "blue" })
+			{
+				string dir = island + "/" + team + "Team/", side = team == "red" ? "R_" : "B_";
+				foreach (string b in buildingNames) Add(dir + side + b, typeof(buildings));
+				Add(dir + side + "sheepGroup", typeof(sideItem), typeof(AudioSource));
+				Add(dir + side + "hayGroup", typeof(sideItem));
+				Add(dir + side + "cornGroup", typeof(sideItem));
+				Add(dir + team + "Artillery", typeof(cannonball));
+				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager)).tag = team + "Villager";
+				for (int m = 1; m <= 6; m++) Add(dir + "villagers/mascot" + m, typeof(villagerMenuVersion));
+			}
+			Add(island + "/villagerSelection");
+			Add(island + "/launcherSelection");
+			Add(island + "/villagerIconSelection", typeof(iconSelectionBridge));
+			Child(Child(Add(island + "/iconGroup"), "icon"), "iconShadow");
+			Child(Child(Add(island + "/opponentIconGroup"), "opponentIcon"), "opponentIconShadow");
+		}
+		Add("prefabs/island0/redTeam/mm_gunTower", typeof(buildings));
+		for (int t = 0; t <= 31; t++) if (t < 28 || t == 31) Add("prefabs/cliff/hexTile_" + t.ToString("00"));
+		StandIn.Resource("Sounds/ButtonGeneric", new AudioClip { name = "ButtonGeneric" }); // loaded untyped, cast to AudioClip
+	}
+}
