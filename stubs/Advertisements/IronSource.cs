@@ -23,24 +23,15 @@ public sealed class IronSource
 {
 	public static IronSource Agent { get; private set; } = new IronSource();
 	string[] units = new string[0];
-	static readonly List<(int frame, Action call)> due = new List<(int, Action)>();
 
 	[System.Runtime.CompilerServices.ModuleInitializer]
 	internal static void Init()
 	{
-		Engine.resets.Add(() => { Agent = new IronSource(); due.Clear(); IronSourceEvents.Clear(); });
-		Engine.frameHooks.Add(Deliver);
+		Engine.resets.Add(() => { Agent = new IronSource(); IronSourceEvents.Clear(); });
 	}
 
 	/// <summary>The SDK answers in the next frame.</summary>
-	static void Later(Action call) => due.Add((Time.frameCount, call));
-	static void Deliver()
-	{
-		var now = due.FindAll(d => d.frame < Time.frameCount);
-		due.RemoveAll(d => d.frame < Time.frameCount);
-		foreach (var d in now)
-			try { d.call(); } catch (Exception e) { Debug.LogException(e); }
-	}
+	static void Later(Action call) => Engine.Later(call);
 
 	// Settings only the real network would act on.
 	public void setConsent(bool consent) { }

@@ -27,7 +27,6 @@ namespace Combu
 		internal static readonly Dictionary<string, Dictionary<long, long>> boards = new Dictionary<string, Dictionary<long, long>>();
 		internal static readonly List<News> news = new List<News>();
 		internal static readonly List<(string to, string subject, string body)> mails = new List<(string, string, string)>();
-		static readonly List<(int frame, Action answer)> queue = new List<(int, Action)>();
 		internal static long session;
 		static long lastId;
 		static Hashtable settings;
@@ -35,26 +34,16 @@ namespace Combu
 		[ModuleInitializer]
 		internal static void Init()
 		{
-			Engine.frameHooks.Add(Tick);
 			Engine.resets.Add(() =>
 			{
-				accounts.Clear(); boards.Clear(); news.Clear(); mails.Clear(); queue.Clear();
+				accounts.Clear(); boards.Clear(); news.Clear(); mails.Clear();
 				session = lastId = 0;
 				CombuManager.ResetStatics();
 			});
 		}
 
 		/// <summary>A request: its answer runs in the next frame, as a web service's reply would arrive.</summary>
-		internal static void Call(Action answer) => queue.Add((Time.frameCount, answer));
-
-		static void Tick()
-		{
-			var due = queue.FindAll(q => q.frame < Time.frameCount);
-			queue.RemoveAll(q => q.frame < Time.frameCount);
-			foreach (var q in due)
-				try { q.answer(); }
-				catch (Exception e) { Debug.LogException(e); }
-		}
+		internal static void Call(Action answer) => Engine.Later(answer);
 
 		internal static Account Find(string name) => accounts.Find(a => a.name == name);
 		internal static Account Find(long id) => accounts.Find(a => a.id == id);

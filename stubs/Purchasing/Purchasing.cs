@@ -76,25 +76,16 @@ namespace UnityEngine.Purchasing
 	{
 		internal static bool paid;
 		internal static readonly Dictionary<string, ProductMetadata> listings = new Dictionary<string, ProductMetadata>();
-		static readonly List<(int frame, Action call)> due = new List<(int, Action)>();
 		static int transactions;
 
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Init()
 		{
-			Engine.resets.Add(() => { paid = false; listings.Clear(); due.Clear(); transactions = 0; });
-			Engine.frameHooks.Add(Deliver);
+			Engine.resets.Add(() => { paid = false; listings.Clear(); transactions = 0; });
 		}
 
 		/// <summary>The store answers in the next frame, as a real one answers later.</summary>
-		static void Later(Action call) => due.Add((Time.frameCount, call));
-		static void Deliver()
-		{
-			var now = due.FindAll(d => d.frame < Time.frameCount);
-			due.RemoveAll(d => d.frame < Time.frameCount);
-			foreach (var d in now)
-				try { d.call(); } catch (Exception e) { Debug.LogException(e); }
-		}
+		static void Later(Action call) => Engine.Later(call);
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{

@@ -73,13 +73,11 @@ namespace TNet
 		internal static Server server;
 		internal static Player self = new Player { name = "Guest" };
 		static int lastPlayerID;
-		static readonly SG.List<Action> replies = new SG.List<Action>();
 		internal static readonly SG.List<(int objID, string name, Target? target, int playerID, object[] args)> sent = new SG.List<(int, string, Target?, int, object[])>();
 
 		[ModuleInitializer]
 		internal static void Init()
 		{
-			Engine.frameHooks.Add(Flush);
 			Engine.resets.Add(Reset);
 		}
 		static void Reset()
@@ -89,7 +87,6 @@ namespace TNet
 			server = null;
 			self = new Player { name = "Guest" };
 			lastPlayerID = TNObject.lastID = 0;
-			replies.Clear();
 			sent.Clear();
 			TNServerInstance.Reset();
 			TNLobbyClient.knownServers.list.Clear();
@@ -97,15 +94,7 @@ namespace TNet
 		}
 
 		/// <summary>Runs a reply in the next frame, after Update, as an answer from the network.</summary>
-		internal static void Later(Action a) => replies.Add(a);
-		static void Flush()
-		{
-			Action[] due = replies.ToArray();
-			replies.Clear();
-			foreach (Action a in due)
-				try { a(); }
-				catch (Exception e) { Debug.LogException(e); }
-		}
+		internal static void Later(Action a) => Engine.Later(a);
 
 		public static bool isConnected => server != null;
 		public static int playerID => self.id;

@@ -25,6 +25,19 @@ namespace UnityEngine
 		/// <summary>Resets of other stand-ins' state, added by their module initializers.</summary>
 		internal static readonly List<Action> resets = new List<Action>();
 
+		static readonly List<(int frame, Action call)> later = new List<(int, Action)>();
+
+		/// <summary>An answer from outside (a server, a store, an ad network): it arrives in the next frame, after Update.</summary>
+		internal static void Later(Action call) => later.Add((Time.frameCount, call));
+
+		static void RunLater()
+		{
+			var now = later.FindAll(d => d.frame < Time.frameCount);
+			later.RemoveAll(d => d.frame < Time.frameCount);
+			foreach (var d in now)
+				try { d.call(); } catch (Exception e) { Debug.LogException(e); }
+		}
+
 		internal sealed class InvokeEntry { internal MonoBehaviour owner; internal string method; internal double due; internal float rate; }
 
 		// ---------- components and activation ----------
@@ -475,6 +488,7 @@ namespace UnityEngine
 			Each("Update");
 			Resume(Phase.AfterUpdate);
 			RunInvokes();
+			RunLater();
 			foreach (Action a in frameHooks.ToArray()) a();
 			Each("LateUpdate");
 			Resume(Phase.EndOfFrame);
@@ -491,6 +505,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			pendingDestroy.Clear();
+			later.Clear();
 			assetDepth = deferDepth = fixedCount = 0;
 			fixedAccum = 0;
 			Time.Reset();

@@ -217,6 +217,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		/// <summary>Includes both ends.</summary>
 		public static float Range(float min, float max) => min + (max - min) * (float)(rng.Next(0, 1 << 24) / (double)((1 << 24) - 1));
-		public static float value => Range(0f, 1f);
 	}
 }

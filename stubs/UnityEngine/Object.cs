@@ -143,7 +143,6 @@ namespace UnityEngine
 		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 			=> Engine.gameObjects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
-		public bool CompareTag(string t) => tag == t;
 	}
 
 	public partial class Component : Object
@@ -153,7 +152,6 @@ namespace UnityEngine
 		public Transform transform => owner.transform;
 		public override string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
 		public string tag { get => owner.tag; set => owner.tag = value; }
-		public bool CompareTag(string t) => owner.tag == t;
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
