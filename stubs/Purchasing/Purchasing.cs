@@ -52,7 +52,7 @@ namespace UnityEngine.Purchasing
 		{
 			this.id = id;
 			availableToPurchase = available;
-			metadata = UnityPurchasing.listings.TryGetValue(id, out var m) ? m : new ProductMetadata(id, "");
+			metadata = new ProductMetadata(id, "");
 		}
 		public ProductMetadata metadata { get; }
 		public bool availableToPurchase { get; }
@@ -75,13 +75,12 @@ namespace UnityEngine.Purchasing
 	public static class UnityPurchasing
 	{
 		internal static bool paid;
-		internal static readonly Dictionary<string, ProductMetadata> listings = new Dictionary<string, ProductMetadata>();
 		static int transactions;
 
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Init()
 		{
-			Engine.resets.Add(() => { paid = false; listings.Clear(); transactions = 0; });
+			Engine.resets.Add(() => { paid = false; transactions = 0; });
 		}
 
 		/// <summary>The store answers in the next frame, as a real one answers later.</summary>
