@@ -80,6 +80,10 @@ public static class Scene
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	// The account, info, leaderboard, news and message menus mainMenu and combu open.
+	static readonly string[] hiddenMenus = { "firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
+		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
+		"newsGroup", "newsUpdateButton", "bonusCoinMenu", "feedbackMenu" };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -107,6 +111,7 @@ public static class Scene
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }

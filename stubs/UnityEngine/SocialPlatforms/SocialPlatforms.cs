@@ -1,12 +1,16 @@
 // Stand-in for UnityEngine.SocialPlatforms and UnityEngine.Social: the profile, score and range types Combu builds on,
-// and a platform local user (no Game Center or Google Play here: a plain user that is not signed in).
+// and a platform local user (no Game Center or Google Play here: it signs in to the account the host gives the device, if any).
 namespace UnityEngine.SocialPlatforms
 {
 	public enum UserState { Online, Offline }
 	public enum TimeScope { AllTime }
 
 	public interface IUserProfile { string userName { get; } }
-	public interface ILocalUser : IUserProfile { bool authenticated { get; } }
+	public interface ILocalUser : IUserProfile
+	{
+		bool authenticated { get; }
+		void Authenticate(System.Action<bool> callback);
+	}
 
 	public interface IScore
 	{
@@ -31,9 +35,23 @@ namespace UnityEngine
 	{
 		sealed class PlatformUser : ILocalUser
 		{
-			public string userName => "";
-			public bool authenticated => false;
+			internal string account;
+			public string userName => authenticated ? account : "";
+			public bool authenticated { get; private set; }
+			/// <summary>Signs in (answered next frame): succeeds when the device has a platform account.</summary>
+			public void Authenticate(System.Action<bool> callback) => Engine.Later(() => { authenticated = account != null; callback?.Invoke(authenticated); });
 		}
-		public static ILocalUser localUser { get; } = new PlatformUser();
+		static PlatformUser user = new PlatformUser();
+		public static ILocalUser localUser => user;
+
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void Init() => Engine.resets.Add(() => user = new PlatformUser());
+		internal static string account { get => user.account; set => user.account = value; }
+	}
+
+	public static partial class StandIn
+	{
+		/// <summary>The Google Play / Game Center account on the device (null after Reset: none, signing in fails).</summary>
+		public static string SocialAccount { get => Social.account; set => Social.account = value; }
 	}
 }
