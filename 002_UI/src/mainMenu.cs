@@ -2842,7 +2842,7 @@ public class mainMenu : MonoBehaviour {
     Combu.CombuManager.platform.LoadScoresByUser ("1", Combu.CombuManager.localUser, eLeaderboardInterval.Total, 1, (Combu.Score score, int rank, string error) => {
 
       leaderboardReset = rank;
-      leaderboardIndex = 1 + (rank / 5);
+      leaderboardIndex = 1 + (rank - 1) / 5 * 5;
       LoadCashLeaderboard ();});
   }
 
@@ -2901,7 +2901,7 @@ public class mainMenu : MonoBehaviour {
     //find players original rank
     Combu.CombuManager.platform.LoadScoresByUser ("4", Combu.CombuManager.localUser, eLeaderboardInterval.Total, 1, (Combu.Score score, int rank, string error) => {
       leaderboardReset = rank;
-      leaderboardIndex = 1 + (rank / 5);
+      leaderboardIndex = 1 + (rank - 1) / 5 * 5;
       LoadWinsLeaderboard ();});
   }
 
