@@ -23,7 +23,7 @@ public class combu : MonoBehaviour {
 
 	//this account joining the lobby from another device logs this one out
 	void CheckDuplicateLogin (int channelID, Player player) {
-		if (channelID == 0 && CombuManager.instance.isAuthenticated && player.name == CombuManager.localUser.userName) {
+		if (channelID == 0 && CombuManager.localUser.authenticated && player.name == CombuManager.localUser.userName) {
 			StartCoroutine (mainMenuScript.DuplicateLogin ());
 		}
 	}

@@ -116,6 +116,9 @@ public class AccountTests : GameTest
 		m.CheckPasswordUpdateValues();
 		StandIn.Frames(3);
 		Assert.Equal("Password was updated.", m.generalMainMenuMessageText.text);
+		Bridge.LoginNow(false, "Bob", "oldpass");
+		StandIn.Frames(2);
+		Assert.Equal("Wrong password", m.login_messageText.text);
 		Bridge.LoginNow(false, "Bob", "newpass");
 		StandIn.Frames(2);
 		Assert.Equal("Bob", CombuManager.localUser.userName);
