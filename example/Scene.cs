@@ -79,7 +79,8 @@ public static class Scene
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
-	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
+		"buyCoinsMenu", "buyJemsMenu" };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.

@@ -65,11 +65,11 @@ public class MyIAP : MonoBehaviour, IStoreListener {
         }
 
         if (e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.coin") > -1) {
-            Debug.Log ("Purchase was " + e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.coin"), 37));
-            StartCoroutine (PurchaseWasSuccessful (e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.coin"), 37)));
+            Debug.Log ("Purchase was " + e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.coin"), 35));
+            StartCoroutine (PurchaseWasSuccessful (e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.coin"), 35)));
         } else if (e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.jems") > -1) {
-            Debug.Log ("Purchase was " + e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.jems"), 36));
-            StartCoroutine (PurchaseWasSuccessful (e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.jems"), 36)));
+            Debug.Log ("Purchase was " + e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.jems"), 34));
+            StartCoroutine (PurchaseWasSuccessful (e.purchasedProduct.receipt.Substring(e.purchasedProduct.receipt.IndexOf ("com.melritro.volleyvillage.jems"), 34)));
         } else {
             Debug.Log ("Hmm, can't find what we purchased! Go with clicked item");
             StartCoroutine (PurchaseWasSuccessful (CryptoPlayerPrefs.GetString ("purchaseItem")));

@@ -52,9 +52,9 @@ namespace UnityEngine.Purchasing
 		{
 			this.id = id;
 			availableToPurchase = available;
-			metadata = new ProductMetadata(id, "");
 		}
-		public ProductMetadata metadata { get; }
+		/// <summary>As the store lists it now.</summary>
+		public ProductMetadata metadata => UnityPurchasing.listings.TryGetValue(id, out var m) ? m : new ProductMetadata(id, "");
 		public bool availableToPurchase { get; }
 		public string receipt { get; internal set; }
 		public bool hasReceipt => !string.IsNullOrEmpty(receipt);
@@ -75,12 +75,13 @@ namespace UnityEngine.Purchasing
 	public static class UnityPurchasing
 	{
 		internal static bool paid;
+		internal static readonly Dictionary<string, ProductMetadata> listings = new Dictionary<string, ProductMetadata>();
 		static int transactions;
 
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Init()
 		{
-			Engine.resets.Add(() => { paid = false; transactions = 0; });
+			Engine.resets.Add(() => { paid = false; listings.Clear(); transactions = 0; });
 		}
 
 		/// <summary>The store answers in the next frame, as a real one answers later.</summary>
@@ -110,6 +111,7 @@ namespace UnityEngine.Purchasing
 				bool pay = paid;
 				Later(() =>
 				{
+					if (p == null || !pay) Debug.Log("Store: the purchase of " + productId + " failed (" + (p == null ? "unavailable" : "payment declined") + ")");
 					if (p == null) listener.OnPurchaseFailed(new Product(productId, false), PurchaseFailureReason.ProductUnavailable);
 					else if (!pay) listener.OnPurchaseFailed(p, PurchaseFailureReason.PaymentDeclined);
 					else
