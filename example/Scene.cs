@@ -80,7 +80,7 @@ public static class Scene
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
-		"buyCoinsMenu", "buyJemsMenu" };
+		"buyCoinsMenu", "buyJemsMenu", "creditsMenu", "privacyPolicyMenu" };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -108,6 +108,15 @@ public static class Scene
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+	}
+
+	/// <summary>A script the code finds by no name or field in this build (the TV menu, samples, other scenes' scripts): put into the
+	/// built scene on an object of that name, its fields filled as the scene's are.</summary>
+	public static T Add<T>(string name) where T : MonoBehaviour
+	{
+		T s = null;
+		StandIn.Load(() => Fill(s = New(name).AddComponent<T>(), sceneObjects, null, true));
+		return s;
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
