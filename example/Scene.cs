@@ -44,6 +44,7 @@ public static class Scene
 		["launcherControlLeftScript"] = "launcherTouchLeft", ["launcherControlRightScript"] = "launcherTouchRight",
 		["launcherScript"] = "launcherTouchLeft", // the keyboard plays blue, the left launcher
 		["selectVillagersMenu"] = "selectVillagers", ["selectLauncherMenu"] = "selectLauncher", ["friendMenu"] = "friendsPage",
+		["audioMusic"] = "music", // the ads mute the game's music
 	};
 
 	// What the code fetches from an object besides what its field is typed as (x.GetComponent<T>()): the object had it.

@@ -67,24 +67,26 @@ public class StoreTests : GameTest
 		StandIn.OfferwallCredits = 40;
 		Boot();
 		var ad = Find<ads>("ads");
+		gameController gc = Menu.gc;
+		CryptoPlayerPrefs.SetInt("rewardedVideoValue", 50);
 		ad.RequestToShowRewardedVideo();
 		StandIn.Frames(1);
-		Assert.False(ad.audioMusic.enabled || ad.audioCenter.enabled);
+		Assert.False(gc.music.enabled || gc.audioCenter.enabled);
 		StandIn.Frames(1);
-		Assert.True(ad.audioMusic.enabled && ad.audioLeft.enabled);
+		Assert.True(gc.music.enabled && gc.audioLeft.enabled);
 		StandIn.Seconds(1);
-		Assert.Equal(125, Data("Coins"));
-		Assert.Equal("125", Menu.coinsText.text);
+		Assert.Equal(150, Data("Coins"));
+		Assert.Equal("150", Menu.coinsText.text);
 
 		ad.RequestToShowOfferWall();
 		StandIn.Seconds(1);
-		Assert.Equal(165, Data("Coins"));
+		Assert.Equal(190, Data("Coins"));
 
 		ad.IS_ShowInterstitial();
 		StandIn.Frames(1);
-		Assert.False(ad.audioRight.enabled);
+		Assert.False(gc.audioRight.enabled);
 		StandIn.Frames(1);
-		Assert.True(ad.audioRight.enabled);
+		Assert.True(gc.audioRight.enabled);
 		Assert.Empty(StandIn.Exceptions);
 	}
 
