@@ -2,7 +2,6 @@ using System.Linq;
 using SRF.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Options, menus and messages, the TV menu, the tester gate and the small scripts.</summary>
@@ -42,7 +41,7 @@ public class MenuTests : GameTest
 		}
 
 		menu.SetGraphicsToPerformance();
-		SceneManager.LoadScene("volleyVillage"); // the saved choice holds after a reload
+		new GameObject("reload").AddComponent<reloadVVScene>(); // the saved choice holds after a reload
 		StandIn.Frames(2);
 		Assert.False(GameObject.Find("mainMenu").GetComponent<mainMenu>().myCamera.GetComponent<TCP2_CameraDepth>().RenderDepth);
 	}
@@ -210,7 +209,7 @@ public class MenuTests : GameTest
 		Assert.Equal("responseWinRespect", v.anim.state);
 
 		myGameSparks sparks = myGameSparks.d;
-		SceneManager.LoadScene("volleyVillage");
+		new GameObject("reload").AddComponent<reloadVVScene>();
 		StandIn.Frames(2);
 		Assert.Same(sparks, myGameSparks.d);
 		Assert.Same(sparks.gameObject, GameObject.Find("myGameSparks"));
