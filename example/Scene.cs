@@ -44,6 +44,7 @@ public static class Scene
 		["launcherControlLeftScript"] = "launcherTouchLeft", ["launcherControlRightScript"] = "launcherTouchRight",
 		["launcherScript"] = "launcherTouchLeft", // the keyboard plays blue, the left launcher
 		["selectVillagersMenu"] = "selectVillagers", ["selectLauncherMenu"] = "selectLauncher", ["friendMenu"] = "friendsPage",
+		["audioMusic"] = "music", // the ads mute the game's music
 	};
 
 	// What the code fetches from an object besides what its field is typed as (x.GetComponent<T>()): the object had it.
@@ -79,7 +80,8 @@ public static class Scene
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
-	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
+		"buyCoinsMenu", "buyJemsMenu", "creditsMenu", "privacyPolicyMenu" };
 	// The account, info, leaderboard, news and message menus mainMenu and combu open.
 	static readonly string[] hiddenMenus = { "firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
 		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
@@ -112,6 +114,15 @@ public static class Scene
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
+	}
+
+	/// <summary>A script the code finds by no name or field in this build (the TV menu, samples, other scenes' scripts): put into the
+	/// built scene on an object of that name, its fields filled as the scene's are.</summary>
+	public static T Add<T>(string name) where T : MonoBehaviour
+	{
+		T s = null;
+		StandIn.Load(() => Fill(s = New(name).AddComponent<T>(), sceneObjects, null, true));
+		return s;
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
