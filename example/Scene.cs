@@ -55,6 +55,7 @@ public static class Scene
 		["responseRespectButton"] = new[] { typeof(Collider) }, ["responseNeutralButton"] = new[] { typeof(Collider) },
 		["responseDisrespectButton"] = new[] { typeof(Collider) }, ["c_tiles"] = new[] { typeof(c_tile), typeof(UISprite), typeof(Collider) },
 		["circletest"] = new[] { typeof(UISprite) }, ["redGear"] = new[] { typeof(Animator) }, ["blueGear"] = new[] { typeof(Animator) },
+		["c_buildingColliders"] = new[] { typeof(c_buildings) },
 	};
 
 	// Prefab fields (assets, not scene objects) and the scripts the code expects on the copies.
@@ -79,7 +80,10 @@ public static class Scene
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
-	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
+		"customizeMenu", "saveLevelMenu", "loadLevelMenu", "selectLevemMenu", "cantSaveMessage" };
+	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
+	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null) };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -107,6 +111,13 @@ public static class Scene
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+		foreach (var (a, id, g) in numbered)
+			for (int i = 0; sceneObjects.TryGetValue(a + i, out Object o); i++)
+			{
+				var go = (GameObject)o;
+				if (g != null) go.transform.SetParent(((GameObject)sceneObjects[g]).transform, false);
+				foreach (MonoBehaviour s in go.GetComponentsInChildren<MonoBehaviour>()) s.GetType().GetField(id)?.SetValue(s, i);
+			}
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
