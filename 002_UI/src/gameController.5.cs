@@ -606,7 +606,7 @@ public partial class gameController : MonoBehaviour
                         cardType = "launcher";
                     }
                 }
-
+            }
 
 
 
@@ -757,7 +757,6 @@ public partial class gameController : MonoBehaviour
                             break;
                         }
                 }
-            }
             // The countdown is reset after every random match, whether or not a card was shown.
             // Range(3, 6) on ints excludes 6, so the stored value is 3, 4 or 5.
             CryptoPlayerPrefs.SetInt("currentCardCount", UnityEngine.Random.Range(3, 6));

@@ -49,7 +49,7 @@ public partial class gameController : MonoBehaviour {
 		// moves one locked counter a step toward zero.
 		if (putHere.x > -1) {
 			//Rewrite
-			splitValue[(int)putHere.x + islandValue*6] = ((-((int)putHere.y))+1).ToString();
+			splitValue[(int)putHere.x + islandValue*5] = ((-((int)putHere.y))+1).ToString();
 			
 			string valuePutter = string.Empty;
 			for (int i = 0; i < splitValue.Length; i++) {
@@ -133,7 +133,7 @@ public partial class gameController : MonoBehaviour {
 			for (int i = 1; i < 5; i++) {
 				int checkMe = int.Parse(splitValue[i+5+islandValue*26]);
 				if (checkMe < 0) {
-					putHere = new Vector3(2, i, Mathf.Abs(int.Parse(splitValue[i+islandValue*26])));
+					putHere = new Vector3(2, i, Mathf.Abs(checkMe));
 					break;
 				}
 			}
@@ -142,7 +142,7 @@ public partial class gameController : MonoBehaviour {
 			for (int i = 1; i < 5; i++) {
 				int checkMe = int.Parse(splitValue[i+10+islandValue*26]);
 				if (checkMe < 0) {
-					putHere = new Vector3(3, i, Mathf.Abs(int.Parse(splitValue[i+islandValue*26])));
+					putHere = new Vector3(3, i, Mathf.Abs(checkMe));
 					break;
 				}
 			}
@@ -151,7 +151,7 @@ public partial class gameController : MonoBehaviour {
 			for (int i = 1; i < 5; i++) {
 				int checkMe = int.Parse(splitValue[i+15+islandValue*26]);
 				if (checkMe < 0) {
-					putHere = new Vector3(4, i, Mathf.Abs(int.Parse(splitValue[i+islandValue*26])));
+					putHere = new Vector3(4, i, Mathf.Abs(checkMe));
 					break;
 				}
 			}
@@ -160,7 +160,7 @@ public partial class gameController : MonoBehaviour {
 			for (int i = 1; i < 5; i++) {
 				int checkMe = int.Parse(splitValue[i+20+islandValue*26]);
 				if (checkMe < 0) {
-					putHere = new Vector3(5, i, Mathf.Abs(int.Parse(splitValue[i+islandValue*26])));
+					putHere = new Vector3(5, i, Mathf.Abs(checkMe));
 					break;
 				}
 			}
@@ -168,7 +168,7 @@ public partial class gameController : MonoBehaviour {
 		
 		if (putHere.x > -1) {
 			//Rewrite
-			splitValue[((int)(putHere.x-1))*6 + ((int)putHere.y) + islandValue*26] = ((-((int)putHere.z))+1).ToString();
+			splitValue[((int)(putHere.x-1))*5 + ((int)putHere.y) + islandValue*26] = ((-((int)putHere.z))+1).ToString();
 			
 			string valuePutter = string.Empty;
 			for (int i = 0; i < splitValue.Length; i++) {
