@@ -227,5 +227,42 @@ public static class Scene
 		Add("prefabs/island0/redTeam/mm_gunTower", typeof(buildings));
 		for (int t = 0; t <= 31; t++) if (t < 28 || t == 31) Add("prefabs/cliff/hexTile_" + t.ToString("00"));
 		StandIn.Resource("Sounds/ButtonGeneric", new AudioClip { name = "ButtonGeneric" }); // loaded untyped, cast to AudioClip
+		for (int i = 0; i <= 1; i++) MenuParts("prefabs/island" + i + "/");
+	}
+
+	/// <summary>The parts the selection menus find on their prefabs by name (labels where the code reads or sets text),
+	/// and their numbered buttons and tiles.</summary>
+	static void MenuParts(string island)
+	{
+		void Part(string prefab, string name, Type t, string id = null, int value = 0)
+		{
+			GameObject c = StandIn.Asset(name, t, t == typeof(UILabel) ? typeof(UILabel) : typeof(UISprite));
+			c.transform.SetParent(((GameObject)Resources.Load(island + prefab)).transform, false);
+			if (id != null) t.GetField(id).SetValue(c.GetComponent(t), value);
+			if (c.GetComponent(t) is MonoBehaviour s && t.Assembly == game) Fill(s, new Dictionary<string, Object>(), c.transform, false);
+		}
+		Part("villagerSelection", "currentVillagerSelection", typeof(UISprite));
+		for (int i = 1; i <= 5; i++)
+		{
+			Part("villagerSelection", "chosenVillager" + i, typeof(selectedVillagerTile), "ourID", i - 1);
+			Part("villagerSelection", "villagerChoice" + i, typeof(selectVillager), "villagerNumber", i - 1);
+			Part("villagerSelection", "selectedVillager" + i, typeof(UISprite));
+			Part("villagerSelection", "mascotVillager" + i, typeof(UISprite));
+			for (int j = 1; j <= 4; j++) Part("villagerSelection", j + "selectedVillager" + i, typeof(UISprite));
+			for (int v = 1; v <= 5; v++)
+			{
+				Part("villagerIconSelection", "lockVillager" + v + "_icon" + i, typeof(UISprite));
+				Part("villagerIconSelection", "villager" + v + "_unlockedText_icon" + i, typeof(UISprite));
+				if (i > 1) Part("villagerIconSelection", "lockTextVillager" + v + "_icon" + i, typeof(UILabel));
+			}
+			if (i == 5) continue;
+			foreach (string n in new[] { "unlockVillagerPrice", "lockText" }) Part("villagerSelection", n + i, typeof(UILabel));
+			Part("villagerSelection", "lock" + i, typeof(UISprite));
+			Part("launcherSelection", "launcherChosenText" + i, typeof(UISprite));
+			Part("launcherSelection", "launcher" + i, typeof(launcherSelect), "id", i);
+			if (i == 4) continue;
+			foreach (string n in new[] { "lockText", "launcherText", "launcherPriceText" }) Part("launcherSelection", n + i, typeof(UILabel));
+			Part("launcherSelection", "lock" + i, typeof(UISprite));
+		}
 	}
 }

@@ -28,7 +28,7 @@ public class IconSelectionManager : MonoBehaviour {
 			CryptoPlayerPrefs.SetString("defaultLauncherStatus",Combu.CombuManager.instance.serverInfo.settings["vv_launcherLocks"].ToString());
 			CryptoPlayerPrefs.SetString("launcherStatus",Combu.CombuManager.localUser.customData["launcherStatus"].ToString());
 			CryptoPlayerPrefs.SetString("launcherPrices",Combu.CombuManager.instance.serverInfo.settings["vv_launcherPrices"].ToString());
-			CryptoPlayerPrefs.SetString("LauncherBonus",Combu.CombuManager.instance.serverInfo.settings["vv_launcherBonus"].ToString());
+			CryptoPlayerPrefs.SetString("launcherBonus",Combu.CombuManager.instance.serverInfo.settings["vv_launcherBonus"].ToString());
 		}
 
 		int selectedIsland = CryptoPlayerPrefs.GetInt("selectedIsland");
@@ -219,7 +219,7 @@ public class IconSelectionManager : MonoBehaviour {
 		}
 		}
 
-		data = CryptoPlayerPrefs.GetString ("originalLauncherStatus");
+		data = CryptoPlayerPrefs.GetString ("defaultLauncherStatus");
 		startIndex = 0;
 		lengthIndex = 0;
 		startIndex = data.IndexOf((char)(65+localIsland));

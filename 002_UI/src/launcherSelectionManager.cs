@@ -37,7 +37,7 @@ public class launcherSelectionManager : MonoBehaviour {
 			CryptoPlayerPrefs.SetString ("launcherStatus", ((Profile)CombuManager.localUser).customData["launcherStatus"].ToString());
 				CryptoPlayerPrefs.SetString ("launcherPrices", CombuManager.instance.serverInfo.settings["vv_launcherPrices"].ToString());
 
-				CryptoPlayerPrefs.SetString ("LauncherBonus", CombuManager.instance.serverInfo.settings["vv_launcherBonus"].ToString());
+				CryptoPlayerPrefs.SetString ("launcherBonus", CombuManager.instance.serverInfo.settings["vv_launcherBonus"].ToString());
 		}
 		int currentSelectedIsland = CryptoPlayerPrefs.GetInt("selectedIsland");
 		int buyStatus;
@@ -271,7 +271,7 @@ public class launcherSelectionManager : MonoBehaviour {
 			break;
 
 		}
-		currentLauncherStatus = CryptoPlayerPrefs.GetString("originalLauncherStatus");
+		currentLauncherStatus = CryptoPlayerPrefs.GetString("defaultLauncherStatus");
 		locationOfNextIsland = 0;
 		charEnd = 0;
 		locationOfNextIsland = currentLauncherStatus.IndexOf ((char)(65 + currentSelectedIsland));

@@ -59,6 +59,7 @@ public class villagerSelectionManager : MonoBehaviour {
 			}
 			CryptoPlayerPrefs.SetString("selectedVillagers", CombuManager.localUser.customData["selectedVillagers"].ToString());
 			CryptoPlayerPrefs.SetString("villagerStatus", CombuManager.localUser.customData["villagerStatus"].ToString());
+			CryptoPlayerPrefs.SetString("originalVillagerStatus", CryptoPlayerPrefs.GetString("originalVillagerStatus", CombuManager.localUser.customData["villagerStatus"].ToString()));
 			CryptoPlayerPrefs.SetString("villagerPrices", CombuManager.instance.serverInfo.settings["vv_villagerPrices"].ToString());
 			
 		}

@@ -112,4 +112,102 @@ public class CustomiseTests : GameTest
 		Assert.Equal(new Vector3(menu.gc.cliffHexPositions[14].x, 3.6f, menu.gc.cliffHexPositions[14].y), GameObject.Find("mm_gunTower(Clone)").transform.localPosition);
 		Assert.Empty(StandIn.Exceptions);
 	}
+
+	static void Press(string name, bool down) => GameObject.Find(name).SendMessage("OnPress", down);
+	static void Tap(string name) { Press(name, true); Press(name, false); }
+	static string Message(mainMenu menu) => menu.generalMainMenuMessageText.text;
+	static string Icons(params (int at, int value)[] set) => string.Join(",", Enumerable.Range(0, 676).Select(i => set.Any(x => x.at == i) ? set.First(x => x.at == i).value.ToString() : "0")) + ",";
+
+	[Fact]
+	public void VillagersAreDraggedIntoTheTeamAndRecruitedWithCoins()
+	{
+		mainMenu menu = Boot(new Hashtable { ["selectedIsland"] = 0, ["selectedVillagers"] = "A,0,1,2,3,0,B,0,1,2,3,0,",
+			["villagerStatus"] = "A,1,1,0,-3,0,B,1,1,1,1,1,", ["iconStatus"] = Icons(), ["Coins"] = 300, ["Jems"] = 7 });
+		menu.ToggleSelectVillagersMenu();
+		StandIn.Frames(1);
+		Assert.Equal("500", Find<UILabel>("unlockVillagerPrice2").text);
+		Assert.Equal("0/3", Find<UILabel>("lockText3").text);
+		Assert.Equal("300", menu.selectVillagersMenu.GetComponent<villagerSelectionManager>().coinsText.text);
+
+		Press("villagerChoice2", true); // villager 1 onto the third tile
+		GameObject.Find("chosenVillager3").SendMessage("OnDragOver");
+		Press("villagerChoice2", false);
+		StandIn.Frames(1);
+		Assert.Equal("A,0,0,1,3,0,B,0,1,2,3,0,", StandIn.CombuData("ann")["selectedVillagers"]);
+		Assert.Equal("A,0,0,1,3,0,B,0,1,2,3,0,", CryptoPlayerPrefs.GetString("selectedVillagers"));
+
+		Tap("villagerChoice3"); // 500 coins: refused with 300
+		Assert.Equal("This Villager requires 500 coins to be recruited.", Message(menu));
+		Tap("villagerChoice4"); // needs cards
+		Assert.StartsWith("You need to earn 3 more cards", Message(menu));
+		CombuManager.localUser.customData["Coins"] = 800;
+		Tap("villagerChoice3");
+		StandIn.Frames(2);
+		Hashtable saved = StandIn.CombuData("ann");
+		Assert.StartsWith("A,1,1,1,-3,0,B,1,1,1,1,1", (string)saved["villagerStatus"]);
+		Assert.Equal("300", saved["Coins"].ToString());
+		Assert.Equal("1", saved["iconStatus"].ToString().Split(',')[11]); // the villager's first icon comes with it
+		Assert.Equal("The Villager has been recruited!", Message(menu));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void LauncherIsSelectedOrBoughtWithJems()
+	{
+		mainMenu menu = Boot(new Hashtable { ["selectedIsland"] = 0, ["selectedLauncher"] = 0, ["launcherStatus"] = "A,1,1,-4,0,B,1,-3,-5,0,",
+			["Coins"] = 10, ["Jems"] = 150 });
+		menu.ToggleSelectLauncherMenu();
+		StandIn.Frames(1);
+		Assert.Equal("1/5", Find<UILabel>("lockText2").text); // one of five cards earned
+		Assert.Equal("30", Find<UILabel>("launcherText3").text); // its coin bonus
+		Assert.Equal("200", Find<UILabel>("launcherPriceText3").text);
+
+		Tap("launcher3"); // launcher 2 needs cards
+		Assert.StartsWith("You need to earn 4 more cards", Message(menu));
+		Tap("launcher4"); // launcher 3: 200 jems, refused with 150
+		Assert.Equal("This launcher requires 200 jems to be recruited.", Message(menu));
+		Tap("launcher2"); // launcher 1: unlocked, chosen
+		StandIn.Frames(1);
+		Assert.Equal("1", StandIn.CombuData("ann")["selectedLauncher"].ToString());
+
+		CombuManager.localUser.customData["Jems"] = 250;
+		Tap("launcher4");
+		StandIn.Frames(2);
+		Hashtable saved = StandIn.CombuData("ann");
+		Assert.StartsWith("A,1,1,-4,1,B,1,-3,-5,0", (string)saved["launcherStatus"]);
+		Assert.Equal("50", saved["Jems"].ToString());
+		Assert.Equal("3", saved["selectedLauncher"].ToString());
+		Assert.Equal("The launcher has been recruited!", Message(menu));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void IconIsChosenOrBoughtWithCoins()
+	{
+		mainMenu menu = Boot(new Hashtable { ["selectedIsland"] = 0, ["Coins"] = 50, ["Jems"] = 0,
+			["iconStatus"] = Icons((1, 1), (2, 1), (3, 1), (4, 1), (5, 1), (6, 1), (8, -2), (12, -1)) });
+		((GameObject)Resources.Load("prefabs/island0/villagerIconSelection")).GetComponent<iconSelectionBridge>().iconPrice = 100; // as the prefab held
+		menu.ToggleSelectIconMenu();
+		StandIn.Frames(1);
+		var bridge = Find<iconSelectionBridge>("villagerIconSelection(Clone)");
+		Assert.Equal("2/4", Find<UILabel>("lockTextVillager2_icon3").text);
+
+		bridge.IconSelected(1, 1);
+		Assert.Equal("Sorry, you don't have enough coins yet to get this icon.", Message(menu));
+		bridge.IconSelected(1, 2);
+		Assert.Equal("You still need to earn\n2 cards to unlock this icon.", Message(menu));
+		bridge.IconSelected(2, 1);
+		Assert.Equal("You need to recruit this villager first to access their icons.", Message(menu));
+
+		CombuManager.localUser.customData["Coins"] = 150;
+		bridge.IconSelected(1, 1);
+		StandIn.Frames(1);
+		Assert.Equal("1", StandIn.CombuData("ann")["iconStatus"].ToString().Split(',')[7]);
+		Assert.Equal("50", StandIn.CombuData("ann")["Coins"].ToString());
+		Assert.Equal(new Vector3(0, 2, 2), CryptoPlayerPrefsX.GetVector3("selectedIcon"));
+		bridge.IconSelected(0, 3);                       // owned: chosen
+		Assert.Equal("villager1_D", bridge.chosenIcon.spriteName);
+		Assert.Equal(new Vector3(0, 1, 4), CryptoPlayerPrefsX.GetVector3("selectedIcon"));
+		Assert.Empty(StandIn.Exceptions);
+	}
 }
