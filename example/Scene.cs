@@ -31,8 +31,10 @@ public static class Scene
 		("launcherTouchLeft", typeof(launcherControl)), ("launcherTouchRight", typeof(launcherControl)),
 		("tnet", typeof(tnetHolder)), ("calvinButton", typeof(guestButton)), ("fireButton", typeof(guestButton)),
 		("nessieButton", typeof(guestButton)), ("sonnyButton", typeof(guestButton)),
+		("layoutController", typeof(layoutController)), ("redLauncher_09_extra", typeof(layoutControlDragObjects)), // the layout editor
 	}.Concat(Enumerable.Range(0, 10).SelectMany(i => new[] {
-		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) })).ToArray();
+		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) }))
+		.Concat(Enumerable.Range(0, 9).Select(i => ("layoutPiece" + i, typeof(layoutControlDragObjects)))).ToArray();
 
 	// Plain scene objects the code finds by name (positions, goals, gears, sharks, the island editor's circles).
 	static readonly string[] named = new[] { "redMascotPosition", "blueMascotPosition", "unlockCardPosition", "redRebuildStatus", "blueRebuildStatus" }
@@ -56,6 +58,7 @@ public static class Scene
 		["responseDisrespectButton"] = new[] { typeof(Collider) }, ["c_tiles"] = new[] { typeof(c_tile), typeof(UISprite), typeof(Collider) },
 		["circletest"] = new[] { typeof(UISprite) }, ["redGear"] = new[] { typeof(Animator) }, ["blueGear"] = new[] { typeof(Animator) },
 		["c_buildingColliders"] = new[] { typeof(c_buildings) },
+		["tiles"] = new[] { typeof(layoutControlTilePiece), typeof(SpriteRenderer), typeof(Collider) },
 	};
 
 	// Prefab fields (assets, not scene objects) and the scripts the code expects on the copies.
@@ -77,13 +80,15 @@ public static class Scene
 		["redSideItemPosition"] = 9, ["blueSideItemPosition"] = 9, ["allBuildingInfo"] = 42, ["redTowerForceFieldLayers"] = 2,
 		["blueTowerForceFieldLayers"] = 2, ["redWaterSplashElements"] = 5, ["blueWaterSplashElements"] = 5,
 		["redExplosionElements"] = 9, ["blueExplosionElements"] = 9, ["selectedVillagerIcon"] = 5,
+		["tiles"] = 35,
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
 		"customizeMenu", "saveLevelMenu", "loadLevelMenu", "selectLevemMenu", "cantSaveMessage" };
 	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
-	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null) };
+	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null),
+		("tiles", "tileNumber", null), ("layoutPiece", "buildingNumber", null) };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -118,6 +123,15 @@ public static class Scene
 				if (g != null) go.transform.SetParent(((GameObject)sceneObjects[g]).transform, false);
 				foreach (MonoBehaviour s in go.GetComponentsInChildren<MonoBehaviour>()) s.GetType().GetField(id)?.SetValue(s, i);
 			}
+		// The layout editor's camera, and its tiles showing the green hex (the art named "hexGreen").
+		GameObject cam = New("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		foreach (layoutControlTilePiece t in ((GameObject)sceneObjects["layoutController"]).GetComponent<layoutController>().tiles.Select(t => t.GetComponent<layoutControlTilePiece>()))
+		{
+			t.greenHex.name = "hexGreen";
+			t.GetComponent<SpriteRenderer>().sprite = t.greenHex;
+		}
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }

@@ -210,4 +210,41 @@ public class CustomiseTests : GameTest
 		Assert.Equal(new Vector3(0, 1, 4), CryptoPlayerPrefsX.GetVector3("selectedIcon"));
 		Assert.Empty(StandIn.Exceptions);
 	}
+
+	[Fact]
+	public void LayoutEditorDropsPiecesOnFreeHexes()
+	{
+		Boot();
+		var lc = Find<layoutController>("layoutController");
+		void Send(string o, string m) => GameObject.Find(o).SendMessage(m);
+		void Drop(string piece, int tile) { Send(piece, "OnMouseDown"); Send("tiles" + tile, "OnMouseEnter"); Send(piece, "OnMouseDrag"); Send(piece, "OnMouseUp"); Send("tiles" + tile, "OnMouseExit"); }
+		string Hex(int tile) => lc.tiles[tile].GetComponent<SpriteRenderer>().sprite.name;
+		lc.tiles[12].transform.position = new Vector3(4, 0, 2);
+
+		Drop("layoutPiece3", 12);
+		Assert.Same(GameObject.Find("layoutPiece3"), lc.placedPieces[12]);
+		Assert.Equal(new Vector3(4, 0, 2), GameObject.Find("layoutPiece3").transform.position);
+		Assert.Equal("yellowHex", Hex(12));
+		Drop("layoutPiece4", 12);                    // taken: back to its start
+		Assert.Equal(-1, Find<layoutControlDragObjects>("layoutPiece4").currentTile);
+
+		Send("redLauncher_09_extra", "OnMouseDown"); // the launcher: only the tower hexes stay green
+		Assert.Equal("redHex", Hex(5));
+		Assert.Equal("hexGreen", Hex(14));
+		Send("redLauncher_09_extra", "OnMouseUp");
+		Assert.Equal("hexGreen", Hex(5));
+		Assert.Null(lc.placedPieces[5]);
+		Drop("redLauncher_09_extra", 5);
+		Assert.Null(lc.placedPieces[5]);
+		Drop("redLauncher_09_extra", 14);
+		Assert.NotNull(lc.placedPieces[14]);
+
+		Drop("layoutPiece3", 13);                    // moved: its old hex is free again
+		Assert.Null(lc.placedPieces[12]);
+		Assert.Equal("hexGreen", Hex(12));
+		Assert.False(lc.saveButton.activeSelf);
+		for (int i = 0; i < 9; i++) Drop("layoutPiece" + i, 20 + i);
+		Assert.True(lc.saveButton.activeSelf);      // all ten stand: the layout can be saved
+		Assert.Empty(StandIn.Exceptions);
+	}
 }
