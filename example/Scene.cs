@@ -17,7 +17,7 @@ public static class Scene
 	// artillery cannonballs, mascots' villagerMenuVersion, tnetRFC, unlock cards, list rows); the Apple TV menu
 	// (mainMenuTVOS); other scenes (phpRegisterPlayer's tester gate, reloadVVScene's reload scene); samples and
 	// leftovers nothing finds (BadGuyTest, aaa_deleteme, demoScriptReference, myLeaderboard, IconSelectionManager,
-	// a stale copy of launcherSelectionManager; layoutController and its pieces; SRF's Unselectable; 001_part's
+	// a stale copy of launcherSelectionManager; SRF's Unselectable; 001_part's
 	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are here
 	// as the named objects the code finds, without their scripts: those run on scene values the code never shows
 	// (shark ids, sides and waypoints).

@@ -4,13 +4,13 @@ using Combu;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Customising: the hub, the island editor and its layouts, villagers, launchers, icons and unlock cards.</summary>
+/// <summary>Customising: the hub, the island editor and its layouts, villagers, launchers and icons.</summary>
 public class CustomiseTests : GameTest
 {
 	static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
 	/// <summary>Boots to the main menu; with data, a player logged in to Combu holding that custom data.</summary>
-	static mainMenu Boot(Hashtable data = null)
+	internal static mainMenu Boot(Hashtable data = null)
 	{
 		Scene.Start();
 		StandIn.Seconds(5);

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using System.Reflection;
-using Combu;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +13,7 @@ public class UnlockCardTests : GameTest
 	[Fact]
 	public void WonRandomMatchShowsAFirstVillagerCardThatUnlocks()
 	{
-		Scene.Start();
-		StandIn.Seconds(5);
-		StandIn.CombuAddUser("ann", "pw", "", Data(0, "A,1,-1,0,0,0,", "A,1,0,0,0,", ""));
-		CombuManager.platform.Authenticate("ann", "pw", null);
-		StandIn.Frames(1);
-		gameController gc = GameObject.Find("gameController").GetComponent<gameController>();
+		gameController gc = CustomiseTests.Boot(Data(0, "A,1,-1,0,0,0,", "A,1,0,0,0,", "")).gc;
 		gc.randomMatch = true;
 		gc.StartCoroutine(gc.GameOver());
 		StandIn.Seconds(12);
@@ -35,11 +29,7 @@ public class UnlockCardTests : GameTest
 	public void LockedCountersStepTowardUnlockInTheSlotTheyWereReadFrom()
 	{
 		string icons = string.Join(",", Enumerable.Range(0, 52).Select(i => i == 33 ? "-2" : "1")); // island 1, red group, icon 2
-		Scene.Start();
-		StandIn.CombuAddUser("ann", "pw", "", Data(1, "", "A,1,0,0,0,B,1,-3,0,0", icons));
-		CombuManager.platform.Authenticate("ann", "pw", null);
-		StandIn.Frames(1);
-		gameController gc = GameObject.Find("gameController").GetComponent<gameController>();
+		gameController gc = CustomiseTests.Boot(Data(1, "", "A,1,0,0,0,B,1,-3,0,0", icons)).gc;
 		object Call(string m) => typeof(gameController).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gc, null);
 
 		Assert.Equal(new Vector2(2, 3), Call("FindLockedLauncher"));
