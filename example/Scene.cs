@@ -17,7 +17,7 @@ public static class Scene
 	// artillery cannonballs, mascots' villagerMenuVersion, tnetRFC, unlock cards, list rows); the Apple TV menu
 	// (mainMenuTVOS); other scenes (phpRegisterPlayer's tester gate, reloadVVScene's reload scene); samples and
 	// leftovers nothing finds (BadGuyTest, aaa_deleteme, demoScriptReference, myLeaderboard, IconSelectionManager,
-	// a stale copy of launcherSelectionManager; layoutController and its pieces; SRF's Unselectable; 001_part's
+	// a stale copy of launcherSelectionManager; SRF's Unselectable; 001_part's
 	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are here
 	// as the named objects the code finds, without their scripts: those run on scene values the code never shows
 	// (shark ids, sides and waypoints).
@@ -31,8 +31,10 @@ public static class Scene
 		("launcherTouchLeft", typeof(launcherControl)), ("launcherTouchRight", typeof(launcherControl)),
 		("tnet", typeof(tnetHolder)), ("calvinButton", typeof(guestButton)), ("fireButton", typeof(guestButton)),
 		("nessieButton", typeof(guestButton)), ("sonnyButton", typeof(guestButton)),
+		("layoutController", typeof(layoutController)), ("redLauncher_09_extra", typeof(layoutControlDragObjects)), // the layout editor
 	}.Concat(Enumerable.Range(0, 10).SelectMany(i => new[] {
-		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) })).ToArray();
+		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) }))
+		.Concat(Enumerable.Range(0, 9).Select(i => ("layoutPiece" + i, typeof(layoutControlDragObjects)))).ToArray();
 
 	// Plain scene objects the code finds by name (positions, goals, gears, sharks, the island editor's circles).
 	static readonly string[] named = new[] { "redMascotPosition", "blueMascotPosition", "unlockCardPosition", "redRebuildStatus", "blueRebuildStatus" }
@@ -56,6 +58,8 @@ public static class Scene
 		["responseRespectButton"] = new[] { typeof(Collider) }, ["responseNeutralButton"] = new[] { typeof(Collider) },
 		["responseDisrespectButton"] = new[] { typeof(Collider) }, ["c_tiles"] = new[] { typeof(c_tile), typeof(UISprite), typeof(Collider) },
 		["circletest"] = new[] { typeof(UISprite) }, ["redGear"] = new[] { typeof(Animator) }, ["blueGear"] = new[] { typeof(Animator) },
+		["c_buildingColliders"] = new[] { typeof(c_buildings) },
+		["tiles"] = new[] { typeof(layoutControlTilePiece), typeof(SpriteRenderer), typeof(Collider) },
 	};
 
 	// Prefab fields (assets, not scene objects) and the scripts the code expects on the copies.
@@ -77,15 +81,20 @@ public static class Scene
 		["redSideItemPosition"] = 9, ["blueSideItemPosition"] = 9, ["allBuildingInfo"] = 42, ["redTowerForceFieldLayers"] = 2,
 		["blueTowerForceFieldLayers"] = 2, ["redWaterSplashElements"] = 5, ["blueWaterSplashElements"] = 5,
 		["redExplosionElements"] = 9, ["blueExplosionElements"] = 9, ["selectedVillagerIcon"] = 5,
+		["tiles"] = 35,
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
-		"buyCoinsMenu", "buyJemsMenu", "creditsMenu", "privacyPolicyMenu" };
+		"buyCoinsMenu", "buyJemsMenu", "creditsMenu", "privacyPolicyMenu",
+		"customizeMenu", "saveLevelMenu", "loadLevelMenu", "selectLevemMenu", "cantSaveMessage" };
 	// The account, info, leaderboard, news and message menus mainMenu and combu open.
 	static readonly string[] hiddenMenus = { "firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
 		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
 		"newsGroup", "newsUpdateButton", "bonusCoinMenu", "feedbackMenu" };
+	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
+	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null),
+		("tiles", "tileNumber", null), ("layoutPiece", "buildingNumber", null) };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -114,6 +123,22 @@ public static class Scene
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
+		foreach (var (a, id, g) in numbered)
+			for (int i = 0; sceneObjects.TryGetValue(a + i, out Object o); i++)
+			{
+				var go = (GameObject)o;
+				if (g != null) go.transform.SetParent(((GameObject)sceneObjects[g]).transform, false);
+				foreach (MonoBehaviour s in go.GetComponentsInChildren<MonoBehaviour>()) s.GetType().GetField(id)?.SetValue(s, i);
+			}
+		// The layout editor's camera, and its tiles showing the green hex (the art named "hexGreen").
+		GameObject cam = New("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		foreach (layoutControlTilePiece t in ((GameObject)sceneObjects["layoutController"]).GetComponent<layoutController>().tiles.Select(t => t.GetComponent<layoutControlTilePiece>()))
+		{
+			t.greenHex.name = "hexGreen";
+			t.GetComponent<SpriteRenderer>().sprite = t.greenHex;
+		}
 	}
 
 	/// <summary>A script the code finds by no name or field in this build (the TV menu, samples, other scenes' scripts): put into the
@@ -232,5 +257,42 @@ public static class Scene
 		Add("prefabs/island0/redTeam/mm_gunTower", typeof(buildings));
 		for (int t = 0; t <= 31; t++) if (t < 28 || t == 31) Add("prefabs/cliff/hexTile_" + t.ToString("00"));
 		StandIn.Resource("Sounds/ButtonGeneric", new AudioClip { name = "ButtonGeneric" }); // loaded untyped, cast to AudioClip
+		for (int i = 0; i <= 1; i++) MenuParts("prefabs/island" + i + "/");
+	}
+
+	/// <summary>The parts the selection menus find on their prefabs by name (labels where the code reads or sets text),
+	/// and their numbered buttons and tiles.</summary>
+	static void MenuParts(string island)
+	{
+		void Part(string prefab, string name, Type t, string id = null, int value = 0)
+		{
+			GameObject c = StandIn.Asset(name, t, t == typeof(UILabel) ? typeof(UILabel) : typeof(UISprite));
+			c.transform.SetParent(((GameObject)Resources.Load(island + prefab)).transform, false);
+			if (id != null) t.GetField(id).SetValue(c.GetComponent(t), value);
+			if (c.GetComponent(t) is MonoBehaviour s && t.Assembly == game) Fill(s, new Dictionary<string, Object>(), c.transform, false);
+		}
+		Part("villagerSelection", "currentVillagerSelection", typeof(UISprite));
+		for (int i = 1; i <= 5; i++)
+		{
+			Part("villagerSelection", "chosenVillager" + i, typeof(selectedVillagerTile), "ourID", i - 1);
+			Part("villagerSelection", "villagerChoice" + i, typeof(selectVillager), "villagerNumber", i - 1);
+			Part("villagerSelection", "selectedVillager" + i, typeof(UISprite));
+			Part("villagerSelection", "mascotVillager" + i, typeof(UISprite));
+			for (int j = 1; j <= 4; j++) Part("villagerSelection", j + "selectedVillager" + i, typeof(UISprite));
+			for (int v = 1; v <= 5; v++)
+			{
+				Part("villagerIconSelection", "lockVillager" + v + "_icon" + i, typeof(UISprite));
+				Part("villagerIconSelection", "villager" + v + "_unlockedText_icon" + i, typeof(UISprite));
+				if (i > 1) Part("villagerIconSelection", "lockTextVillager" + v + "_icon" + i, typeof(UILabel));
+			}
+			if (i == 5) continue;
+			foreach (string n in new[] { "unlockVillagerPrice", "lockText" }) Part("villagerSelection", n + i, typeof(UILabel));
+			Part("villagerSelection", "lock" + i, typeof(UISprite));
+			Part("launcherSelection", "launcherChosenText" + i, typeof(UISprite));
+			Part("launcherSelection", "launcher" + i, typeof(launcherSelect), "id", i);
+			if (i == 4) continue;
+			foreach (string n in new[] { "lockText", "launcherText", "launcherPriceText" }) Part("launcherSelection", n + i, typeof(UILabel));
+			Part("launcherSelection", "lock" + i, typeof(UISprite));
+		}
 	}
 }
