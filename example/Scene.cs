@@ -76,6 +76,7 @@ public static class Scene
 		["redSideItemPosition"] = 9, ["blueSideItemPosition"] = 9, ["allBuildingInfo"] = 42, ["redTowerForceFieldLayers"] = 2,
 		["blueTowerForceFieldLayers"] = 2, ["redWaterSplashElements"] = 5, ["blueWaterSplashElements"] = 5,
 		["redExplosionElements"] = 9, ["blueExplosionElements"] = 9, ["selectedVillagerIcon"] = 5,
+		["redTargets"] = 12, ["blueTargets"] = 12,
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
@@ -84,6 +85,26 @@ public static class Scene
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
 	static readonly string[] tags = { "rotator" };
+	// Numbers and switches the scene's objects and the prefabs held, where the code only reads them: (a part of the
+	// scene object's name or of the prefab's Resources path, field, value).
+	static readonly (string at, string field, object value)[] settings = {
+		("gameController", "redBuildingHealth", Enumerable.Repeat(1, 10).ToArray()), ("gameController", "redBuildingsActive", 10), // every building
+		("gameController", "blueBuildingHealth", Enumerable.Repeat(1, 10).ToArray()), ("gameController", "blueBuildingsActive", 10), // standing
+		("launcherTouchRight", "playerSide", 1), ("launcherTouchLeft", "playerSide", -1), ("CannonBallColliderScripts", "weAreCollider", true),
+		("redCannonBallColliderScripts", "playerSide", 1), ("blueCannonBallColliderScripts", "playerSide", -1),
+		("redTeam/", "playerSide", 1), ("blueTeam/", "playerSide", -1), ("redTeam/villagers/", "redVillager", true),
+		("villagers/villager", "runSpeed", 3.5f), ("villagers/villager", "buildSpeed", 0.2f), ("villagers/villager", "loadingSpeed", 0.2f),
+		("villagers/villager", "myNavAgent.enabled", false), // they start loading at the launcher
+		("building1", "id", 1), ("building2", "id", 2), ("farm1", "id", 3), ("farm2", "id", 4), ("smallTower1", "id", 5),
+		("smallTower2", "id", 6), ("smallTower3", "id", 7), ("tower1", "id", 8), ("tower2", "id", 9),
+	};
+	// Children the code finds by name on the copies of a prefab ("path/to/child:Component"), by the prefab name's start.
+	static readonly (string prefab, string[] paths)[] children = {
+		("R_gunTower_", new[] { "R_launcherRotator/launcherCharacterRight:Animator", "R_launcherRotator/arrowRightGroup/arrowRight/redMarkerRight:Renderer", "artilleryPlacerRight", "tower:Collider" }
+			.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "redPosition" + i, "redPosition2P" + i })).ToArray()),
+		("B_gunTower_", new[] { "B_launcherRotator/launcherCharacterLeft:Animator", "B_launcherRotator/arrowLeftGroup/arrowLeft/blueMarkerRight:Renderer", "artilleryPlacerLeft", "tower:Collider" }
+			.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "bluePosition" + i, "bluePosition2P" + i })).ToArray()),
+	};
 
 	static readonly Assembly game = typeof(mainMenu).Assembly;
 	static Dictionary<string, Object> sceneObjects;
@@ -106,6 +127,7 @@ public static class Scene
 		foreach (MonoBehaviour s in all.Where(s => s.GetType().Assembly == game))
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
+		foreach (MonoBehaviour s in all) Set(s, s.name);
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 	}
 
@@ -182,6 +204,29 @@ public static class Scene
 		return c;
 	}
 
+	static void Set(MonoBehaviour s, string at)
+	{
+		foreach (var (a, field, v) in settings.Where(e => at.Contains(e.at)))
+		{
+			string[] f = field.Split('.');
+			object o = f.Length > 1 ? s.GetType().GetField(f[0])?.GetValue(s) : s;
+			if (o != null && o.GetType().GetField(f[^1]) is FieldInfo fi) fi.SetValue(o, v is Array c ? c.Clone() : v); else o?.GetType().GetProperty(f[^1])?.SetValue(o, v);
+		}
+	}
+
+	/// <summary>The child at the path (made where missing), with its component.</summary>
+	static void Kid(Transform t, string path)
+	{
+		string[] pc = path.Split(':');
+		foreach (string n in pc[0].Split('/'))
+		{
+			Transform c = t.Find(n) ?? StandIn.Asset(n).transform;
+			c.SetParent(t, false);
+			t = c;
+		}
+		if (pc.Length > 1) t.gameObject.AddComponent(game.GetType(pc[1]) ?? typeof(Object).Assembly.GetType("UnityEngine." + pc[1]));
+	}
+
 	/// <summary>A prefab for each path Resources.Load is given, carrying the scripts the code expects on it
 	/// (islands 0-1: a selected island above 1 falls back to 1; launcher types 1-4; villagers 1-10; mascots 1-6).</summary>
 	static void RegisterResources()
@@ -190,6 +235,8 @@ public static class Scene
 		{
 			GameObject p = Prefab(path.Substring(path.LastIndexOf('/') + 1), carried);
 			StandIn.Resource(path, p);
+			foreach (Type t in carried) if (p.GetComponent(t) is MonoBehaviour s) Set(s, path);
+			foreach (var c in children.Where(c => p.name.StartsWith(c.prefab))) foreach (string k in c.paths) Kid(p.transform, k);
 			return p;
 		}
 		string[] buildingNames = { "building1", "building2", "farm1", "farm2", "smallTower1", "smallTower2", "smallTower3", "tower1", "tower2", "gunTower_1", "gunTower_2", "gunTower_3", "gunTower_4" };
@@ -204,7 +251,7 @@ public static class Scene
 				Add(dir + side + "hayGroup", typeof(sideItem));
 				Add(dir + side + "cornGroup", typeof(sideItem));
 				Add(dir + team + "Artillery", typeof(cannonball));
-				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager)).tag = team + "Villager";
+				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager), typeof(UnityEngine.AI.NavMeshAgent)).tag = team + "Villager";
 				for (int m = 1; m <= 6; m++) Add(dir + "villagers/mascot" + m, typeof(villagerMenuVersion));
 			}
 			Add(island + "/villagerSelection");
