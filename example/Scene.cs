@@ -80,7 +80,8 @@ public static class Scene
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
-	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
+		"powerUpGroupLeft", "powerUpGroupRight" }; // the crates show only when a power-up pops in
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -90,21 +91,65 @@ public static class Scene
 	static readonly (string at, string field, object value)[] settings = {
 		("gameController", "redBuildingHealth", Enumerable.Repeat(1, 10).ToArray()), ("gameController", "redBuildingsActive", 10), // every building
 		("gameController", "blueBuildingHealth", Enumerable.Repeat(1, 10).ToArray()), ("gameController", "blueBuildingsActive", 10), // standing
+		("gameController", "redTargetList", Enumerable.Range(0, 10).ToArray()), ("gameController", "blueTargetList", Enumerable.Range(0, 10).ToArray()),
+		("gameController", "redPosOnePlayer", Enumerable.Range(0, 35).Select(Hex).ToArray()), ("gameController", "hexQuads", Quads()),
+		("gameController", "bluePositions", Enumerable.Range(0, 35).Select(Blue).ToArray()), ("gameController", "targetLoc", Aim()),
 		("launcherTouchRight", "playerSide", 1), ("launcherTouchLeft", "playerSide", -1), ("CannonBallColliderScripts", "weAreCollider", true),
 		("redCannonBallColliderScripts", "playerSide", 1), ("blueCannonBallColliderScripts", "playerSide", -1),
 		("redTeam/", "playerSide", 1), ("blueTeam/", "playerSide", -1), ("redTeam/villagers/", "redVillager", true),
 		("villagers/villager", "runSpeed", 3.5f), ("villagers/villager", "buildSpeed", 0.2f), ("villagers/villager", "loadingSpeed", 0.2f),
 		("villagers/villager", "myNavAgent.enabled", false), // they start loading at the launcher
+		("Artillery", "myCollider.enabled", false), ("CannonBallColliderScripts", "myCollider.enabled", false), // a ball hits only once launched
 		("building1", "id", 1), ("building2", "id", 2), ("farm1", "id", 3), ("farm2", "id", 4), ("smallTower1", "id", 5),
 		("smallTower2", "id", 6), ("smallTower3", "id", 7), ("tower1", "id", 8), ("tower2", "id", 9),
 	};
 	// Children the code finds by name on the copies of a prefab ("path/to/child:Component"), by the prefab name's start.
 	static readonly (string prefab, string[] paths)[] children = {
-		("R_gunTower_", new[] { "R_launcherRotator/launcherCharacterRight:Animator", "R_launcherRotator/arrowRightGroup/arrowRight/redMarkerRight:Renderer", "artilleryPlacerRight", "tower:Collider" }
+		("R_gunTower_", new[] { "R_launcherRotator/launcherCharacterRight:Animator", "R_launcherRotator/arrowRightGroup/arrowRight/redMarkerRight:Renderer", "artilleryPlacerRight@0,3,0" }
 			.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "redPosition" + i, "redPosition2P" + i })).ToArray()),
-		("B_gunTower_", new[] { "B_launcherRotator/launcherCharacterLeft:Animator", "B_launcherRotator/arrowLeftGroup/arrowLeft/blueMarkerRight:Renderer", "artilleryPlacerLeft", "tower:Collider" }
+		("B_gunTower_", new[] { "B_launcherRotator/launcherCharacterLeft:Animator", "B_launcherRotator/arrowLeftGroup/arrowLeft/blueMarkerRight:Renderer", "artilleryPlacerLeft@0,3,0" }
 			.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "bluePosition" + i, "bluePosition2P" + i })).ToArray()),
 	};
+
+	// The islands, plainly: 35 hexes a side in 7 rows of 5, red on the right (x > 0) with the tower hexes 14, 19 and 24 at the
+	// back, the ground at 8.1 (villager.cs:1001); blue mirrored through the centre; boxes for the islands and the ocean.
+	static Vector3 Hex(int h) => new Vector3(10 + h % 5 * 3.5f, 8.1f, (h / 5 - 3) * 2.5f);
+	static Vector3 Blue(int h) => Vector3.Scale(Hex(h), new Vector3(-1, 1, -1));
+	static readonly (string name, Vector3 at, Vector3 size)[] boxes = {
+		("islandRight", new Vector3(17, 7.1f, 0), new Vector3(18, 2, 19)), ("islandLeft", new Vector3(-17, 7.1f, 0), new Vector3(18, 2, 19)),
+		("ocean", new Vector3(0, 5.1f, 0), new Vector3(400, 2, 400)),
+	};
+
+	/// <summary>The building spots in fours (a three has w = -1), every hex but the tower's.</summary>
+	static Quaternion[] Quads()
+	{
+		int[] free = Enumerable.Range(0, 35).Except(new[] { 10, 14, 19, 24 }).ToArray();
+		return Enumerable.Range(0, 9).Select(i => i < 4 ? free.Skip(i * 4).Take(4).ToArray() : free.Skip(16 + (i - 4) * 3).Take(3).Append(-1).ToArray())
+			.Select(q => new Quaternion(q[0], q[1], q[2], q[3])).ToArray();
+	}
+
+	/// <summary>The bots' aim at each hex (x power, y yaw less the red side's 180): the ball's path (cannonBallMotion's
+	/// tables) from the red tower in hex 14 to that hex of the blue island, and so from blue to red.</summary>
+	static Quaternion[] Aim()
+	{
+		var g = StandIn.Asset("aim", typeof(gameController), typeof(cannonBallMotion));
+		var t = g.GetComponent<gameController>();
+		(t.cannonBallLong, t.cannonBallShort) = (new Vector2[181], new Vector2[181]);
+		g.GetComponent<cannonBallMotion>().gc = t;
+		typeof(cannonBallMotion).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g.GetComponent<cannonBallMotion>(), null);
+		Vector3 z = new Vector3(1, 1, 1.1f), from = Vector3.Scale(Hex(14), z) + new Vector3(0, 3, 0); // the islands are stretched in z (gameController.2.cs:338)
+		return Enumerable.Range(0, 35).Select(h =>
+		{
+			Vector3 d = Vector3.Scale(Blue(h), z) - from;
+			float yaw = Enumerable.Range(0, 3600).Select(a => a / 10f).OrderBy(a => (Quaternion.Euler(0, a, 0) * new Vector3(-1, 0, 0) - new Vector3(d.x, 0, d.z).normalized).sqrMagnitude).First();
+			float power = Enumerable.Range(0, 1250).Select(p => p / 10f).OrderBy(p =>
+			{
+				int f = Enumerable.Range(1, 157).First(i => i == 157 || t.cannonBallShort[i].y + t.cannonBallLong[i].y * p / 125 < d.y + 1.5f);
+				return Math.Abs(t.cannonBallShort[f].x + t.cannonBallLong[f].x * p / 125 - new Vector2(d.x, d.z).magnitude);
+			}).First();
+			return new Quaternion(power, yaw - 270, 0, 0);
+		}).ToArray();
+	}
 
 	static readonly Assembly game = typeof(mainMenu).Assembly;
 	static Dictionary<string, Object> sceneObjects;
@@ -128,7 +173,15 @@ public static class Scene
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (MonoBehaviour s in all) Set(s, s.name);
+		var gc = (gameController)all.First(s => s is gameController); // a copy of the RFC prefab in every mode: offline play calls it too (villager.cs:1003)
+		gc.tnetRFCscript = Object.Instantiate(gc.tnetRFCprefab).GetComponent<tnetRFC>();
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+		foreach (var (n, at, size) in boxes)
+		{
+			var b = sceneObjects.TryGetValue(n, out Object o) ? (GameObject)o : New(n);
+			b.transform.position = at;
+			StandIn.Box(b.AddComponent<Collider>(), size);
+		}
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
@@ -217,13 +270,14 @@ public static class Scene
 	/// <summary>The child at the path (made where missing), with its component.</summary>
 	static void Kid(Transform t, string path)
 	{
-		string[] pc = path.Split(':');
-		foreach (string n in pc[0].Split('/'))
+		string[] pc = path.Split(':'), at = pc[0].Split('@');
+		foreach (string n in at[0].Split('/'))
 		{
 			Transform c = t.Find(n) ?? StandIn.Asset(n).transform;
 			c.SetParent(t, false);
 			t = c;
 		}
+		if (at.Length > 1) { float[] v = at[1].Split(',').Select(float.Parse).ToArray(); t.localPosition = new Vector3(v[0], v[1], v[2]); }
 		if (pc.Length > 1) t.gameObject.AddComponent(game.GetType(pc[1]) ?? typeof(Object).Assembly.GetType("UnityEngine." + pc[1]));
 	}
 
@@ -236,6 +290,7 @@ public static class Scene
 			GameObject p = Prefab(path.Substring(path.LastIndexOf('/') + 1), carried);
 			StandIn.Resource(path, p);
 			foreach (Type t in carried) if (p.GetComponent(t) is MonoBehaviour s) Set(s, path);
+			if (p.GetComponent<Collider>() is Collider box && p.GetComponent<cannonball>() == null) StandIn.Box(box, new Vector3(2.5f, 2, 2.5f)); // a building's or prop's size
 			foreach (var c in children.Where(c => p.name.StartsWith(c.prefab))) foreach (string k in c.paths) Kid(p.transform, k);
 			return p;
 		}
@@ -246,11 +301,11 @@ public static class Scene
 			foreach (string team in new[] { "red", "blue" })
 			{
 				string dir = island + "/" + team + "Team/", side = team == "red" ? "R_" : "B_";
-				foreach (string b in buildingNames) Add(dir + side + b, typeof(buildings));
-				Add(dir + side + "sheepGroup", typeof(sideItem), typeof(AudioSource));
-				Add(dir + side + "hayGroup", typeof(sideItem));
-				Add(dir + side + "cornGroup", typeof(sideItem));
-				Add(dir + team + "Artillery", typeof(cannonball));
+				foreach (string b in buildingNames) Add(dir + side + b, typeof(buildings), typeof(Collider));
+				Add(dir + side + "sheepGroup", typeof(sideItem), typeof(AudioSource), typeof(Collider));
+				Add(dir + side + "hayGroup", typeof(sideItem), typeof(Collider));
+				Add(dir + side + "cornGroup", typeof(sideItem), typeof(Collider));
+				Add(dir + team + "Artillery", typeof(cannonball), typeof(Collider), typeof(Rigidbody));
 				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager), typeof(UnityEngine.AI.NavMeshAgent)).tag = team + "Villager";
 				for (int m = 1; m <= 6; m++) Add(dir + "villagers/mascot" + m, typeof(villagerMenuVersion));
 			}
