@@ -81,7 +81,7 @@ public static class Scene
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
-		"powerUpGroupLeft", "powerUpGroupRight" }; // the crates show only when a power-up pops in
+		"powerUpGroupLeft", "powerUpGroupRight", "quitYesButton", "quitNoButton" }; // crates pop in, the quit button shows yes/no
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
