@@ -214,7 +214,9 @@ public class MatchTests : GameTest
 		Assert.Equal(50, CryptoPlayerPrefs.GetInt("redCoinsWon"));
 		Hit(-1, "R_tower1");
 		Assert.Equal(20, CryptoPlayerPrefs.GetInt("blueCoinsWon"));
-		foreach (string n in new[] { "One2", "One3", "Two1", "Two2", "Two3", "Three1", "Three2", "Three3" }) Hit(1, "blueSideItem" + n);
+		foreach (string n in new[] { "One2", "One3", "Two1", "Two2" }) Hit(1, "blueSideItem" + n);
+		Assert.Equal("94", gc.redCoinTotalText.text);                      // five props: 20% + 7%
+		foreach (string n in new[] { "Two3", "Three1", "Three2", "Three3" }) Hit(1, "blueSideItem" + n);
 		Assert.Equal("240", gc.redCoinTotalText.text);                     // all nine props: the whole wager
 		Assert.Equal(new Color(0, 1, 0, 1), gc.redCoinTotalText.color);   // flashes green, then back
 		StandIn.Seconds(1);
@@ -266,5 +268,36 @@ public class MatchTests : GameTest
 		Assert.NotSame(gc, Current);
 		Assert.False(Current.singlePlayerGame || Current.gameActive);
 		Assert.True(Current.mainMenuGUI.activeSelf);
+	}
+
+	[Fact]
+	public void BeforeFireNoShotAndTheArrowShowsRed()
+	{
+		menu.SendMessage("DemoOnePlayerGame");                             // the other one-player button
+		Assert.True(gc.singlePlayerGame);
+		Assert.Equal(2, gc.difficulty);
+		StandIn.Seconds(3);                                                // "Ready..."
+		launcherControl lc = gc.launcherControlRightScript;
+		UICamera.currentTouchID = 1;
+		UICamera.lastHit = new RaycastHit { point = lc.launcher.transform.position + new Vector3(3, 0, 1) };
+		gc.launcherTouchRight.SendMessage("OnPress", true);
+		Assert.Equal(new Color(1, 0, 0, 1), lc.arrowTextureRight.material.color);
+		gc.launcherTouchRight.SendMessage("OnPress", false);
+		Assert.False(lc.cannonBalls[0].flying || lc.reloading);
+		StandIn.Seconds(4);
+		Assert.Equal(new Color(0, 1, 0, 1), lc.arrowTextureRight.material.color); // FIRE! turns it green
+	}
+
+	[Fact]
+	public void RedTowerFallingInATwoPlayerGameIsABlueWin()
+	{
+		Start("Show2PlayerLevelSelect", "SelectBeginnerLocalGame");
+		foreach (string n in blue) Hit(-1, "R_" + n.Substring(2));
+		Hit(1, "B_farm1");                                                 // 66 - (int)(66 * 9 / 10) = 7
+		Hit(-1, "R_gunTower");
+		StandIn.Seconds(4);
+		Assert.Equal(new[] { "BLUE WON!", "BLUE DAMAGE: 7%", "RED DAMAGE: 66%" }, new[] { gc.gameOverText.text, gc.gameOverText2.text, gc.gameOverText3.text });
+		Assert.Equal(gc.redBuildingsGroup[0].transform, gc.redVillager1.transform.parent);
+		Assert.Equal(7, gc.blueVillager1.GetComponent<villager>().status);
 	}
 }
