@@ -29,7 +29,7 @@ static class Program
 
 	static IEnumerable<string> Lines() { for (string l; (l = Console.ReadLine()) != null;) yield return l; }
 
-	/// <summary>wait SECONDS · send OBJECT METHOD [ARG] · key KEYNAME · show</summary>
+	/// <summary>wait SECONDS · send OBJECT METHOD [ARG] (@NAME: that object) · key KEYNAME · show</summary>
 	static void Run(string[] w)
 	{
 		switch (w[0])
@@ -50,6 +50,7 @@ static class Program
 		if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
 		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
 		if (bool.TryParse(s, out bool b)) return b;
+		if (s.StartsWith("@")) return GameObject.Find(s.Substring(1)) ?? throw new ArgumentException("no active object " + s); // a button sending itself
 		return s;
 	}
 

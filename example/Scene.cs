@@ -85,6 +85,8 @@ public static class Scene
 	static readonly string[] hiddenMenus = { "firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
 		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
 		"newsGroup", "newsUpdateButton", "bonusCoinMenu", "feedbackMenu" };
+	// The online menu's wager buttons: a click sends the button itself, its name the wager.
+	static readonly string[] wagers = { "25", "100", "500", "2500", "10000" };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -134,6 +136,9 @@ public static class Scene
 		foreach (MonoBehaviour s in all) Set(s, s.name);
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
+		// The lobby's RFC object (match requests, challenges) that gc holds until a match loads its own; its villager fields start empty.
+		((GameObject)sceneObjects["gameController"]).GetComponent<gameController>().tnetRFCscript = New("tnetRFC").AddComponent<tnetRFC>();
+		foreach (string w in wagers) new GameObject(w).transform.SetParent(((GameObject)sceneObjects["selectOnlineGameMenu"]).transform, false);
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }

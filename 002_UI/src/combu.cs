@@ -91,10 +91,13 @@ public class combu : MonoBehaviour {
 
 	void Activate () {
 		Hashtable data = CombuManager.localUser.customData;
-		foreach (string key in new string[] { "Coins", "Jems", "Level", "GamesWon", "GamesPlayed" }) {
+		foreach (string key in new string[] { "Coins", "Jems", "Level", "GamesWon", "GamesPlayed", "selectedIsland", "selectedLauncher", "Villagers" }) {
 			if (data [key] == null) {
 				data [key] = key == "Level" ? 1 : 0;
 			}
+		}
+		if (data ["selectedVillagers"] == null) {
+			data ["selectedVillagers"] = "A,0,0,0,0,0,B,0,0,0,0,0,"; // the first villager in each slot, as offline
 		}
 		CryptoPlayerPrefs.SetInt ("Coins", Value ("Coins"));
 		CryptoPlayerPrefs.SetInt ("Jems", Value ("Jems"));
