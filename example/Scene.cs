@@ -138,6 +138,8 @@ public static class Scene
 		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
 		// The lobby's RFC object (match requests, challenges) that gc holds until a match loads its own; its villager fields start empty.
 		((GameObject)sceneObjects["gameController"]).GetComponent<gameController>().tnetRFCscript = New("tnetRFC").AddComponent<tnetRFC>();
+		foreach (string side in new[] { "Right:red", "Left:blue" }) // each launcher's collider balls (online shots) are its side's
+			((GameObject)sceneObjects["launcherTouch" + side.Split(':')[0]]).GetComponent<launcherControl>().cannonBallColliders = Enumerable.Range(0, 10).Select(i => ((GameObject)sceneObjects[side.Split(':')[1] + "CannonBallColliderScripts" + i]).GetComponent<cannonball>()).ToArray();
 		foreach (string w in wagers) new GameObject(w).transform.SetParent(((GameObject)sceneObjects["selectOnlineGameMenu"]).transform, false);
 	}
 

@@ -134,7 +134,7 @@ public class combu : MonoBehaviour {
 		m.playerInfoMenu.SetActive (true);
 	}
 
-	//gameController saves the user after these
+	//gameController counts the game as it starts and saves the user after these
 	public void UpdateWinnerStats (int coinsWon) {
 		CombuManager.localUser.customData ["Coins"] = Value ("Coins") + coinsWon;
 		CombuManager.localUser.customData ["GamesWon"] = Value ("GamesWon") + 1;
@@ -148,7 +148,6 @@ public class combu : MonoBehaviour {
 	}
 
 	void PostResult () {
-		CombuManager.localUser.customData ["GamesPlayed"] = Value ("GamesPlayed") + 1;
 		CombuManager.platform.ReportScore (Value ("Coins"), "1", null);
 		CombuManager.platform.ReportScore (Value ("GamesWon"), "4", null);
 	}

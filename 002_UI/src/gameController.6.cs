@@ -666,9 +666,6 @@ public partial class gameController : MonoBehaviour {
 	
 	public void ReloadGame() {
 
-		singlePlayerGame = true;
-		local2PlayerGame = false;
-
 		if (!opponentQuit) {
 			if (gameActive || pregameActive) {
 				if (onlineGame) {
@@ -678,6 +675,9 @@ public partial class gameController : MonoBehaviour {
 				}
 			}
 		}
+
+		singlePlayerGame = true;
+		local2PlayerGame = false;
 		// Cleared before the scene reload so the menu scene does not see a match as starting.
 		CryptoPlayerPrefs.SetInt("gameStarting", 0);
 		

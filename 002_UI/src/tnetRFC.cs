@@ -985,7 +985,7 @@ public class tnetRFC : TNBehaviour
     }
     public void DeleteMatchRequest(int levelFinder, int wagerFinder)
     {
-        tno.Send("DeletingMatchRequest", TNManager.playerID);
+        tno.Send("DeleteingMatchRequest", Target.Others, TNManager.playerID);
     }
     [RFC]
     public void DeleteingMatchRequest(int idFinder)

@@ -217,7 +217,7 @@ public class AccountTests : GameTest
 		gc.StartCoroutine(gc.GameOver());
 		StandIn.Seconds(1);
 		Hashtable saved = StandIn.CombuData("Guest_1");
-		Assert.Equal(new object[] { 155, 3, 3, 3 }, new[] { saved["Coins"], saved["GamesWon"], saved["GamesPlayed"], saved["WinStreak"] });
+		Assert.Equal(new object[] { 155, 3, 2, 3 }, new[] { saved["Coins"], saved["GamesWon"], saved["GamesPlayed"], saved["WinStreak"] });
 		Assert.Equal(155, StandIn.CombuScore("1", "Guest_1"));
 		Assert.Equal(3, StandIn.CombuScore("4", "Guest_1"));
 
@@ -225,7 +225,7 @@ public class AccountTests : GameTest
 		gc.StartCoroutine(gc.GameOver());
 		StandIn.Seconds(1);
 		saved = StandIn.CombuData("Guest_1");
-		Assert.Equal(new object[] { 155, 3, 4, 0 }, new[] { saved["Coins"], saved["GamesWon"], saved["GamesPlayed"], saved["WinStreak"] });
+		Assert.Equal(new object[] { 155, 3, 2, 0 }, new[] { saved["Coins"], saved["GamesWon"], saved["GamesPlayed"], saved["WinStreak"] });
 	}
 
 	[Fact]

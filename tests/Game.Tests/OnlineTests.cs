@@ -45,4 +45,143 @@ public class OnlineTests : GameTest
 		Assert.True(Gc.winningMenu.activeSelf);
 		Assert.Empty(StandIn.Exceptions);
 	}
+
+	/// <summary>The other device's side of a match: its island, launcher, villagers and layout.</summary>
+	static void OpponentPieces(int rfc)
+	{
+		StandIn.TNetReceive(rfc, "OpponentSelectedIsland", 0);
+		StandIn.TNetReceive(rfc, "OpponentSelectedLauncher", 1);
+		StandIn.TNetReceive(rfc, "OpponentSelectedVillagers", "A,1,2,3,0,1,B,0,0,0,0,0,");
+		StandIn.TNetReceive(rfc, "PlaceOpponentPieces", new[] { 14, 0, 1, 2, 3, 4, 5, 6, 7, 8 });
+	}
+
+	[Fact]
+	public void RandomMatchJoinsTheOtherDevicesRequestWithTheSameWagerAndStartsAsGuest()
+	{
+		mainMenu m = Guest(Data("Coins", 100));
+		Player other = StandIn.TNetJoin(0, "Guest_2");
+		StandIn.TNetReceive(Rfc, "IncomingMatchRequest", 3, 100, 99);
+		StandIn.TNetReceive(Rfc, "IncomingMatchRequest", 3, 25, other.id);
+		m.ShowOnlineGameMenu();
+		m.SelectOnlineMatch(GameObject.Find("25"));
+		StandIn.Frames(2);
+		var join = StandIn.TNetSent.Last();
+		Assert.Equal(("IncomingRequestToJoinMatch", other.id, TNManager.playerID), (join.name, join.playerID, (int)join.args[0]));
+
+		StandIn.TNetJoin(777, "Guest_2");
+		StandIn.TNetReceive(Rfc, "HostedMatchIsWaiting", 777, other.id.ToString());
+		StandIn.Frames(3);
+		Assert.True(TNManager.IsInChannel(777));
+		Assert.Equal("Guest_1,1,island0,mascot1", Sent("GuestLoadedRFC")[0]);
+		StandIn.TNetReceive(Rfc, "HostIconSent", new Vector3(0, 2, 3));
+		StandIn.TNetReceive(Rfc, "HostLoadedRFC", "Guest_2", 4, TNManager.serverTime, "island0", "mascot2");
+		Assert.True(m.vsMenu.activeSelf);
+		Assert.Equal("Guest_2", m.vsRedOpponentNameText.text);
+		Assert.False(Gc.host);
+
+		OpponentPieces(Rfc);
+		StandIn.TNetReceive(Rfc, "SetOnlineStartTime", TNManager.serverTime);
+		StandIn.Seconds(7);
+		Assert.True(Gc.gameActive);
+		Assert.Equal("FIRE!", Gc.readySetFireText.text);
+		Assert.Equal(75, StandIn.CombuData("Guest_1")["Coins"]);
+		Assert.Single(Sent("PlaceOpponentPieces"));
+		Assert.Single(Sent("PlaceGuestTiles"));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	/// <summary>We ask for a match, the other device asks to join it, and we host it.</summary>
+	static Player HostMatch(mainMenu m)
+	{
+		Player other = StandIn.TNetJoin(0, "Guest_2");
+		m.ShowOnlineGameMenu();
+		m.SelectOnlineMatch(GameObject.Find("25"));
+		StandIn.Frames(2);
+		StandIn.TNetReceive(Rfc, "IncomingRequestToJoinMatch", other.id);
+		StandIn.Frames(2);
+		StandIn.TNetJoin((int)StandIn.TNetSent.Last(s => s.name == "HostedMatchIsWaiting").args[0], "Guest_2");
+		StandIn.TNetReceive(Rfc, "GuestIconSent", new Vector3(0, 2, 3));
+		StandIn.TNetReceive(Rfc, "GuestLoadedRFC", "Guest_2", 4, "island0", "mascot2");
+		OpponentPieces(Rfc);
+		StandIn.Seconds(9);
+		return other;
+	}
+
+	[Fact]
+	public void TheOnlineMatchGoesToAndComesFromTheOtherDeviceAndItsQuittingMakesUsWin()
+	{
+		mainMenu m = Guest(Data("Coins", 100));
+		HostMatch(m);
+		Assert.True(Gc.gameActive && Gc.host);
+		Assert.Single(Sent("SetOnlineStartTime"));
+		Assert.NotEmpty(Sent("IncomingHeartbeat"));
+
+		GameObject right = GameObject.Find("launcherTouchRight");
+		StandIn.Touch(1, Vector2.zero, new Vector3(10, 0, 3));
+		right.SendMessage("OnPress", true);
+		right.SendMessage("OnPress", false);
+		Assert.Single(Sent("UpdateRedLauncher"));
+		Assert.Single(Sent("RightOpponentFired"));
+
+		int rfc = Rfc;
+		StandIn.TNetReceive(rfc, "UpdateBlueLauncher", 30f);
+		Assert.Equal(30f, Gc.blueLauncher.transform.localEulerAngles.y, 3);
+		StandIn.TNetReceive(rfc, "LeftOpponentFired", TNManager.serverTime, 50f, 30f, Vector3.zero, 0);
+		Assert.True(Gc.launcherControlLeftScript.reloading);
+		StandIn.TNetReceive(rfc, "PositionBlueRebuildMeter", new Vector3(1, 2, 3));
+		StandIn.TNetReceive(rfc, "UpdateBlueMeterProgress", 40f);
+		Assert.True(Gc.blueRepairStatusObject.activeSelf);
+		Assert.Equal(0.4f, Gc.blueRepairStatusSlider.transform.localScale.x, 3);
+		Gc.blueBuildingHealth[3] = -1;
+		StandIn.TNetReceive(rfc, "OpponentsBuildingRestored", 3, 0.5);
+		Assert.Equal(10, Gc.blueBuildingsActive);
+		Assert.False(Gc.blueRepairStatusObject.activeSelf);
+		StandIn.TNetReceive(rfc, "VillagerNewGoal", false, 1, new Vector3(4, 0, 5), new Vector3(6, 0, 7));
+		Assert.Equal(new Vector3(4, 0, 5), Gc.tnetRFCscript.blueVillager1.transform.position);
+
+		StandIn.TNetReceive(rfc, "OpponentHasQuit");
+		StandIn.Seconds(3);
+		Assert.True(Gc.onlineYouWonBG.activeSelf && Gc.opponentQuitText.activeSelf);
+		Assert.Equal(1, StandIn.CombuData("Guest_1")["GamesWon"]);
+		StandIn.Seconds(6);
+		Assert.True(Gc.winningMenu.activeSelf);
+		Assert.Equal("goldCoins_500", Gc.winningChestSprite.spriteName);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void AfterALossTheResponsesGoBothWaysAndTheLoserMenuShowsTheVillagersAndLevelUp()
+	{
+		mainMenu m = Guest(Data("Coins", 100, "WinStreak", 2));
+		HostMatch(m);
+		Gc.StartGameOver(-1); // our tower fell
+		StandIn.Seconds(3);
+		Assert.True(Gc.onlineYouLostBG.activeSelf && Gc.responseRespectButton.activeSelf);
+		Gc.SelectGameOverResponse("Respect");
+		Assert.Equal(new[] { "Respect" }, Sent("OpponentGameOverResponse"));
+		Assert.False(Gc.responseNeutralButton.GetComponent<Collider>().enabled);
+		StandIn.TNetReceive(Rfc, "OpponentGameOverResponse", "Neutral");
+		Assert.Equal("Neutral", Gc.tnetRFCscript.opponentGameOverResponse);
+		StandIn.Seconds(6);
+		Assert.True(Gc.losingVillagersGroup.activeSelf);
+		Assert.Equal("+25 Villagers", Gc.losingVillagersText.text);
+		var saved = StandIn.CombuData("Guest_1");
+		Assert.Equal(new object[] { 75, 0, 1, 0 }, new[] { saved["Coins"], saved["GamesWon"], saved["GamesPlayed"], saved["WinStreak"] });
+		Assert.Equal(new object[] { 2, 15, 10 }, new[] { saved["Level"], saved["Villagers"], saved["Jems"] }); // 10 villagers a level up
+		Assert.True(Gc.levelUpMenu.activeSelf);
+		Assert.Equal("2", Gc.levelUpValue.text);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void QuittingMidMatchTellsTheOtherDeviceAndBackInTheMenuWeReconnect()
+	{
+		mainMenu m = Guest(Data("Coins", 100));
+		HostMatch(m);
+		Gc.ReloadGame();
+		Assert.Single(Sent("OpponentHasQuit"));
+		StandIn.Seconds(2);
+		Assert.True(TNManager.IsInChannel(0));
+		Assert.False(Gc.gameActive);
+	}
 }
