@@ -44,6 +44,7 @@ public static class Scene
 		["launcherControlLeftScript"] = "launcherTouchLeft", ["launcherControlRightScript"] = "launcherTouchRight",
 		["launcherScript"] = "launcherTouchLeft", // the keyboard plays blue, the left launcher
 		["selectVillagersMenu"] = "selectVillagers", ["selectLauncherMenu"] = "selectLauncher", ["friendMenu"] = "friendsPage",
+		["lobbyOnlinePrefab"] = "lobbyOnline", ["lobbyLocalPrefab"] = "lobbyLocal", // the prefabs' names: the code finds their copies by them
 	};
 
 	// What the code fetches from an object besides what its field is typed as (x.GetComponent<T>()): the object had it.
@@ -59,8 +60,8 @@ public static class Scene
 
 	// Prefab fields (assets, not scene objects) and the scripts the code expects on the copies.
 	static readonly Dictionary<string, Type[]> prefabFields = new Dictionary<string, Type[]> {
-		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnlinePrefab"] = new[] { typeof(TNUdpLobbyClient) },
-		["lobbyLocalPrefab"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
+		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnline"] = new[] { typeof(TNUdpLobbyClient) },
+		["lobbyLocal"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
 		["unlockCardLauncher"] = new[] { typeof(unlockCardLaunchers) }, ["unlockCardVillager"] = new[] { typeof(unlockCardVillagers) },
 		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost) },
 		["challengeFriendPrefab"] = new Type[0], ["leaderboardCashPrefab"] = new Type[0], ["tnetPrefab"] = new Type[0],

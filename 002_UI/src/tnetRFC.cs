@@ -937,7 +937,7 @@ public class tnetRFC : TNBehaviour
     {
         // Cancelling always hands back the host role.
         gameControl.host = false;
-        tno.Send("CancelingMatchRequest", Target.Others, TNManager.playerID);
+        tno.Send("CancelingMatchRequest", Target.All, TNManager.playerID);
     }
     [RFC]
     public void CancelingMatchRequest(int idFinder)

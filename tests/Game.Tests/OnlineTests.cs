@@ -14,6 +14,24 @@ public class OnlineTests : GameTest
 	static string[] Sent(string name) => StandIn.TNetSent.Where(s => s.name == name).Select(s => string.Join(",", s.args)).ToArray();
 
 	[Fact]
+	public void LoginJoinsTheLobbyAndALostConnectionOutsideAMatchReconnects()
+	{
+		mainMenu m = Guest(Data("Coins", 100));
+		Assert.True(TNManager.IsInChannel(0) && m.onlineButtonCollider.enabled);
+		TNUdpLobbyClient lobby = GameObject.Find("lobbyOnline(Clone)").GetComponent<TNUdpLobbyClient>();
+		Assert.Same(lobby, Gc.tnetMultiplayerScript.lobby);
+
+		TNManager.Disconnect(); // the connection drops
+		StandIn.Frames(3);
+		Assert.True(TNManager.IsInChannel(0));
+		Assert.Same(lobby, Gc.tnetMultiplayerScript.lobby);
+		Gc.gameActive = true; // in a match it stays down
+		TNManager.Disconnect();
+		StandIn.Frames(3);
+		Assert.False(TNManager.isConnected);
+	}
+
+	[Fact]
 	public void NoOpponentInTimeStartsTheSimulatedMatchAndPostsItsResult()
 	{
 		mainMenu m = Guest(Data("Coins", 100));
@@ -88,6 +106,29 @@ public class OnlineTests : GameTest
 		Assert.Single(Sent("PlaceOpponentPieces"));
 		Assert.Single(Sent("PlaceGuestTiles"));
 		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void AMatchNeedsTheWagerInCoinsJoinsOnlyTheSameWagerAndCancelling()
+	{
+		mainMenu m = Guest(Data("Coins", 50));
+		m.ShowOnlineGameMenu();
+		m.SelectOnlineMatch(GameObject.Find("100"));
+		StandIn.Frames(2);
+		Assert.True(m.insufficientCoinsObject.activeSelf);
+		Assert.Empty(StandIn.TNetSent);
+
+		StandIn.TNetReceive(Rfc, "IncomingMatchRequest", 2, 100, 7);
+		StandIn.TNetReceive(Rfc, "IncomingMatchRequest", 2, 25, 8);
+		StandIn.TNetReceive(Rfc, "CancelingMatchRequest", 8); // that one is gone
+		m.SelectOnlineMatch(GameObject.Find("25"));
+		StandIn.Frames(2);
+		Assert.Equal(new[] { "IncomingMatchRequest" }, StandIn.TNetSent.Select(s => s.name));
+		m.CancelOnlineMatch();
+		Assert.Single(Sent("CancelingMatchRequest"));
+		Assert.True(m.selectOnlineGameMenu.activeSelf && !m.findingOpponentMenu.activeSelf);
+		StandIn.Seconds(6);
+		Assert.False(Gc.onlineSimulated);
 	}
 
 	/// <summary>We ask for a match, the other device asks to join it, and we host it.</summary>
