@@ -51,6 +51,7 @@ public class tnetRFC : TNBehaviour
         // challenge is sent.
         challengePlayerID = friendID;
         opponentPlayerID = friendID;
+        CryptoPlayerPrefs.SetInt("Wager", wagerAmount); // the stake the match charges and pays
         tno.Send("IncomingFriendChallenge", friendID, wagerAmount, TNManager.playerID);
     }
     [RFC]
@@ -62,6 +63,7 @@ public class tnetRFC : TNBehaviour
         // entirely, with no reply to the sender.
         if (!mainMenuObject.activeSelf) return;
         opponentPlayerID = challengerID;
+        CryptoPlayerPrefs.SetInt("Wager", wager);
         for (int i = 0; i < TNManager.players.Count; i++) { 
             if (TNManager.players[i].id == challengerID)
             {

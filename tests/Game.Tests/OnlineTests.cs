@@ -225,4 +225,97 @@ public class OnlineTests : GameTest
 		Assert.True(TNManager.IsInChannel(0));
 		Assert.False(Gc.gameActive);
 	}
+
+	/// <summary>Bea_7, our friend (a platform account's name), in the lobby with 300 coins; the friends page open.</summary>
+	static (mainMenu, friendsMenu, Player) Friend()
+	{
+		StandIn.CombuAddUser("Bea_7", "x", "", Data("Level", 4, "Coins", 300));
+		mainMenu m = Guest(Data("Coins", 200));
+		Player bea = StandIn.TNetJoin(0, "Bea_7");
+		m.ChallengeFriendMenu();
+		friendsMenu f = m.friendMenu.GetComponent<friendsMenu>();
+		f.AddFriend("Bea_7");
+		StandIn.Seconds(2);
+		return (m, f, bea);
+	}
+
+	[Fact]
+	public void AFriendChallengeSentAndAcceptedStartsTheMatchAsHost()
+	{
+		var (m, f, bea) = Friend();
+		f.friendListObject.transform.GetChild(0).SendMessage("OnClick");
+		StandIn.Frames(2);
+		f.IncreaseMatchValue(); // 100
+		f.ChallengeFriendRequest();
+		StandIn.Frames(2);
+		var sent = StandIn.TNetSent.Last();
+		Assert.Equal(("IncomingFriendChallenge", bea.id, "100," + TNManager.playerID), (sent.name, sent.playerID, string.Join(",", sent.args)));
+		Assert.Equal("You challenged:\nBea_7\nWaiting for a response.\nTime out in 30 seconds.", m.challengeSentText.text);
+
+		StandIn.TNetReceive(Rfc, "IncomingChallengeAccepted");
+		StandIn.Frames(2);
+		Assert.True(Gc.host);
+		var waiting = StandIn.TNetSent.Last(s => s.name == "HostedMatchIsWaiting");
+		Assert.Equal(bea.id, waiting.playerID);
+		StandIn.TNetJoin((int)waiting.args[0], "Bea_7");
+		StandIn.TNetReceive(Rfc, "GuestLoadedRFC", "Bea_7", 4, "island0", "mascot1");
+		Assert.Equal(("200", "Bea"), (m.vsMatchValueText.text, m.vsBlueOpponentNameText.text)); // a platform name shows without its id
+		OpponentPieces(Rfc);
+		StandIn.Seconds(9);
+		Assert.True(Gc.gameActive);
+		Assert.Equal(100, StandIn.CombuData("Guest_1")["Coins"]);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void AnIncomingChallengeIsAcceptedDeclinedBlockedOrCancelled()
+	{
+		var (m, f, bea) = Friend();
+		m.HideFriendMenu();
+		void Challenge() { StandIn.TNetReceive(Rfc, "IncomingFriendChallenge", 25, bea.id); StandIn.Seconds(2.5f); }
+		Challenge();
+		Assert.Equal("You've been\nchallenged by\nBea_7!\nThe match costs\n25 coins.", m.incomingChallengeText.text);
+		Assert.True(m.acceptChallengeButton.activeSelf);
+		StandIn.TNetReceive(Rfc, "IncomingChallengeCanceled");
+		Assert.False(m.incomingChallengeMenu.activeSelf);
+		Assert.Equal("Sorry.\nThe challenge is no longer available.", m.generalMainMenuMessageText.text);
+
+		Challenge();
+		m.DeclineFriendChallenge();
+		Assert.Equal(bea.id, StandIn.TNetSent.Last(s => s.name == "IncomingChallengeDeclined").playerID);
+		Challenge();
+		m.FriendChallengeBlock();
+		StandIn.Frames(2);
+		Assert.Single(Sent("IncomingBlockedChallenge"));
+		Assert.Equal(new[] { "Bea_7" }, StandIn.CombuContacts("Guest_1", eContactType.Ignore));
+		Assert.Equal("Friend \nBea_7\nwas blocked.", m.generalMainMenuMessageText.text);
+		Challenge(); // blocked: declined at once
+		Assert.Equal(2, Sent("IncomingChallengeDeclined").Length);
+		Assert.False(m.incomingChallengeMenu.activeSelf);
+
+		StandIn.TNetReceive(Rfc, "IncomingChallengeDeclined"); // our challenge to them
+		Assert.Equal("Sorry.\nThey declined\nthe challenge.", m.generalMainMenuMessageText.text);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void AnAcceptedChallengeStartsTheMatchAsGuest()
+	{
+		var (m, f, bea) = Friend();
+		m.HideFriendMenu();
+		StandIn.TNetReceive(Rfc, "IncomingFriendChallenge", 100, bea.id);
+		StandIn.Seconds(2.5f);
+		m.AcceptFriendChallenge();
+		Assert.Equal(bea.id, StandIn.TNetSent.Last(s => s.name == "IncomingChallengeAccepted").playerID);
+		Assert.False(Gc.host);
+		StandIn.TNetJoin(555, "Bea_7");
+		StandIn.TNetReceive(Rfc, "HostedMatchIsWaiting", 555, bea.id.ToString());
+		StandIn.Frames(3);
+		StandIn.TNetReceive(Rfc, "HostLoadedRFC", "Bea_7", 4, TNManager.serverTime, "island0", "mascot1");
+		OpponentPieces(Rfc);
+		StandIn.TNetReceive(Rfc, "SetOnlineStartTime", TNManager.serverTime);
+		StandIn.Seconds(7);
+		Assert.True(Gc.gameActive);
+		Assert.Equal(100, StandIn.CombuData("Guest_1")["Coins"]);
+	}
 }
