@@ -63,7 +63,7 @@ public static class Scene
 		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnline"] = new[] { typeof(TNUdpLobbyClient) },
 		["lobbyLocal"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
 		["unlockCardLauncher"] = new[] { typeof(unlockCardLaunchers) }, ["unlockCardVillager"] = new[] { typeof(unlockCardVillagers) },
-		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost) },
+		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost), typeof(UILabel) },
 		["challengeFriendPrefab"] = new Type[0], ["leaderboardCashPrefab"] = new Type[0], ["tnetPrefab"] = new Type[0],
 	};
 

@@ -1967,6 +1967,24 @@ public class mainMenu : MonoBehaviour {
   }
 
   public void ShowWiFiGameMenu () {
+
+    gc.wifiGame = true;
+
+    //the local lobby lists the games hosted on this network
+    if (lobbyModel) {
+      DestroyImmediate (lobbyModel);
+    }
+    lobbyModel = Instantiate (lobbyLocalPrefab) as GameObject;
+    tnetScript.UpdateLobby (lobbyModel);
+
+    vvLogo.SetActive (false);
+    topButtons.SetActive (false);
+    bottomButtons.SetActive (false);
+
+    localWiFiMenu.SetActive (true);
+    mmBackground.color = new Vector4 (0.588f, 0.86f, 1f, 1);
+
+    StartCoroutine (tnetScript.CheckForOldHostGame ());
   }
 
   public void HideWiFiHostingMenu () {

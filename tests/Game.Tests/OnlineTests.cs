@@ -318,4 +318,54 @@ public class OnlineTests : GameTest
 		Assert.True(Gc.gameActive);
 		Assert.Equal(100, StandIn.CombuData("Guest_1")["Coins"]);
 	}
+
+	[Fact]
+	public void WiFiGameOpensHostsListsJoinsAndLeaves()
+	{
+		mainMenu m = Guest(Data("Coins", 100));
+		m.ShowWiFiGameMenu();
+		Assert.True(Gc.wifiGame && m.localWiFiMenu.activeSelf && !m.topButtons.activeSelf);
+		Assert.Same(GameObject.Find("lobbyLocal(Clone)").GetComponent<TNUdpLobbyClient>(), Gc.tnetMultiplayerScript.lobby);
+		StandIn.Seconds(2);
+		Assert.True(m.hostWiFiGameButton.activeSelf && !m.previousHostGameMessage.activeSelf);
+
+		m.hostGameNameInput.value = "Ann";
+		m.HostWiFiGame();
+		StandIn.Frames(5);
+		Assert.Equal("Creating game...", m.hostWiFiWaitingtext.text);
+		Assert.True(TNServerInstance.isActive && TNManager.IsInChannel(0));
+		Assert.StartsWith("Ann_", TNServerInstance.serverName);
+		m.UpdateServerList();
+		Transform row = m.wifiGameSelectionGrid.transform.GetChild(0);
+		Assert.Equal(TNServerInstance.serverName, row.name);
+		Assert.Equal("Ann", row.GetComponentInChildren<UILabel>().text);
+
+		row.SendMessage("SelectHost");
+		Assert.Equal("Connecting to\nhost game", m.guestWiFiWaitingtext.text);
+		StandIn.Frames(3);
+		Assert.True(TNManager.IsInChannel(0));
+
+		m.HideWiFiHostingMenu();
+		Assert.False(TNServerInstance.isActive);
+		Assert.True(m.localWiFiMenu.activeSelf && !m.hostWiFiWaitingMenu.activeSelf);
+		m.HideWiFiGameMenu();
+		Assert.False(Gc.wifiGame || m.localWiFiMenu.activeSelf);
+		StandIn.Seconds(1);
+		Assert.NotNull(GameObject.Find("lobbyOnline(Clone)"));
+		Assert.True(TNManager.IsInChannel(0) && m.onlineButtonCollider.enabled);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void TheVersusScreenShowsBothNamesLevelsMascotsAndIcons()
+	{
+		mainMenu m = Guest(Data("Coins", 100));
+		HostMatch(m);
+		Assert.Equal(new[] { "YOU", "Guest_2", "Level 1", "Level 4", "50" },
+			new[] { m.vsRedNameText.text, m.vsBlueOpponentNameText.text, m.vsRedLevelText.text, m.vsBlueLevelText.text, m.vsMatchValueText.text });
+		Assert.Equal(("mascot1(Clone)", "redMascotPosition"), (Gc.redMascotObject.name, Gc.redMascotObject.transform.parent.name));
+		Assert.Equal(("mascot2(Clone)", "blueMascotPosition"), (Gc.blueMascotObject.name, Gc.blueMascotObject.transform.parent.name));
+		Assert.Equal("villager1_A", m.leftVersusIconGroup.transform.Find("versusIconLeft/icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("villager2_C", m.rightVersusIconGroup.transform.Find("versusIconRight/opponentIcon").GetComponent<UISprite>().spriteName);
+	}
 }
