@@ -44,7 +44,6 @@ public static class Scene
 		["launcherControlLeftScript"] = "launcherTouchLeft", ["launcherControlRightScript"] = "launcherTouchRight",
 		["launcherScript"] = "launcherTouchLeft", // the keyboard plays blue, the left launcher
 		["selectVillagersMenu"] = "selectVillagers", ["selectLauncherMenu"] = "selectLauncher", ["friendMenu"] = "friendsPage",
-		["lobbyOnlinePrefab"] = "lobbyOnline", ["lobbyLocalPrefab"] = "lobbyLocal", // the prefabs' names: the code finds their copies by them
 	};
 
 	// What the code fetches from an object besides what its field is typed as (x.GetComponent<T>()): the object had it.
@@ -60,8 +59,8 @@ public static class Scene
 
 	// Prefab fields (assets, not scene objects) and the scripts the code expects on the copies.
 	static readonly Dictionary<string, Type[]> prefabFields = new Dictionary<string, Type[]> {
-		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnline"] = new[] { typeof(TNUdpLobbyClient) },
-		["lobbyLocal"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
+		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnlinePrefab"] = new[] { typeof(TNUdpLobbyClient) },
+		["lobbyLocalPrefab"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
 		["unlockCardLauncher"] = new[] { typeof(unlockCardLaunchers) }, ["unlockCardVillager"] = new[] { typeof(unlockCardVillagers) },
 		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost), typeof(UILabel) },
 		["challengeFriendPrefab"] = new Type[0], ["leaderboardCashPrefab"] = new Type[0], ["tnetPrefab"] = new Type[0],
@@ -141,6 +140,7 @@ public static class Scene
 		((GameObject)sceneObjects["gameController"]).GetComponent<gameController>().tnetRFCscript = New("tnetRFC").AddComponent<tnetRFC>();
 		foreach (string side in new[] { "Right:red", "Left:blue" }) // each launcher's collider balls (online shots) are its side's
 			((GameObject)sceneObjects["launcherTouch" + side.Split(':')[0]]).GetComponent<launcherControl>().cannonBallColliders = Enumerable.Range(0, 10).Select(i => ((GameObject)sceneObjects[side.Split(':')[1] + "CannonBallColliderScripts" + i]).GetComponent<cannonball>()).ToArray();
+		foreach (string l in new[] { "lobbyOnline", "lobbyLocal" }) sceneObjects[l + "Prefab"].name = l; // the prefabs' names: the code finds their copies by them
 		foreach (string w in wagers) new GameObject(w).transform.SetParent(((GameObject)sceneObjects["selectOnlineGameMenu"]).transform, false);
 	}
 
