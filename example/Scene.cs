@@ -67,7 +67,7 @@ public static class Scene
 		["tnetRFCprefab"] = new[] { typeof(tnetRFC) }, ["lobbyOnlinePrefab"] = new[] { typeof(TNUdpLobbyClient) },
 		["lobbyLocalPrefab"] = new[] { typeof(TNUdpLobbyClient) }, ["unlockCardIcon"] = new[] { typeof(unlockCardIcons) },
 		["unlockCardLauncher"] = new[] { typeof(unlockCardLaunchers) }, ["unlockCardVillager"] = new[] { typeof(unlockCardVillagers) },
-		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost) },
+		["friendNamePrefab"] = new[] { typeof(friendsSelectionButton) }, ["wifiGameSelectionObject"] = new[] { typeof(selectWiFiHost), typeof(UILabel) },
 		["challengeFriendPrefab"] = new Type[0], ["leaderboardCashPrefab"] = new Type[0], ["tnetPrefab"] = new Type[0],
 	};
 
@@ -97,6 +97,8 @@ public static class Scene
 	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
 	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null),
 		("tiles", "tileNumber", null), ("layoutPiece", "buildingNumber", null) };
+	// The online menu's wager buttons: a click sends the button itself, its name the wager.
+	static readonly string[] wagers = { "25", "100", "500", "2500", "10000" };
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -188,8 +190,6 @@ public static class Scene
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (MonoBehaviour s in all) Set(s, s.name);
-		var gc = (gameController)all.First(s => s is gameController); // a copy of the RFC prefab in every mode: offline play calls it too (villager.cs:1003)
-		gc.tnetRFCscript = Object.Instantiate(gc.tnetRFCprefab).GetComponent<tnetRFC>();
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (var (a, id, g) in numbered)
@@ -214,6 +214,12 @@ public static class Scene
 			b.transform.position = at;
 			StandIn.Box(b.AddComponent<Collider>(), size);
 		}
+		// The lobby's RFC object (match requests, challenges; offline play calls it too, villager.cs:1003) that gc holds until a match loads its own.
+		((GameObject)sceneObjects["gameController"]).GetComponent<gameController>().tnetRFCscript = New("tnetRFC").AddComponent<tnetRFC>();
+		foreach (string side in new[] { "Right:red", "Left:blue" }) // each launcher's collider balls (online shots) are its side's
+			((GameObject)sceneObjects["launcherTouch" + side.Split(':')[0]]).GetComponent<launcherControl>().cannonBallColliders = Enumerable.Range(0, 10).Select(i => ((GameObject)sceneObjects[side.Split(':')[1] + "CannonBallColliderScripts" + i]).GetComponent<cannonball>()).ToArray();
+		foreach (string l in new[] { "lobbyOnline", "lobbyLocal" }) sceneObjects[l + "Prefab"].name = l; // the prefabs' names: the code finds their copies by them
+		foreach (string w in wagers) new GameObject(w).transform.SetParent(((GameObject)sceneObjects["selectOnlineGameMenu"]).transform, false);
 	}
 
 	/// <summary>A script the code finds by no name or field in this build (the TV menu, samples, other scenes' scripts): put into the

@@ -91,10 +91,13 @@ public class combu : MonoBehaviour {
 
 	void Activate () {
 		Hashtable data = CombuManager.localUser.customData;
-		foreach (string key in new string[] { "Coins", "Jems", "Level", "GamesWon", "GamesPlayed" }) {
+		foreach (string key in new string[] { "Coins", "Jems", "Level", "GamesWon", "GamesPlayed", "selectedIsland", "selectedLauncher", "Villagers" }) {
 			if (data [key] == null) {
 				data [key] = key == "Level" ? 1 : 0;
 			}
+		}
+		if (data ["selectedVillagers"] == null) {
+			data ["selectedVillagers"] = "A,0,0,0,0,0,B,0,0,0,0,0,"; // the first villager in each slot, as offline
 		}
 		CryptoPlayerPrefs.SetInt ("Coins", Value ("Coins"));
 		CryptoPlayerPrefs.SetInt ("Jems", Value ("Jems"));
@@ -131,7 +134,7 @@ public class combu : MonoBehaviour {
 		m.playerInfoMenu.SetActive (true);
 	}
 
-	//gameController saves the user after these
+	//gameController counts the game as it starts and saves the user after these
 	public void UpdateWinnerStats (int coinsWon) {
 		CombuManager.localUser.customData ["Coins"] = Value ("Coins") + coinsWon;
 		CombuManager.localUser.customData ["GamesWon"] = Value ("GamesWon") + 1;
@@ -145,7 +148,6 @@ public class combu : MonoBehaviour {
 	}
 
 	void PostResult () {
-		CombuManager.localUser.customData ["GamesPlayed"] = Value ("GamesPlayed") + 1;
 		CombuManager.platform.ReportScore (Value ("Coins"), "1", null);
 		CombuManager.platform.ReportScore (Value ("GamesWon"), "4", null);
 	}

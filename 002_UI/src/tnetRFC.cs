@@ -51,6 +51,7 @@ public class tnetRFC : TNBehaviour
         // challenge is sent.
         challengePlayerID = friendID;
         opponentPlayerID = friendID;
+        CryptoPlayerPrefs.SetInt("Wager", wagerAmount); // the stake the match charges and pays
         tno.Send("IncomingFriendChallenge", friendID, wagerAmount, TNManager.playerID);
     }
     [RFC]
@@ -62,6 +63,7 @@ public class tnetRFC : TNBehaviour
         // entirely, with no reply to the sender.
         if (!mainMenuObject.activeSelf) return;
         opponentPlayerID = challengerID;
+        CryptoPlayerPrefs.SetInt("Wager", wager);
         for (int i = 0; i < TNManager.players.Count; i++) { 
             if (TNManager.players[i].id == challengerID)
             {
@@ -937,7 +939,7 @@ public class tnetRFC : TNBehaviour
     {
         // Cancelling always hands back the host role.
         gameControl.host = false;
-        tno.Send("CancelingMatchRequest", Target.Others, TNManager.playerID);
+        tno.Send("CancelingMatchRequest", Target.All, TNManager.playerID);
     }
     [RFC]
     public void CancelingMatchRequest(int idFinder)
@@ -985,7 +987,7 @@ public class tnetRFC : TNBehaviour
     }
     public void DeleteMatchRequest(int levelFinder, int wagerFinder)
     {
-        tno.Send("DeletingMatchRequest", TNManager.playerID);
+        tno.Send("DeleteingMatchRequest", Target.Others, TNManager.playerID);
     }
     [RFC]
     public void DeleteingMatchRequest(int idFinder)
