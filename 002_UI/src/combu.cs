@@ -99,6 +99,14 @@ public class combu : MonoBehaviour {
 		if (data ["selectedVillagers"] == null) {
 			data ["selectedVillagers"] = "A,0,0,0,0,0,B,0,0,0,0,0,"; // the first villager in each slot, as offline
 		}
+		string villagers = string.Empty, icons = string.Empty;
+		for (char island = 'A'; island <= 'Z'; island++) { // the first villager and icon; villagers for sale, icons behind the 4 cards the menu counts
+			villagers += island + ",1,0,0,0,0,";
+			icons += island + ",1" + String.Concat (System.Linq.Enumerable.Repeat (",-4", 24)) + ",";
+		}
+		data ["villagerStatus"] = data ["villagerStatus"] ?? villagers;
+		data ["launcherStatus"] = data ["launcherStatus"] ?? CombuManager.instance.serverInfo.settings ["vv_launcherLocks"];
+		data ["iconStatus"] = data ["iconStatus"] ?? icons;
 		CryptoPlayerPrefs.SetInt ("Coins", Value ("Coins"));
 		CryptoPlayerPrefs.SetInt ("Jems", Value ("Jems"));
 		mainMenuScript.gc.tnetMultiplayerScript.UpdatePlayerName (CombuManager.localUser.userName);

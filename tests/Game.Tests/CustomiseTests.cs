@@ -116,6 +116,7 @@ public class CustomiseTests : GameTest
 	static void Press(string name, bool down) => GameObject.Find(name).SendMessage("OnPress", down);
 	static void Tap(string name) { Press(name, true); Press(name, false); }
 	static string Message(mainMenu menu) => menu.generalMainMenuMessageText.text;
+	static iconSelectionBridge OpenIcons(mainMenu menu) { menu.ToggleSelectIconMenu(); StandIn.Frames(1); return Find<iconSelectionBridge>("villagerIconSelection(Clone)"); }
 	static string Icons(params (int at, int value)[] set) => string.Join(",", Enumerable.Range(0, 676).Select(i => set.Any(x => x.at == i) ? set.First(x => x.at == i).value.ToString() : "0")) + ",";
 
 	[Fact]
@@ -187,9 +188,7 @@ public class CustomiseTests : GameTest
 		mainMenu menu = Boot(new Hashtable { ["selectedIsland"] = 0, ["Coins"] = 50, ["Jems"] = 0,
 			["iconStatus"] = Icons((1, 1), (2, 1), (3, 1), (4, 1), (5, 1), (6, 1), (8, -2), (12, -1)) });
 		((GameObject)Resources.Load("prefabs/island0/villagerIconSelection")).GetComponent<iconSelectionBridge>().iconPrice = 100; // as the prefab held
-		menu.ToggleSelectIconMenu();
-		StandIn.Frames(1);
-		var bridge = Find<iconSelectionBridge>("villagerIconSelection(Clone)");
+		var bridge = OpenIcons(menu);
 		Assert.Equal("2/4", Find<UILabel>("lockTextVillager2_icon3").text);
 
 		bridge.IconSelected(1, 1);
@@ -208,6 +207,32 @@ public class CustomiseTests : GameTest
 		bridge.IconSelected(0, 3);                       // owned: chosen
 		Assert.Equal("villager1_D", bridge.chosenIcon.spriteName);
 		Assert.Equal(new Vector3(0, 1, 4), CryptoPlayerPrefsX.GetVector3("selectedIcon"));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void ANewGuestHasTheFirstVillagerLauncherAndIconTheOthersForSaleOrBehindCards()
+	{
+		mainMenu menu = Boot();
+		menu.RegisterAsGuest();
+		StandIn.Seconds(5);
+		menu.ToggleSelectVillagersMenu();
+		StandIn.Frames(1);
+		Assert.Null(GameObject.Find("lock1"));     // for sale, not behind cards
+		Tap("villagerChoice2");
+		Assert.Equal("This Villager requires 250 coins to be recruited.", Message(menu));
+		menu.ToggleSelectVillagersMenu();
+		menu.ToggleSelectLauncherMenu();
+		StandIn.Frames(1);
+		Assert.Equal("0/5", Find<UILabel>("lockText2").text); // the server's vv_launcherLocks
+		Assert.True(GameObject.Find("launcherChosenText1").activeSelf);
+		menu.ToggleSelectLauncherMenu();
+		var bridge = OpenIcons(menu);
+		Assert.Equal("0/4", Find<UILabel>("lockTextVillager1_icon2").text);
+		bridge.IconSelected(0, 1);
+		Assert.Equal("You still need to earn\n4 cards to unlock this icon.", Message(menu));
+		bridge.IconSelected(0, 0);
+		Assert.Equal("villager1_A", bridge.chosenIcon.spriteName);
 		Assert.Empty(StandIn.Exceptions);
 	}
 
