@@ -31,6 +31,7 @@ public static class Scene
 		("launcherTouchLeft", typeof(launcherControl)), ("launcherTouchRight", typeof(launcherControl)),
 		("tnet", typeof(tnetHolder)), ("calvinButton", typeof(guestButton)), ("fireButton", typeof(guestButton)),
 		("nessieButton", typeof(guestButton)), ("sonnyButton", typeof(guestButton)),
+		("tnetRFC", typeof(tnetRFC)), // the scene's RFC object: the match's messages go through it offline too (gc.tnetRFCscript)
 	}.Concat(Enumerable.Range(0, 10).SelectMany(i => new[] {
 		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) })).ToArray();
 
@@ -174,6 +175,7 @@ public static class Scene
 	static Object As(Object o, Type type)
 	{
 		if (type == typeof(GameObject) || !(o is GameObject g)) return o;
+		if (type.Assembly == game && g.GetComponent(type) == null) return null; // a script the named object does not carry: set at run time
 		return g.GetComponent(type) ?? g.AddComponent(type);
 	}
 
