@@ -18,9 +18,8 @@ public static class Scene
 	// (mainMenuTVOS); other scenes (phpRegisterPlayer's tester gate, reloadVVScene's reload scene); samples and
 	// leftovers nothing finds (BadGuyTest, aaa_deleteme, demoScriptReference, myLeaderboard, IconSelectionManager,
 	// a stale copy of launcherSelectionManager; layoutController and its pieces; SRF's Unselectable; 001_part's
-	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are here
-	// as the named objects the code finds, without their scripts: those run on scene values the code never shows
-	// (shark ids, sides and waypoints).
+	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are the
+	// named objects the code finds, their scripts put on in Life().
 	static readonly (string name, Type type)[] scripts = new[] {
 		("mainMenu", typeof(mainMenu)), ("gameController", typeof(gameController)), ("tnetMultiplayer", typeof(tnetMultiplayer)),
 		("combu", typeof(combu)), ("CombuManager", typeof(CombuManager)), ("InternetReachabilityVerifier", typeof(InternetReachabilityVerifier)),
@@ -130,6 +129,31 @@ public static class Scene
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (MonoBehaviour s in all) Set(s, s.name);
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+		Life();
+	}
+
+	/// <summary>The sharks' and fog banks' scripts on their named objects, with the plainest values their code reads: id and
+	/// side from the name, each side's sharks in its group on one 8-point ring; a fog bank is its own cloud, hidden like the
+	/// crates until the code shows it.</summary>
+	static void Life()
+	{
+		foreach (string n in named.Where(n => n.Contains("Shark")))
+		{
+			var g = (GameObject)sceneObjects[n];
+			g.transform.SetParent(((GameObject)sceneObjects[Prefix(n) + "s"]).transform, false);
+			shark s = g.AddComponent<shark>();
+			(s.id, s.redVillager, s.anim, s.sharkWake) = (n[^1] - '0', n.StartsWith("red"), g.AddComponent<Animator>(), g.AddComponent<ParticleSystem>());
+			s.waypoints = Enumerable.Range(0, 8).Select(i => Quaternion.Euler(0, 45 * i, 0) * new Vector3(0, 0, 20)).ToArray();
+		}
+		foreach (string n in new[] { "", "2P", "Transp" }.SelectMany(k => new[] { "leftFogBank" + k, "rightFogBank" + k }))
+		{
+			var g = (GameObject)sceneObjects[n];
+			g.AddComponent<SpriteRenderer>();
+			fog f = g.AddComponent<fog>();
+			(f.gc, f.ourParent, f.playerSide, f.isTransparent, f.id) = (((GameObject)sceneObjects["gameController"]).GetComponent<gameController>(), g, n.StartsWith("left") ? -1 : 1, n.EndsWith("Transp"), 1);
+			g.SetActive(false);
+		}
+		foreach (string n in new[] { "powerUpGroupLeft", "powerUpGroupRight" }) ((GameObject)sceneObjects[n]).SetActive(false);
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }

@@ -274,7 +274,7 @@ public partial class gameController : MonoBehaviour {
 		// Online, only the host schedules the next power-up; the guest learns of it through the
 		// announcement.
 		if (!onlineGame || (onlineGame && host)) {
-			StartCoroutine(WaitForNextPowerUp());
+			StartCoroutine(NextPowerUpTimer());
 		}
 
 		powerUpMeterGroupLeft.transform.DOScaleY(0.01f, 0.3f).SetEase(Ease.InBack);
@@ -355,7 +355,7 @@ public partial class gameController : MonoBehaviour {
 		}
 
 		if (!onlineGame || (onlineGame && host)) {
-			StartCoroutine(WaitForNextPowerUp());
+			StartCoroutine(NextPowerUpTimer());
 		}
 
 		powerUpMeterGroupRight.transform.DOScaleY(0.01f, 0.3f).SetEase(Ease.InBack);

@@ -9,7 +9,7 @@ public partial class gameController : MonoBehaviour
 	/// Host picks the spawn time, type and side and sends them; the client passes the received
 	/// values in, so both sides show the same power-up at the same moment.
 	/// </summary>
-	private IEnumerator NextPowerUpTimer(long newPowerUpTime = 0, int newPowerUpType = -1, int newPowerUpSide = -1)
+	public IEnumerator NextPowerUpTimer(long newPowerUpTime = 0, int newPowerUpType = -1, int newPowerUpSide = -1)
 	{
 		long spawnPowerUpTimer;
 		float spawnPowerUpTimeLocal;

@@ -73,7 +73,7 @@ public partial class gameController : MonoBehaviour {
 
 		//START THE FIRST POWER UP TIMER
 		if(host || !onlineGame){
-            StartCoroutine(WaitForNextPowerUp(-1, -1, -1));
+            StartCoroutine(NextPowerUpTimer(-1, -1, -1));
 		}
 
 		// Clear pregame before refreshing the arrows so they redraw in the playable state.

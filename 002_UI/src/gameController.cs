@@ -485,6 +485,7 @@ public partial class gameController : MonoBehaviour {
 
 					// The power-up is granted before the crates are hidden, while oc still holds
 					// this shot's colour.
+					oa = nextPowerUpType;
 					ActivatePowerUp ();
 
 					// Hiding both groups keeps the activeSelf test above false until something

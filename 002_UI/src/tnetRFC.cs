@@ -347,7 +347,7 @@ public class tnetRFC : TNBehaviour
     [RFC]
     public void IncomingNextPowerUpInfo(long serverTime, int rightOrLeft, int powerUpIndex)
     {
-        StartCoroutine(gameControl.WaitForNextPowerUp(serverTime, rightOrLeft, powerUpIndex));
+        StartCoroutine(gameControl.NextPowerUpTimer(serverTime, rightOrLeft, powerUpIndex));
     }
     public void AnnouncePowerup(int powerUpType, int powerUpSide)
     {
