@@ -37,6 +37,7 @@ public static class Scene
 	// Plain scene objects the code finds by name (positions, goals, gears, sharks, the island editor's circles).
 	static readonly string[] named = new[] { "redMascotPosition", "blueMascotPosition", "unlockCardPosition", "redRebuildStatus", "blueRebuildStatus" }
 		.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "redGoal0" + i, "blueGoal0" + i, "redGear" + i, "blueGear" + i, "redShark" + i, "blueShark" + i }))
+		.Concat(new[] { "ocean" }) // the sea the losing villagers swim in
 		.Concat(Enumerable.Range(0, 35).Select(i => "circletest" + i.ToString("00"))).ToArray();
 
 	// Fields that name a scene object by another name.

@@ -291,10 +291,10 @@ public partial class gameController : MonoBehaviour
                 // a delay.
                 if(currentRedTarget == 10 || currentRedTarget == 11)
                 {
-                    // Reads "playerLevel", a different key from "Level" above. Dividing by 20 and
+                    // Reads the player's "Level". Dividing by 20 and
                     // clamping gives 0 to 9, so the wait is 1.5 s when the value is below 20, 0.5
                     // s when it is 20 to 39, and 0 s from 40 upward.
-                    int playerLevel = Mathf.Clamp(CryptoPlayerPrefs.GetInt("playerLevel", 1) / 20, 0, 9);
+                    int playerLevel = Mathf.Clamp(CryptoPlayerPrefs.GetInt("Level", 1) / 20, 0, 9);
                     yield return new WaitForSeconds(Mathf.Clamp(1.5f - playerLevel, 0.0f, 1.5f));
                     // Setting the target to -1 makes FindClosestBlueTarget treat slot 0 as the
                     // reference, and nd = -1 drops any side-item target.
@@ -988,8 +988,8 @@ public partial class gameController : MonoBehaviour
                 break;
         }
 
-        // og equal to 1 forces every shot to miss, whatever the tier.
-        if(og == 1)
+        // of equal to 1 (blue took the fog) forces every shot to miss, whatever the tier.
+        if(of == 1)
         {
             redShotType = "miss";
         }

@@ -200,7 +200,7 @@ public partial class gameController : MonoBehaviour {
         } else if (currentBlueTarget == 10 || currentBlueTarget == 11) {
 		// Integer division: stored levels 0 to 19 give 0, so the wait is 1.5s. Level 20 and up
 		// gives 1 or more, so the wait clamps to 0.5s or less and reaches 0 at 40.
-		int playerLevel = CryptoPlayerPrefs.GetInt ("playerLevel", 1) / 20;
+		int playerLevel = CryptoPlayerPrefs.GetInt ("Level", 1) / 20;
 		yield return new WaitForSeconds (Mathf.Clamp(1.5f - playerLevel,0f,1.5f));
 				currentBlueTarget = -1;
 				ne = -1;
