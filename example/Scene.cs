@@ -98,6 +98,8 @@ public static class Scene
 		("villagers/villager", "myNavAgent.enabled", false), // they start loading at the launcher
 		("building1", "id", 1), ("building2", "id", 2), ("farm1", "id", 3), ("farm2", "id", 4), ("smallTower1", "id", 5),
 		("smallTower2", "id", 6), ("smallTower3", "id", 7), ("tower1", "id", 8), ("tower2", "id", 9),
+		("sheepGroup", "canSpeak", true), // sheep bleat (hay and corn do not)
+		("gameController", "redTargetList", Enumerable.Range(0, 10).ToArray()), ("gameController", "blueTargetList", Enumerable.Range(0, 10).ToArray()), // the bots' target slots: building i
 	};
 	// Children the code finds by name on the copies of a prefab ("path/to/child:Component"), by the prefab name's start.
 	static readonly (string prefab, string[] paths)[] children = {

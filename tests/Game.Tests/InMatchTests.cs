@@ -12,6 +12,7 @@ public class InMatchTests : GameTest
 	{
 		Scene.Start();
 		StandIn.Seconds(5);
+		Random.InitState(9);                              // the draws below do not hang on the menu's
 		GameObject.Find("mainMenu").SendMessage("SelectDemoMode");
 		gc = GameObject.Find("gameController").GetComponent<gameController>();
 		StandIn.Seconds(7);                                  // Ready... Aim... FIRE!
@@ -19,6 +20,20 @@ public class InMatchTests : GameTest
 
 	/// <summary>A red ball lands on blue building a (1-9), away from the villagers (the scene has no layout: all stand at 0).</summary>
 	void HitBlue(int a) => gc.CannonBallHit(1, new Vector3(50, 0, 50), blue[a - 1], Vector3.zero);
+
+	/// <summary>Runs the clock until the condition holds (a minute at most).</summary>
+	static void Until(System.Func<bool> c) { for (int i = 0; i < 600 && !c(); i++) StandIn.Seconds(0.1f); }
+
+	/// <summary>A crate appears and a blue ball lands on it: the crate's power-up type.</summary>
+	int TakeCrate()
+	{
+		Until(() => gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf);
+		int type = Field<int>(gc, "nextPowerUpType");
+		Assert.True((gc.powerUpGroupLeft.activeSelf ? new[] { gc.powerUpFogLeft, gc.powerUpSleepLeft, gc.powerUpSpeedLeft } : new[] { gc.powerUpFogRight, gc.powerUpSleepRight, gc.powerUpSpeedRight })[type].activeSelf);
+		gc.CannonBallHit(-1, new Vector3(50, 0, 50), gc.powerUpGroupLeft.activeSelf ? "crateLeftGroup" : "crateRightGroup", Vector3.zero);
+		Assert.True(new[] { gc.powerUpIconFogLeft, gc.powerUpIconSleepLeft, gc.powerUpIconSpeedUpLeft }[type].activeSelf); // blue's meter shows it
+		return type;
+	}
 
 	villager[] Villagers(string tag) => GameObject.FindGameObjectsWithTag(tag).Select(g => g.GetComponent<villager>()).OrderBy(v => v.id).ToArray();
 
@@ -33,7 +48,7 @@ public class InMatchTests : GameTest
 		StandIn.Seconds(0.1f);
 		Assert.Equal(Color.red, gc.shieldsLeftText.color);   // the text flashes
 
-		while (gc.blueBuildingsActive == 1) StandIn.Seconds(0.02f); // the blue builders repair one
+		Until(() => gc.blueBuildingsActive > 1);             // the blue builders repair one
 		Assert.Equal("11%", gc.shieldsLeftText.text);
 		Assert.False(gc.blueTowerForceField.activeSelf);     // the meter runs 2 s first
 		StandIn.Seconds(2.1f);
@@ -95,5 +110,76 @@ public class InMatchTests : GameTest
 		float d = Vector3.Distance(shark.transform.position, v[0].transform.position);
 		StandIn.Seconds(1);
 		Assert.True(Vector3.Distance(shark.transform.position, v[0].transform.position) < d); // it chases its villager
+	}
+
+	[Fact]
+	public void ACrateAppearsItsHitGrantsItsPowerUpForItsTimeThenTheNextComes()
+	{
+		Assert.Equal(0, TakeCrate());                        // the seeded draw: fog
+		Assert.False(gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf);
+		Assert.Equal(1, Field<int>(gc, "of"));
+		StandIn.Seconds(1.6f);
+		Assert.True(gc.leftFogBank2P.activeSelf);            // the fog hides blue's island from red
+		Assert.Equal(1f, gc.leftFogBank2P.GetComponent<SpriteRenderer>().color.a);
+		Assert.InRange(gc.leftFogBank2P.transform.localScale.x, 8.8f, 9.3f);
+		Assert.Equal("14", gc.powerUpTimertextLeft.text);
+		StandIn.Seconds(14.5f);
+		Assert.Equal(0, Field<int>(gc, "of"));
+		Assert.False(gc.leftFogBank2P.activeSelf);           // faded out and off
+		Assert.False(gc.powerUpMeterGroupLeft.activeSelf);
+		float t = Time.time;
+		Assert.Equal(1, TakeCrate());                        // the next crate, 5-15 s on: sleep
+		Assert.InRange(Time.time - t, 4.5f, 15.5f);
+		Assert.Equal(8, Villagers("redVillager")[0].status); // red's villagers sleep
+	}
+
+	[Fact]
+	public void TheRedBotAimsFiresAndMovesToTheNearestStandingBuilding()
+	{
+		StandIn.Seconds(1);
+		int target = Field<int>(gc, "currentRedTarget");
+		Assert.Contains(target, new[] { 0, 1, 2, 3, 4, 8, 9 }); // one of the nearest, no crate slot
+		Assert.True(gc.launcherControlRightScript.currentCannonBall > 0); // it fired
+		Assert.InRange(gc.redLauncherRotation.transform.eulerAngles.y, 170f, 190f); // turned to the target's yaw (the scene's 180), give or take its spread
+		HitBlue(target);
+		StandIn.Seconds(5);
+		int next = Field<int>(gc, "currentRedTarget");
+		Assert.NotEqual(target, next);
+		Assert.Equal(1, gc.blueBuildingHealth[next]);
+	}
+
+	[Fact]
+	public void BluesFogMakesEveryRedBotShotAMiss()
+	{
+		Assert.Equal(0, TakeCrate());                        // fog for blue
+		var aims = new System.Collections.Generic.HashSet<float>();
+		for (int i = 0; i < 140; i++) { StandIn.Seconds(0.1f); aims.Add(Field<float>(gc, "mw")); }
+		Assert.True(aims.Count > 3);
+		Assert.All(aims, mw => Assert.InRange(Mathf.Abs(mw - 180), 7.5f, 9f)); // 7.5-9 degrees off the target's 180
+	}
+
+	[Fact]
+	public void TheIslandLives()
+	{
+		GameObject shark = GameObject.Find("blueShark2");
+		Vector3 was = shark.transform.localPosition;
+		StandIn.Seconds(7.5f);                               // a quarter of the 30 s patrol ring
+		Assert.Equal(28.3f, Vector3.Distance(was, shark.transform.localPosition), 0); // a 20 radius ring
+		gc.CannonBallHit(1, new Vector3(-30, 0, 0), "blueShark2", Vector3.zero);
+		Assert.Equal("sharkJump", shark.GetComponent<Animator>().state);
+		Assert.Null(GameObject.Find("blueShark1").GetComponent<Animator>().state);
+
+		sideItem sheep = gc.redSideItems.Select(g => g.GetComponent<sideItem>()).First(i => i.canSpeak);
+		sheep.OnTriggerEnter(null);
+		StandIn.Seconds(0.1f);
+		Assert.True(sheep.sheepBaaObject.activeSelf);        // it bleats at once
+		Assert.NotEqual(Vector3.one, sheep.transform.localScale); // and wobbles
+		StandIn.Seconds(1.1f);
+		Assert.Equal(Vector3.one, sheep.transform.localScale);
+		Assert.False(sheep.sheepBaaObject.activeSelf);
+
+		gc.BroadcastMessage("BigWaterSplash", new Vector3(1, 2, 3));
+		Assert.True(gc.bigWaterSplash.activeSelf);
+		Assert.Equal(new Vector3(1, 2, 3), gc.bigWaterSplash.transform.position);
 	}
 }
