@@ -30,7 +30,6 @@ public static class Scene
 		("launcherTouchLeft", typeof(launcherControl)), ("launcherTouchRight", typeof(launcherControl)),
 		("tnet", typeof(tnetHolder)), ("calvinButton", typeof(guestButton)), ("fireButton", typeof(guestButton)),
 		("nessieButton", typeof(guestButton)), ("sonnyButton", typeof(guestButton)),
-		("tnetRFC", typeof(tnetRFC)), // the scene's RFC object: the match's messages go through it offline too (gc.tnetRFCscript)
 	}.Concat(Enumerable.Range(0, 10).SelectMany(i => new[] {
 		("redCannonBallColliderScripts" + i, typeof(cannonball)), ("blueCannonBallColliderScripts" + i, typeof(cannonball)) })).ToArray();
 
@@ -81,7 +80,8 @@ public static class Scene
 	};
 
 	// Objects the scene holds hidden: the code only ever shows them (the offline button, the menus it toggles open).
-	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu" };
+	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
+		"powerUpGroupLeft", "powerUpGroupRight", "quitYesButton", "quitNoButton" }; // crates pop in, the quit button shows yes/no
 	// Labels whose text the code int.Parse's: the scene held "0".
 	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
 	// Placeholder names that are tags the code looks objects up by.
@@ -131,13 +131,15 @@ public static class Scene
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
 		foreach (MonoBehaviour s in all) Set(s, s.name);
+		var gc = (gameController)all.First(s => s is gameController); // a copy of the RFC prefab in every mode: offline play calls it too (villager.cs:1003)
+		gc.tnetRFCscript = Object.Instantiate(gc.tnetRFCprefab).GetComponent<tnetRFC>();
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 		Life();
 	}
 
 	/// <summary>The sharks' and fog banks' scripts on their named objects, with the plainest values their code reads: id and
-	/// side from the name, each side's sharks in its group on one 8-point ring; a fog bank is its own cloud, hidden like the
-	/// crates until the code shows it.</summary>
+	/// side from the name, each side's sharks in its group on one 8-point ring; a fog bank is its own cloud, hidden until the
+	/// code shows it.</summary>
 	static void Life()
 	{
 		foreach (string n in named.Where(n => n.Contains("Shark")))
@@ -156,7 +158,6 @@ public static class Scene
 			(f.gc, f.ourParent, f.playerSide, f.isTransparent, f.id) = (((GameObject)sceneObjects["gameController"]).GetComponent<gameController>(), g, n.StartsWith("left") ? -1 : 1, n.EndsWith("Transp"), 1);
 			g.SetActive(false);
 		}
-		foreach (string n in new[] { "powerUpGroupLeft", "powerUpGroupRight" }) ((GameObject)sceneObjects[n]).SetActive(false);
 	}
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
@@ -202,7 +203,6 @@ public static class Scene
 	static Object As(Object o, Type type)
 	{
 		if (type == typeof(GameObject) || !(o is GameObject g)) return o;
-		if (type.Assembly == game && g.GetComponent(type) == null) return null; // a script the named object does not carry: set at run time
 		return g.GetComponent(type) ?? g.AddComponent(type);
 	}
 
