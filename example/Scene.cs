@@ -130,12 +130,15 @@ public static class Scene
 		foreach (MonoBehaviour s in all.Where(s => s.GetType().Assembly == game))
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
+		Life();
 		foreach (MonoBehaviour s in all) Set(s, s.name);
 		var gc = (gameController)all.First(s => s is gameController); // a copy of the RFC prefab in every mode: offline play calls it too (villager.cs:1003)
 		gc.tnetRFCscript = Object.Instantiate(gc.tnetRFCprefab).GetComponent<tnetRFC>();
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
-		Life();
 	}
+
+	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
+	static string Prefix(string n) => n.TrimEnd("0123456789".ToCharArray());
 
 	/// <summary>The sharks' and fog banks' scripts on their named objects, with the plainest values their code reads: id and
 	/// side from the name, each side's sharks in its group on one 8-point ring; a fog bank is its own cloud, hidden until the
@@ -159,9 +162,6 @@ public static class Scene
 			g.SetActive(false);
 		}
 	}
-
-	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
-	static string Prefix(string n) => n.TrimEnd("0123456789".ToCharArray());
 
 	/// <summary>Every public or [SerializeField] object field and array of the script, as the scene (or prefab) held it.</summary>
 	static void Fill(MonoBehaviour script, Dictionary<string, Object> own, Transform parent, bool inScene)
