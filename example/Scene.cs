@@ -145,6 +145,8 @@ public static class Scene
 	/// code shows it.</summary>
 	static void Life()
 	{
+		foreach (var (group, side) in new[] { ("blueGroup", "playerGroupLeft"), ("redGroup", "playerGroupRight") }) // the buildings' groups sit in their side's
+			((GameObject)sceneObjects[group]).transform.SetParent(((GameObject)sceneObjects[side]).transform, false); // (and sink with it)
 		foreach (string n in named.Where(n => n.Contains("Shark")))
 		{
 			var g = (GameObject)sceneObjects[n];
@@ -161,6 +163,14 @@ public static class Scene
 			(f.gc, f.ourParent, f.playerSide, f.isTransparent, f.id) = (((GameObject)sceneObjects["gameController"]).GetComponent<gameController>(), g, n.StartsWith("left") ? -1 : 1, n.EndsWith("Transp"), 1);
 			g.SetActive(false);
 		}
+	}
+
+	/// <summary>A villager's model: its villagerAnim hands the ducking clip's end (an animation event, a plain second in) to the villager.</summary>
+	static void Ducks(GameObject p)
+	{
+		var v = p.GetComponent<villager>();
+		v.anim.gameObject.AddComponent<villagerAnim>().controllerScript = v;
+		StandIn.ClipEvent(v.anim, "ducking", 1, "FinishedDucking");
 	}
 
 	/// <summary>Every public or [SerializeField] object field and array of the script, as the scene (or prefab) held it.</summary>
@@ -281,6 +291,7 @@ public static class Scene
 				Add(dir + side + "cornGroup", typeof(sideItem));
 				Add(dir + team + "Artillery", typeof(cannonball));
 				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager), typeof(UnityEngine.AI.NavMeshAgent)).tag = team + "Villager";
+				for (int v = 1; v <= 10; v++) Ducks((GameObject)Resources.Load(dir + "villagers/villager" + v));
 				for (int m = 1; m <= 6; m++) Add(dir + "villagers/mascot" + m, typeof(villagerMenuVersion));
 			}
 			Add(island + "/villagerSelection");

@@ -16,8 +16,8 @@ public partial class gameController : MonoBehaviour {
 	public string na;
 	private int nb;
 	private int nc;
-	private int nd;
-	private int ne;
+	private int nd = -1;
+	private int ne = -1;
 	private bool nh;
 	private bool ni;
 	private bool nj;

@@ -12,6 +12,8 @@ namespace UnityEngine
 
 		public static void Frames(int count = 1) { for (int i = 0; i < count; i++) Engine.Frame(); }
 		public static void Seconds(float seconds) => Frames((int)Math.Round(seconds / Engine.Step));
+		/// <summary>An animation event of a state's clip: the function it calls, that many seconds into the state.</summary>
+		public static void ClipEvent(Animator animator, string state, float at, string function) => animator.events[state] = (at, function);
 
 		/// <summary>Builds scene objects: Awake and OnEnable run once the build has set their fields, as when Unity loads a scene.</summary>
 		public static void Load(Action build) => Engine.Load(build);

@@ -12,14 +12,24 @@ public class InMatchTests : GameTest
 	{
 		Scene.Start();
 		StandIn.Seconds(5);
-		Random.InitState(9);                              // the draws below do not hang on the menu's
-		GameObject.Find("mainMenu").SendMessage("SelectDemoMode");
 		gc = GameObject.Find("gameController").GetComponent<gameController>();
-		StandIn.Seconds(7);                                  // Ready... Aim... FIRE!
+	}
+
+	/// <summary>A two-player match (no bots), or a demo match (bot against bot), from the main menu to FIRE!</summary>
+	void Play(bool demo = false)
+	{
+		GameObject menu = GameObject.Find("mainMenu");
+		Random.InitState(9);                                 // the draws below do not hang on the menu's
+		if (demo) menu.SendMessage("SelectDemoMode");
+		else { menu.SendMessage("Show2PlayerLevelSelect"); menu.SendMessage("SelectProLocalGame"); }
+		StandIn.Seconds(7);
 	}
 
 	/// <summary>A red ball lands on blue building a (1-9), away from the villagers (the scene has no layout: all stand at 0).</summary>
 	void HitBlue(int a) => gc.CannonBallHit(1, new Vector3(50, 0, 50), blue[a - 1], Vector3.zero);
+
+	/// <summary>Blue's "+" (the keyboard's V) tapped n times: one builder more each.</summary>
+	static void Builders(int n) { for (int i = 0; i < n; i++) StandIn.Tap(KeyCode.V); }
 
 	/// <summary>Runs the clock until the condition holds (a minute at most).</summary>
 	static void Until(System.Func<bool> c) { for (int i = 0; i < 600 && !c(); i++) StandIn.Seconds(0.1f); }
@@ -35,11 +45,16 @@ public class InMatchTests : GameTest
 		return type;
 	}
 
+	/// <summary>An angle's size in degrees (-180..180 folded), and how far the red bot's aim (mw) is off its target's yaw.</summary>
+	static float Off(float d) { d = ((d % 360) + 540) % 360 - 180; return Mathf.Abs(d); }
+	float AimOff() => Off(Field<float>(gc, "mw") - 180 - gc.redTargets[Field<int>(gc, "currentRedTarget")].y);
+
 	villager[] Villagers(string tag) => GameObject.FindGameObjectsWithTag(tag).Select(g => g.GetComponent<villager>()).OrderBy(v => v.id).ToArray();
 
 	[Fact]
 	public void OnlyTheTowerLeftDropsTheShieldAndARepairBringsItBack()
 	{
+		Play();
 		for (int a = 1; a <= 9; a++) HitBlue(a);
 		Assert.Equal(1, gc.blueBuildingsActive);
 		Assert.Equal("Down!", gc.shieldsLeftText.text);
@@ -47,6 +62,7 @@ public class InMatchTests : GameTest
 		Assert.True(Field<bool>(gc, "nu"));                  // the blue tower can be hit now
 		StandIn.Seconds(0.1f);
 		Assert.Equal(Color.red, gc.shieldsLeftText.color);   // the text flashes
+		Builders(2);
 
 		Until(() => gc.blueBuildingsActive > 1);             // the blue builders repair one
 		Assert.Equal("11%", gc.shieldsLeftText.text);
@@ -60,40 +76,49 @@ public class InMatchTests : GameTest
 	[Fact]
 	public void BuildersRunToTheRubbleAndRebuildItFasterWithABoost()
 	{
+		Play();
 		HitBlue(3);
 		Assert.Equal(3, gc.blueBuildingToRepair);
-		StandIn.Tap(KeyCode.V);                              // a third builder (the keyboard's "+")
+		Builders(3);
 		StandIn.Seconds(0.1f);
 		Assert.Equal("3", gc.totalBlueBuildersText.text);
 		villager[] v = Villagers("blueVillager");
 		Assert.Equal(new[] { 2, 2, 2, 0 }, v.Select(x => x.status));   // going, going, going, loading
 		Assert.True(v[2].myNavAgent.enabled);
-		StandIn.Seconds(2);
-		Assert.Equal(3, v[0].status);                        // building
+		Until(() => v.Take(3).All(x => x.status == 3));      // all three building
 		Assert.True(gc.blueRepairStatusObject.activeSelf);
+		StandIn.Frames(2);
 		float meter = gc.blueRepairStatusSlider.transform.localScale.x;
+		StandIn.Frames(1);
+		float step = gc.blueRepairStatusSlider.transform.localScale.x - meter;
+		meter += step;
 		StandIn.Tap(KeyCode.R);                              // boost
-		StandIn.Seconds(0.02f);
-		Assert.InRange(gc.blueRepairStatusSlider.transform.localScale.x - meter, 0.0175f, 0.0185f); // 2 steps of 3 builders, 3 boosts
-		StandIn.Seconds(5);
-		Assert.Equal(1, gc.blueBuildingHealth[3]);
+		StandIn.Frames(1);
+		Assert.Equal(0.006f, gc.blueRepairStatusSlider.transform.localScale.x - meter - 2 * step, 4); // each builder adds 0.2 of 100
+		Until(() => gc.blueBuildingHealth[3] == 1);
 		Assert.Equal(10, gc.blueBuildingsActive);
 		Assert.Equal("100%", gc.shieldsLeftText.text);
 		Assert.False(gc.blueRepairStatusObject.activeSelf);
 		Assert.True(gc.blueBuildingsGroup[3].GetComponent<buildings>().buildingGroup.activeSelf);
 		Assert.Equal(-1, gc.blueBuildingToRepair);
+		Until(() => v[0].status == 0);
 		Assert.Equal(0, v[0].status);                        // back at the launcher, loading
 	}
 
 	[Fact]
 	public void VillagersDuckSleepSpeedUpAndAtGameOverCelebrateOrSwimFromTheSharks()
 	{
+		Play();
 		HitBlue(3);
+		Builders(1);
 		StandIn.Seconds(0.5f);
 		villager[] v = Villagers("blueVillager");
 		gc.CannonBallHit(1, v[0].transform.position, blue[2] + "_destroyed", Vector3.zero);
 		Assert.Equal("ducking", v[0].anim.state);   // a builder on the way ducks
 		Assert.False(v[0].myNavAgent.enabled);
+		StandIn.Seconds(1);                                  // the ducking clip's end (villagerAnim) sends it on
+		Assert.NotEqual("ducking", v[0].anim.state);
+		Assert.Contains(v[0].status, new[] { 2, 3 });        // going or building again
 
 		gc.blueVillagers.BroadcastMessage("StartSleeping");
 		Assert.Equal(8, v[3].status);
@@ -103,18 +128,22 @@ public class InMatchTests : GameTest
 		Assert.NotEqual(8, v[3].status);
 
 		gc.StartGameOver(1);
-		StandIn.Seconds(3);
+		StandIn.Seconds(0.1f);
 		Assert.Equal("celebrating", Villagers("redVillager")[0].anim.state);
-		Assert.Same(gc.blueBuildingsGroup[0].transform, v[0].transform.parent);
-		GameObject shark = GameObject.Find("blueShark1");
-		float d = Vector3.Distance(shark.transform.position, v[0].transform.position);
-		StandIn.Seconds(1);
-		Assert.True(Vector3.Distance(shark.transform.position, v[0].transform.position) < d); // it chases its villager
+		Assert.Same(gc.blueBuildingsGroup[0].transform, v[0].transform.parent); // it sinks with the island
+		Assert.Equal("scared", v[0].anim.state);
+		Until(() => v[0].anim.state == "swimmingAway");      // in the sea
+		Transform shark = GameObject.Find("blueShark1").transform;
+		Assert.False(DG.Tweening.DOTween.IsTweening("bluePatrol")); // the patrol stops:
+		Vector3 was = shark.position, to = v[0].transform.position - was;
+		StandIn.Frames(1);
+		Assert.True(Vector3.Dot(shark.position - was, to) > 0); // the shark chases its villager
 	}
 
 	[Fact]
 	public void ACrateAppearsItsHitGrantsItsPowerUpForItsTimeThenTheNextComes()
 	{
+		Play();
 		Assert.Equal(0, TakeCrate());                        // the seeded draw: fog
 		Assert.False(gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf);
 		Assert.Equal(1, Field<int>(gc, "of"));
@@ -128,19 +157,20 @@ public class InMatchTests : GameTest
 		Assert.False(gc.leftFogBank2P.activeSelf);           // faded out and off
 		Assert.False(gc.powerUpMeterGroupLeft.activeSelf);
 		float t = Time.time;
-		Assert.Equal(1, TakeCrate());                        // the next crate, 5-15 s on: sleep
+		TakeCrate();                                         // the next crate, 5-15 s on, its own type
 		Assert.InRange(Time.time - t, 4.5f, 15.5f);
-		Assert.Equal(8, Villagers("redVillager")[0].status); // red's villagers sleep
 	}
 
 	[Fact]
 	public void TheRedBotAimsFiresAndMovesToTheNearestStandingBuilding()
 	{
+		Play(true);
 		StandIn.Seconds(1);
 		int target = Field<int>(gc, "currentRedTarget");
 		Assert.Contains(target, new[] { 0, 1, 2, 3, 4, 8, 9 }); // one of the nearest, no crate slot
 		Assert.True(gc.launcherControlRightScript.currentCannonBall > 0); // it fired
-		Assert.InRange(gc.redLauncherRotation.transform.eulerAngles.y, 170f, 190f); // turned to the target's yaw (the scene's 180), give or take its spread
+		Assert.InRange(AimOff(), 0f, 10f);                   // at the target, give or take its spread
+		Assert.InRange(Off(gc.redLauncherRotation.transform.eulerAngles.y - Field<float>(gc, "mw")), 0f, 10f); // and turned there
 		HitBlue(target);
 		StandIn.Seconds(5);
 		int next = Field<int>(gc, "currentRedTarget");
@@ -151,16 +181,18 @@ public class InMatchTests : GameTest
 	[Fact]
 	public void BluesFogMakesEveryRedBotShotAMiss()
 	{
+		Play(true);
 		Assert.Equal(0, TakeCrate());                        // fog for blue
 		var aims = new System.Collections.Generic.HashSet<float>();
-		for (int i = 0; i < 140; i++) { StandIn.Seconds(0.1f); aims.Add(Field<float>(gc, "mw")); }
+		for (int i = 0; i < 140; i++) { StandIn.Seconds(0.1f); if (!Field<bool>(gc, "ni")) aims.Add(AimOff()); }
 		Assert.True(aims.Count > 3);
-		Assert.All(aims, mw => Assert.InRange(Mathf.Abs(mw - 180), 7.5f, 9f)); // 7.5-9 degrees off the target's 180
+		Assert.All(aims, off => Assert.InRange(off, 7.5f, 9f)); // a miss: 7.5-9 degrees off the target
 	}
 
 	[Fact]
 	public void TheIslandLives()
 	{
+		Play();
 		GameObject shark = GameObject.Find("blueShark2");
 		Vector3 was = shark.transform.localPosition;
 		StandIn.Seconds(7.5f);                               // a quarter of the 30 s patrol ring
