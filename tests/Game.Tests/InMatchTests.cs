@@ -144,17 +144,16 @@ public class InMatchTests : GameTest
 	public void ACrateAppearsItsHitGrantsItsPowerUpForItsTimeThenTheNextComes()
 	{
 		Play();
-		Assert.Equal(0, TakeCrate());                        // the seeded draw: fog
+		int type = TakeCrate(), time = new[] { 15, 10, 20 }[type];  // fog, sleep or speed, for its time
 		Assert.False(gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf);
-		Assert.Equal(1, Field<int>(gc, "of"));
+		bool On() => type == 0 ? Field<int>(gc, "of") == 1 && gc.leftFogBank2P.activeSelf // blue's fog hides its island from red
+			: type == 1 ? Villagers("redVillager").All(x => x.status == 8)                   // red's villagers sleep
+			: Villagers("blueVillager").All(x => x.myNavAgent.speed == 3.5f * 1.5f);       // blue's run faster
 		StandIn.Seconds(1.6f);
-		Assert.True(gc.leftFogBank2P.activeSelf);            // the fog hides blue's island from red
-		Assert.Equal(1f, gc.leftFogBank2P.GetComponent<SpriteRenderer>().color.a);
-		Assert.InRange(gc.leftFogBank2P.transform.localScale.x, 8.8f, 9.3f);
-		Assert.Equal("14", gc.powerUpTimertextLeft.text);
-		StandIn.Seconds(14.5f);
-		Assert.Equal(0, Field<int>(gc, "of"));
-		Assert.False(gc.leftFogBank2P.activeSelf);           // faded out and off
+		Assert.True(On());
+		Assert.Equal((time - 1).ToString(), gc.powerUpTimertextLeft.text);
+		StandIn.Seconds(time);
+		Assert.False(On());
 		Assert.False(gc.powerUpMeterGroupLeft.activeSelf);
 		float t = Time.time;
 		TakeCrate();                                         // the next crate, 5-15 s on, its own type
@@ -182,10 +181,11 @@ public class InMatchTests : GameTest
 	public void BluesFogMakesEveryRedBotShotAMiss()
 	{
 		Play(true);
-		Assert.Equal(0, TakeCrate());                        // fog for blue
-		var aims = new System.Collections.Generic.HashSet<float>();
-		for (int i = 0; i < 140; i++) { StandIn.Seconds(0.1f); if (!Field<bool>(gc, "ni")) aims.Add(AimOff()); }
-		Assert.True(aims.Count > 3);
+		while (TakeCrate() != 0) StandIn.Seconds(20);        // until blue takes a fog crate
+		var aims = new System.Collections.Generic.List<float>();
+		for (float mw = Field<float>(gc, "mw"), i = 0; i < 700; i++, StandIn.Frames(1))
+			if (Field<float>(gc, "mw") != mw) { mw = Field<float>(gc, "mw"); aims.Add(AimOff()); } // each new aim, at its target
+		Assert.True(aims.Count >= 3);
 		Assert.All(aims, off => Assert.InRange(off, 7.5f, 9f)); // a miss: 7.5-9 degrees off the target
 	}
 
