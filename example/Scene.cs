@@ -18,8 +18,8 @@ public static class Scene
 	// (mainMenuTVOS); other scenes (phpRegisterPlayer's tester gate, reloadVVScene's reload scene); samples and
 	// leftovers nothing finds (BadGuyTest, aaa_deleteme, demoScriptReference, myLeaderboard, IconSelectionManager,
 	// a stale copy of launcherSelectionManager; layoutController and its pieces; SRF's Unselectable; 001_part's
-	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are the
-	// named objects the code finds, their scripts put on in Life().
+	// effects); cosmetic scripts no field or name reaches (clouds, turn). The sharks, fog banks and the ocean (Water)
+	// are the named objects the code finds, their scripts put on in Life().
 	static readonly (string name, Type type)[] scripts = new[] {
 		("mainMenu", typeof(mainMenu)), ("gameController", typeof(gameController)), ("tnetMultiplayer", typeof(tnetMultiplayer)),
 		("combu", typeof(combu)), ("CombuManager", typeof(CombuManager)), ("InternetReachabilityVerifier", typeof(InternetReachabilityVerifier)),
@@ -163,6 +163,8 @@ public static class Scene
 			(f.gc, f.ourParent, f.playerSide, f.isTransparent, f.id) = (((GameObject)sceneObjects["gameController"]).GetComponent<gameController>(), g, n.StartsWith("left") ? -1 : 1, n.EndsWith("Transp"), 1);
 			g.SetActive(false);
 		}
+		var sea = (GameObject)sceneObjects["ocean"];
+		sea.AddComponent<Water>().waterTexture = sea.AddComponent<Renderer>();
 	}
 
 	/// <summary>A villager's model: its villagerAnim hands the ducking clip's end (an animation event, a plain second in) to the villager.</summary>

@@ -161,6 +161,19 @@ public class InMatchTests : GameTest
 	}
 
 	[Fact]
+	public void OnlineTheGuestShowsTheCrateTheHostAnnouncedAtItsServerTime()
+	{
+		Play();
+		(gc.onlineGame, gc.host) = (true, false);
+		gc.tnetRFCscript.IncomingNextPowerUpInfo(TNet.TNManager.serverTime + 3000, 2, 1); // the host's RFC: speed, right
+		StandIn.Seconds(2.9f);
+		Assert.False(gc.powerUpGroupRight.activeSelf);
+		StandIn.Seconds(0.2f);
+		Assert.True(gc.powerUpGroupRight.activeSelf && gc.powerUpSpeedAltRight.activeSelf); // the guest's colouring
+		Assert.False(gc.powerUpGroupLeft.activeSelf);
+	}
+
+	[Fact]
 	public void TheRedBotAimsFiresAndMovesToTheNearestStandingBuilding()
 	{
 		Play(true);
@@ -210,8 +223,20 @@ public class InMatchTests : GameTest
 		Assert.Equal(Vector3.one, sheep.transform.localScale);
 		Assert.False(sheep.sheepBaaObject.activeSelf);
 
-		gc.BroadcastMessage("BigWaterSplash", new Vector3(1, 2, 3));
+		Assert.Equal(0.001f * Time.frameCount, GameObject.Find("ocean").GetComponent<Water>().offset % 10, 1); // the water scrolls
+
+		var diver = new GameObject("diver");                 // a character's splash (its clip's event)
+		new GameObject("COG").transform.SetParent(diver.transform);
+		diver.transform.Find("COG").position = new Vector3(1, 2, 3);
+		diver.AddComponent<splashingCharacter>();
+		var spin = new GameObject("spin").AddComponent<turn>();
+		var bricks = new GameObject("bricks").AddComponent<groundBricks>();
+		(bricks.brickMaterial, bricks.shading) = (bricks.gameObject.AddComponent<Renderer>(), 100);
+		StandIn.Frames(1);
+		diver.SendMessage("Splash");
 		Assert.True(gc.bigWaterSplash.activeSelf);
 		Assert.Equal(new Vector3(1, 2, 3), gc.bigWaterSplash.transform.position);
+		Assert.Equal(60 * Time.time % 360, spin.transform.localEulerAngles.y, 1); // 60 degrees a second
+		Assert.Equal(130 / 255f, bricks.brickMaterial.material.GetColor("_EmisColor").r, 3); // shading 100, brightened by 1.3
 	}
 }
