@@ -188,6 +188,9 @@ public class InMatchTests : GameTest
 		int next = Field<int>(gc, "currentRedTarget");
 		Assert.NotEqual(target, next);
 		Assert.Equal(1, gc.blueBuildingHealth[next]);
+		Until(() => gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf);
+		Until(() => Field<int>(gc, "currentRedTarget") >= 10 || !gc.powerUpGroupLeft.activeSelf && !gc.powerUpGroupRight.activeSelf);
+		Assert.Equal(gc.powerUpGroupRight.activeSelf ? 10 : 11, Field<int>(gc, "currentRedTarget")); // it goes for the crate
 	}
 
 	[Fact]
