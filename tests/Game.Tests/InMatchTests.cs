@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>In the match (a demo match, bot against bot, from the main menu): shields, rebuilding, villagers, crates, bots.</summary>
+/// <summary>In the match, from the main menu of the example's scene: shields, rebuilding, villagers, crates, the bots, the island's life (issue C2).</summary>
 public class InMatchTests : GameTest
 {
 	static readonly string[] blue = { "B_building1", "B_building2", "B_farm1", "B_farm2", "B_smallTower1", "B_smallTower2", "B_smallTower3", "B_tower1", "B_tower2" };
@@ -25,7 +25,7 @@ public class InMatchTests : GameTest
 		StandIn.Seconds(7);
 	}
 
-	/// <summary>A red ball lands on blue building a (1-9), away from the villagers (the scene has no layout: all stand at 0).</summary>
+	/// <summary>A red ball lands on blue building a (1-9), out of the villagers' reach (none ducks).</summary>
 	void HitBlue(int a) => gc.CannonBallHit(1, new Vector3(50, 0, 50), blue[a - 1], Vector3.zero);
 
 	/// <summary>Blue's "+" (the keyboard's V) tapped n times: one builder more each.</summary>
