@@ -18,9 +18,8 @@ public static class Scene
 	// (mainMenuTVOS); other scenes (phpRegisterPlayer's tester gate, reloadVVScene's reload scene); samples and
 	// leftovers nothing finds (BadGuyTest, aaa_deleteme, demoScriptReference, myLeaderboard, IconSelectionManager,
 	// a stale copy of launcherSelectionManager; SRF's Unselectable; 001_part's
-	// effects); cosmetic scripts no field or name reaches (clouds, Water, turn). The sharks and fog banks are here
-	// as the named objects the code finds, without their scripts: those run on scene values the code never shows
-	// (shark ids, sides and waypoints).
+	// effects); cosmetic scripts no field or name reaches (clouds, turn). The sharks, fog banks and the ocean (Water)
+	// are the named objects the code finds, their scripts put on in Life().
 	static readonly (string name, Type type)[] scripts = new[] {
 		("mainMenu", typeof(mainMenu)), ("gameController", typeof(gameController)), ("tnetMultiplayer", typeof(tnetMultiplayer)),
 		("combu", typeof(combu)), ("CombuManager", typeof(CombuManager)), ("InternetReachabilityVerifier", typeof(InternetReachabilityVerifier)),
@@ -39,6 +38,7 @@ public static class Scene
 	// Plain scene objects the code finds by name (positions, goals, gears, sharks, the island editor's circles).
 	static readonly string[] named = new[] { "redMascotPosition", "blueMascotPosition", "unlockCardPosition", "redRebuildStatus", "blueRebuildStatus" }
 		.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "redGoal0" + i, "blueGoal0" + i, "redGear" + i, "blueGear" + i, "redShark" + i, "blueShark" + i }))
+		.Concat(new[] { "ocean" }) // the sea the losing villagers swim in
 		.Concat(Enumerable.Range(0, 35).Select(i => "circletest" + i.ToString("00"))).ToArray();
 
 	// Fields that name a scene object by another name.
@@ -119,6 +119,7 @@ public static class Scene
 		("Artillery", "myCollider.enabled", false), ("CannonBallColliderScripts", "myCollider.enabled", false), // a ball hits only once launched
 		("building1", "id", 1), ("building2", "id", 2), ("farm1", "id", 3), ("farm2", "id", 4), ("smallTower1", "id", 5),
 		("smallTower2", "id", 6), ("smallTower3", "id", 7), ("tower1", "id", 8), ("tower2", "id", 9),
+		("sheepGroup", "canSpeak", true), // sheep bleat (hay and corn do not)
 	};
 	// Children the code finds by name on the copies of a prefab ("path/to/child:Component"), by the prefab name's start.
 	static readonly (string prefab, string[] paths)[] children = {
@@ -189,6 +190,7 @@ public static class Scene
 		foreach (MonoBehaviour s in all.Where(s => s.GetType().Assembly == game))
 			if (all.Count(o => o.GetType() == s.GetType()) == 1) Fill(s, sceneObjects, null, true);
 			else Fill(s, new Dictionary<string, Object>(), s.transform, true); // one of several: its own parts where the scene has none
+		Life();
 		foreach (MonoBehaviour s in all) Set(s, s.name);
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
@@ -233,6 +235,41 @@ public static class Scene
 
 	static GameObject New(string name) { var go = new GameObject(name); sceneObjects[name] = go; return go; }
 	static string Prefix(string n) => n.TrimEnd("0123456789".ToCharArray());
+
+	/// <summary>The sharks' and fog banks' scripts on their named objects, with the plainest values their code reads: id and
+	/// side from the name, each side's sharks in its group on one 8-point ring; a fog bank is its own cloud, hidden until the
+	/// code shows it.</summary>
+	static void Life()
+	{
+		foreach (var (group, side) in new[] { ("blueGroup", "playerGroupLeft"), ("redGroup", "playerGroupRight") }) // the buildings' groups sit in their side's
+			((GameObject)sceneObjects[group]).transform.SetParent(((GameObject)sceneObjects[side]).transform, false); // (and sink with it)
+		foreach (string n in named.Where(n => n.Contains("Shark")))
+		{
+			var g = (GameObject)sceneObjects[n];
+			g.transform.SetParent(((GameObject)sceneObjects[Prefix(n) + "s"]).transform, false);
+			shark s = g.AddComponent<shark>();
+			(s.id, s.redVillager, s.anim, s.sharkWake) = (n[^1] - '0', n.StartsWith("red"), g.AddComponent<Animator>(), g.AddComponent<ParticleSystem>());
+			s.waypoints = Enumerable.Range(0, 8).Select(i => Quaternion.Euler(0, 45 * i, 0) * new Vector3(0, 0, 20)).ToArray();
+		}
+		foreach (string n in new[] { "", "2P", "Transp" }.SelectMany(k => new[] { "leftFogBank" + k, "rightFogBank" + k }))
+		{
+			var g = (GameObject)sceneObjects[n];
+			g.AddComponent<SpriteRenderer>();
+			fog f = g.AddComponent<fog>();
+			(f.gc, f.ourParent, f.playerSide, f.isTransparent, f.id) = (((GameObject)sceneObjects["gameController"]).GetComponent<gameController>(), g, n.StartsWith("left") ? -1 : 1, n.EndsWith("Transp"), 1);
+			g.SetActive(false);
+		}
+		var sea = (GameObject)sceneObjects["ocean"];
+		sea.AddComponent<Water>().waterTexture = sea.AddComponent<Renderer>();
+	}
+
+	/// <summary>A villager's model: its villagerAnim hands the ducking clip's end (an animation event, a plain second in) to the villager.</summary>
+	static void Ducks(GameObject p)
+	{
+		var v = p.GetComponent<villager>();
+		v.anim.gameObject.AddComponent<villagerAnim>().controllerScript = v;
+		StandIn.ClipEvent(v.anim, "ducking", 1, "FinishedDucking");
+	}
 
 	/// <summary>Every public or [SerializeField] object field and array of the script, as the scene (or prefab) held it.</summary>
 	static void Fill(MonoBehaviour script, Dictionary<string, Object> own, Transform parent, bool inScene)
@@ -354,6 +391,7 @@ public static class Scene
 				Add(dir + side + "cornGroup", typeof(sideItem), typeof(Collider));
 				Add(dir + team + "Artillery", typeof(cannonball), typeof(Collider), typeof(Rigidbody));
 				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager), typeof(UnityEngine.AI.NavMeshAgent)).tag = team + "Villager";
+				for (int v = 1; v <= 10; v++) Ducks((GameObject)Resources.Load(dir + "villagers/villager" + v));
 				for (int m = 1; m <= 6; m++) Add(dir + "villagers/mascot" + m, typeof(villagerMenuVersion));
 			}
 			Add(island + "/villagerSelection");

@@ -16,8 +16,8 @@ public partial class gameController : MonoBehaviour {
 	public string na;
 	private int nb;
 	private int nc;
-	private int nd;
-	private int ne;
+	private int nd = -1;
+	private int ne = -1;
 	private bool nh;
 	private bool ni;
 	private bool nj;
@@ -485,6 +485,7 @@ public partial class gameController : MonoBehaviour {
 
 					// The power-up is granted before the crates are hidden, while oc still holds
 					// this shot's colour.
+					oa = nextPowerUpType;
 					ActivatePowerUp ();
 
 					// Hiding both groups keeps the activeSelf test above false until something
