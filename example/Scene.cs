@@ -47,6 +47,7 @@ public static class Scene
 		["launcherScript"] = "launcherTouchLeft", // the keyboard plays blue, the left launcher
 		["selectVillagersMenu"] = "selectVillagers", ["selectLauncherMenu"] = "selectLauncher", ["friendMenu"] = "friendsPage",
 		["audioMusic"] = "music", // the ads mute the game's music
+		["powerUpGroupRight"] = "crateRightGroup", ["powerUpGroupLeft"] = "crateLeftGroup", // a ball lands on the crate by that name
 	};
 
 	// What the code fetches from an object besides what its field is typed as (x.GetComponent<T>()): the object had it.
@@ -89,7 +90,7 @@ public static class Scene
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
 		"buyCoinsMenu", "buyJemsMenu", "creditsMenu", "privacyPolicyMenu",
 		"customizeMenu", "saveLevelMenu", "loadLevelMenu", "selectLevemMenu", "cantSaveMessage",
-		"powerUpGroupLeft", "powerUpGroupRight", "quitYesButton", "quitNoButton" }; // crates pop in, the quit button shows yes/no
+		"crateLeftGroup", "crateRightGroup", "quitYesButton", "quitNoButton" }; // crates pop in, the quit button shows yes/no
 	// The account, info, leaderboard, news and message menus mainMenu and combu open.
 	static readonly string[] hiddenMenus = { "firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
 		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
@@ -110,7 +111,7 @@ public static class Scene
 		("gameController", "blueBuildingHealth", Enumerable.Repeat(1, 10).ToArray()), ("gameController", "blueBuildingsActive", 10), // standing
 		("gameController", "redTargetList", Enumerable.Range(0, 10).ToArray()), ("gameController", "blueTargetList", Enumerable.Range(0, 10).ToArray()),
 		("gameController", "redPosOnePlayer", Enumerable.Range(0, 35).Select(Hex).ToArray()), ("gameController", "hexQuads", Quads()),
-		("gameController", "bluePositions", Enumerable.Range(0, 35).Select(Blue).ToArray()), ("gameController", "targetLoc", Aim()),
+		("gameController", "bluePositions", Enumerable.Range(0, 35).Select(Blue).ToArray()), ("gameController", "targetLoc", Aim(Enumerable.Range(0, 35).Select(h => Vector3.Scale(Blue(h), new Vector3(1, 1, 1.1f))))),
 		("launcherTouchRight", "playerSide", 1), ("launcherTouchLeft", "playerSide", -1), ("CannonBallColliderScripts", "weAreCollider", true),
 		("redCannonBallColliderScripts", "playerSide", 1), ("blueCannonBallColliderScripts", "playerSide", -1),
 		("redTeam/", "playerSide", 1), ("blueTeam/", "playerSide", -1), ("redTeam/villagers/", "redVillager", true),
@@ -120,6 +121,8 @@ public static class Scene
 		("building1", "id", 1), ("building2", "id", 2), ("farm1", "id", 3), ("farm2", "id", 4), ("smallTower1", "id", 5),
 		("smallTower2", "id", 6), ("smallTower3", "id", 7), ("tower1", "id", 8), ("tower2", "id", 9),
 		("sheepGroup", "canSpeak", true), // sheep bleat (hay and corn do not)
+		("gameController", "redTargets", new Quaternion[10].Concat(Aim(new[] { Crate(1), Crate(-1) })).ToArray()), // the aims at the crates
+		("gameController", "blueTargets", new Quaternion[10].Concat(Aim(new[] { Crate(-1), Crate(1) })).ToArray()), // (10 right, 11 left; 0-9 the code sets)
 	};
 	// Children the code finds by name on the copies of a prefab ("path/to/child:Component"), by the prefab name's start.
 	static readonly (string prefab, string[] paths)[] children = {
@@ -136,7 +139,9 @@ public static class Scene
 	static readonly (string name, Vector3 at, Vector3 size)[] boxes = {
 		("islandRight", new Vector3(17, 7.1f, 0), new Vector3(18, 2, 19)), ("islandLeft", new Vector3(-17, 7.1f, 0), new Vector3(18, 2, 19)),
 		("ocean", new Vector3(0, 5.1f, 0), new Vector3(400, 2, 400)),
+		("crateRightGroup", Crate(1), new Vector3(2.5f, 2, 2.5f)), ("crateLeftGroup", Crate(-1), new Vector3(2.5f, 2, 2.5f)),
 	};
+	static Vector3 Crate(int side) => new Vector3(4 * side, 8.1f, 0); // on its power-up island between the two, on its side
 
 	/// <summary>The building spots in fours (a three has w = -1), every hex but the tower's.</summary>
 	static Quaternion[] Quads()
@@ -147,18 +152,18 @@ public static class Scene
 	}
 
 	/// <summary>The bots' aim at each hex (x power, y yaw less the red side's 180): the ball's path (cannonBallMotion's
-	/// tables) from the red tower in hex 14 to that hex of the blue island, and so from blue to red.</summary>
-	static Quaternion[] Aim()
+	/// tables) from the red tower in hex 14 to each point (a hex of the blue island, stretched in z), and so from blue to red.</summary>
+	static Quaternion[] Aim(IEnumerable<Vector3> to)
 	{
 		var g = StandIn.Asset("aim", typeof(gameController), typeof(cannonBallMotion));
 		var t = g.GetComponent<gameController>();
 		(t.cannonBallLong, t.cannonBallShort) = (new Vector2[181], new Vector2[181]);
 		g.GetComponent<cannonBallMotion>().gc = t;
 		typeof(cannonBallMotion).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g.GetComponent<cannonBallMotion>(), null);
-		Vector3 z = new Vector3(1, 1, 1.1f), from = Vector3.Scale(Hex(14), z) + new Vector3(0, 3, 0); // the islands are stretched in z (gameController.2.cs:338)
-		return Enumerable.Range(0, 35).Select(h =>
+		Vector3 from = Vector3.Scale(Hex(14), new Vector3(1, 1, 1.1f)) + new Vector3(0, 3, 0); // the islands are stretched in z (gameController.2.cs:338)
+		return to.Select(at =>
 		{
-			Vector3 d = Vector3.Scale(Blue(h), z) - from;
+			Vector3 d = at - from;
 			float yaw = Enumerable.Range(0, 3600).Select(a => a / 10f).OrderBy(a => (Quaternion.Euler(0, a, 0) * new Vector3(-1, 0, 0) - new Vector3(d.x, 0, d.z).normalized).sqrMagnitude).First();
 			float power = Enumerable.Range(0, 1250).Select(p => p / 10f).OrderBy(p =>
 			{

@@ -59,10 +59,18 @@ public class MatchTests : GameTest
 	public void DemoBotsFightAndTheSceneReloadsAfterTheGame()
 	{
 		menu.SendMessage("SelectDemoMode");
-		StandIn.Seconds(60);
+		int minRed = 10, minBlue = 10, taken = 0;
+		for (int s = 0; s < 120; s++)
+		{
+			bool crate = gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf;
+			StandIn.Seconds(1);
+			if (crate && !gc.powerUpGroupLeft.activeSelf && !gc.powerUpGroupRight.activeSelf) taken++; // only a ball landing on it hides it
+			(minRed, minBlue) = (System.Math.Min(minRed, gc.redBuildingsActive), System.Math.Min(minBlue, gc.blueBuildingsActive));
+		}
 		Assert.True(gc.demoGame && gc.gameActive);
 		Assert.All(new[] { gc.redCannonBallScripts, gc.blueCannonBallScripts }, side => Assert.True(side.Count(b => b.currentFrame > 0) > 5)); // both bots fire
-		Assert.True(gc.redBuildingsActive + gc.blueBuildingsActive < 20);   // on buildings too
+		Assert.True(minRed < 10 && minBlue < 10);                          // on buildings too (the builders rebuild them)
+		Assert.True(taken > 1);                                             // and on the crates both go for, crate after crate
 		foreach (string n in blue) Hit(1, n);
 		Hit(1, "B_gunTower");
 		StandIn.Seconds(4);
