@@ -8,7 +8,6 @@ using Xunit;
 /// <summary>Accounts over Combu (the combu class): boot, registration, login, logout, player info, match results.</summary>
 public class AccountTests : GameTest
 {
-	internal static mainMenu Menu => GameObject.Find("mainMenu").GetComponent<mainMenu>();
 	internal static combu Bridge => Menu.combuScript;
 	internal static Hashtable Data(params object[] kv)
 	{
@@ -16,8 +15,6 @@ public class AccountTests : GameTest
 		for (int i = 0; i < kv.Length; i += 2) h[kv[i]] = kv[i + 1];
 		return h;
 	}
-
-	internal static mainMenu Boot() { Scene.Start(); StandIn.Seconds(5); return Menu; }
 
 	/// <summary>A returning guest: its account on the server and its login saved by an earlier run.</summary>
 	internal static mainMenu Guest(Hashtable data = null, string password = "pw123456", string choice = "Guest")

@@ -7,22 +7,6 @@ using Xunit;
 /// <summary>Customising: the hub, the island editor and its layouts, villagers, launchers and icons.</summary>
 public class CustomiseTests : GameTest
 {
-	static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
-	/// <summary>Boots to the main menu; with data, a player logged in to Combu holding that custom data.</summary>
-	internal static mainMenu Boot(Hashtable data = null)
-	{
-		Scene.Start();
-		StandIn.Seconds(5);
-		if (data != null)
-		{
-			StandIn.CombuAddUser("ann", "pw", "", data);
-			CombuManager.platform.Authenticate("ann", "pw", null);
-			StandIn.Frames(1);
-		}
-		return Find<mainMenu>("mainMenu");
-	}
-
 	[Fact]
 	public void CustomiseHubSpinsThePreviews()
 	{

@@ -10,8 +10,7 @@ public class InMatchTests : GameTest
 
 	public InMatchTests()
 	{
-		Scene.Start();
-		StandIn.Seconds(5);
+		Boot();
 		gc = GameObject.Find("gameController").GetComponent<gameController>();
 	}
 

@@ -10,9 +10,7 @@ public class MatchTests : GameTest
 
 	public MatchTests()
 	{
-		Scene.Start();
-		StandIn.Seconds(5);
-		menu = GameObject.Find("mainMenu");
+		menu = Boot().gameObject;
 		gc = GameObject.Find("gameController").GetComponent<gameController>();
 	}
 

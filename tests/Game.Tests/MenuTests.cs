@@ -7,13 +7,6 @@ using Xunit;
 /// <summary>Options, menus and messages, the TV menu, the tester gate and the small scripts.</summary>
 public class MenuTests : GameTest
 {
-	static mainMenu Boot()
-	{
-		Scene.Start();
-		StandIn.Seconds(5);
-		return GameObject.Find("mainMenu").GetComponent<mainMenu>();
-	}
-
 	[Fact]
 	public void OptionsSetGraphicsAndCycleTheVolumes()
 	{

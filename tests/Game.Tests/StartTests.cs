@@ -4,8 +4,6 @@ using Xunit;
 /// <summary>The start: Unity loads the scene (the example's builder) and calls its scripts.</summary>
 public class StartTests : GameTest
 {
-	static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
 	[Fact]
 	public void BootPlaysTheIntroAndShowsTheMainMenuButtons()
 	{

@@ -8,19 +8,9 @@ using Xunit;
 /// <summary>Buying coins and jems, and ads that pay coins, for a player logged in to Combu.</summary>
 public class StoreTests : GameTest
 {
-	static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-	static mainMenu Menu => Find<mainMenu>("mainMenu");
-	static object Data(string key) => StandIn.CombuData("amy")[key];
-
-	/// <summary>Boots the scene and logs a player with 100 coins and 5 jems in through Combu.</summary>
-	static void Boot()
-	{
-		Scene.Start();
-		StandIn.Seconds(5);
-		StandIn.CombuAddUser("amy", "pw", "", new Hashtable { ["Coins"] = 100, ["Jems"] = 5 });
-		CombuManager.platform.Authenticate("amy", "pw", null);
-		StandIn.Frames(2);
-	}
+	static object Data(string key) => StandIn.CombuData("ann")[key];
+	/// <summary>A player with 100 coins and 5 jems.</summary>
+	static void Boot() => Boot(new Hashtable { ["Coins"] = 100, ["Jems"] = 5 });
 
 	[Fact]
 	public void TheStoreListsPricesAndCreditsOnlyAPaidPurchase()

@@ -13,7 +13,7 @@ public class UnlockCardTests : GameTest
 	[Fact]
 	public void WonRandomMatchShowsAFirstVillagerCardThatUnlocks()
 	{
-		gameController gc = CustomiseTests.Boot(Data(0, "A,1,-1,0,0,0,", "A,1,0,0,0,", "")).gc;
+		gameController gc = Boot(Data(0, "A,1,-1,0,0,0,", "A,1,0,0,0,", "")).gc;
 		gc.randomMatch = true;
 		gc.StartCoroutine(gc.GameOver());
 		StandIn.Seconds(12);
@@ -29,7 +29,7 @@ public class UnlockCardTests : GameTest
 	public void LockedCountersStepTowardUnlockInTheSlotTheyWereReadFrom()
 	{
 		string icons = string.Join(",", Enumerable.Range(0, 52).Select(i => i == 33 ? "-2" : "1")); // island 1, red group, icon 2
-		gameController gc = CustomiseTests.Boot(Data(1, "", "A,1,0,0,0,B,1,-3,0,0", icons)).gc;
+		gameController gc = Boot(Data(1, "", "A,1,0,0,0,B,1,-3,0,0", icons)).gc;
 		object Call(string m) => typeof(gameController).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gc, null);
 
 		Assert.Equal(new Vector2(2, 3), Call("FindLockedLauncher"));
