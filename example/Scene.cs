@@ -90,9 +90,8 @@ public static class Scene
 	static readonly string[] hidden = { "offlineButton", "friendsPage", "selectVillagers", "selectLauncher", "selectIconMenu",
 		"buyCoinsMenu", "buyJemsMenu", "creditsMenu", "privacyPolicyMenu",
 		"customizeMenu", "saveLevelMenu", "loadLevelMenu", "selectLevemMenu", "cantSaveMessage",
-		"crateLeftGroup", "crateRightGroup", "quitYesButton", "quitNoButton" }; // crates pop in, the quit button shows yes/no
-	// The account, info, leaderboard, news and message menus mainMenu and combu open.
-	static readonly string[] hiddenMenus = { "firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
+		"crateLeftGroup", "crateRightGroup", "quitYesButton", "quitNoButton", // crates pop in, the quit button shows yes/no
+		"firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
 		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
 		"newsGroup", "newsUpdateButton", "bonusCoinMenu", "feedbackMenu" };
 	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
@@ -198,7 +197,6 @@ public static class Scene
 		Life();
 		foreach (MonoBehaviour s in all) Set(s, s.name);
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
-		foreach (string n in hiddenMenus) ((GameObject)sceneObjects[n]).SetActive(false);
 		foreach (var (a, id, g) in numbered)
 			for (int i = 0; sceneObjects.TryGetValue(a + i, out Object o); i++)
 			{
@@ -223,8 +221,8 @@ public static class Scene
 		}
 		// The lobby's RFC object (match requests, challenges; offline play calls it too, villager.cs:1003) that gc holds until a match loads its own.
 		((GameObject)sceneObjects["gameController"]).GetComponent<gameController>().tnetRFCscript = New("tnetRFC").AddComponent<tnetRFC>();
-		foreach (string side in new[] { "Right:red", "Left:blue" }) // each launcher's collider balls (online shots) are its side's
-			((GameObject)sceneObjects["launcherTouch" + side.Split(':')[0]]).GetComponent<launcherControl>().cannonBallColliders = Enumerable.Range(0, 10).Select(i => ((GameObject)sceneObjects[side.Split(':')[1] + "CannonBallColliderScripts" + i]).GetComponent<cannonball>()).ToArray();
+		foreach (var (launcher, team) in new[] { ("Right", "red"), ("Left", "blue") }) // each launcher's collider balls (online shots) are its side's
+			((GameObject)sceneObjects["launcherTouch" + launcher]).GetComponent<launcherControl>().cannonBallColliders = Enumerable.Range(0, 10).Select(i => ((GameObject)sceneObjects[team + "CannonBallColliderScripts" + i]).GetComponent<cannonball>()).ToArray();
 		foreach (string l in new[] { "lobbyOnline", "lobbyLocal" }) sceneObjects[l + "Prefab"].name = l; // the prefabs' names: the code finds their copies by them
 		foreach (string w in wagers) new GameObject(w).transform.SetParent(((GameObject)sceneObjects["selectOnlineGameMenu"]).transform, false);
 	}
@@ -269,11 +267,12 @@ public static class Scene
 	}
 
 	/// <summary>A villager's model: its villagerAnim hands the ducking clip's end (an animation event, a plain second in) to the villager.</summary>
-	static void Ducks(GameObject p)
+	static GameObject Ducks(GameObject p)
 	{
 		var v = p.GetComponent<villager>();
 		v.anim.gameObject.AddComponent<villagerAnim>().controllerScript = v;
 		StandIn.ClipEvent(v.anim, "ducking", 1, "FinishedDucking");
+		return p;
 	}
 
 	/// <summary>Every public or [SerializeField] object field and array of the script, as the scene (or prefab) held it.</summary>
@@ -395,8 +394,7 @@ public static class Scene
 				Add(dir + side + "hayGroup", typeof(sideItem), typeof(Collider));
 				Add(dir + side + "cornGroup", typeof(sideItem), typeof(Collider));
 				Add(dir + team + "Artillery", typeof(cannonball), typeof(Collider), typeof(Rigidbody));
-				for (int v = 1; v <= 10; v++) Add(dir + "villagers/villager" + v, typeof(villager), typeof(UnityEngine.AI.NavMeshAgent)).tag = team + "Villager";
-				for (int v = 1; v <= 10; v++) Ducks((GameObject)Resources.Load(dir + "villagers/villager" + v));
+				for (int v = 1; v <= 10; v++) Ducks(Add(dir + "villagers/villager" + v, typeof(villager), typeof(UnityEngine.AI.NavMeshAgent))).tag = team + "Villager";
 				for (int m = 1; m <= 6; m++) Add(dir + "villagers/mascot" + m, typeof(villagerMenuVersion));
 			}
 			Add(island + "/villagerSelection");
