@@ -583,9 +583,10 @@ public partial class gameController : MonoBehaviour
             else
             {
 
-                // The countdown is lowered only in this local copy. When the result is still above
-                // zero, cardType stays empty, no case in the switch matches, and no card is shown.
+                // The countdown is lowered and stored. When the result is still above zero, cardType
+                // stays empty, no case in the switch matches, and no card is shown.
                 currentCardCount--;
+                CryptoPlayerPrefs.SetInt("currentCardCount", currentCardCount);
 
                 if (currentCardCount <= 0)
                 {
@@ -757,8 +758,9 @@ public partial class gameController : MonoBehaviour
                             break;
                         }
                 }
-            // The countdown is reset after every random match, whether or not a card was shown.
+            // The countdown is reset after a card was drawn.
             // Range(3, 6) on ints excludes 6, so the stored value is 3, 4 or 5.
+            if (cardType != "")
             CryptoPlayerPrefs.SetInt("currentCardCount", UnityEngine.Random.Range(3, 6));
 
 

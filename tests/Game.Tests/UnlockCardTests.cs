@@ -26,6 +26,24 @@ public class UnlockCardTests : GameTest
 	}
 
 	[Fact]
+	public void LaterWinsCountDownTheStoredCountToTheNextCard()
+	{
+		gameController gc = Boot(Data(0, "A,-3,0,0,0,0", "A,-3,0,0,0", "A,-3," + string.Join(",", Enumerable.Repeat("0", 24)))).gc;
+		Transform cards = GameObject.Find("unlockCardPosition").transform;
+		CryptoPlayerPrefs.SetInt("currentCardCount", 2);
+		gc.randomMatch = true;
+		gc.StartCoroutine(gc.GameOver());
+		StandIn.Seconds(12);
+		Assert.Equal(1, CryptoPlayerPrefs.GetInt("currentCardCount")); // stored, and no card
+		Assert.Equal(0, cards.childCount);
+
+		gc.StartCoroutine(gc.GameOver());
+		StandIn.Seconds(12);
+		Assert.Equal(1, cards.childCount); // the count ran out: a card, and a new count
+		Assert.InRange(CryptoPlayerPrefs.GetInt("currentCardCount"), 3, 5);
+	}
+
+	[Fact]
 	public void LockedCountersStepTowardUnlockInTheSlotTheyWereReadFrom()
 	{
 		string icons = string.Join(",", Enumerable.Range(0, 52).Select(i => i == 33 ? "-2" : "1")); // island 1, red group, icon 2
