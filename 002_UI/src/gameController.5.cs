@@ -761,7 +761,7 @@ public partial class gameController : MonoBehaviour
             // The countdown is reset after a card was drawn.
             // Range(3, 6) on ints excludes 6, so the stored value is 3, 4 or 5.
             if (cardType != "")
-            CryptoPlayerPrefs.SetInt("currentCardCount", UnityEngine.Random.Range(3, 6));
+                CryptoPlayerPrefs.SetInt("currentCardCount", UnityEngine.Random.Range(3, 6));
 
 
 
