@@ -109,6 +109,7 @@ public class combu : MonoBehaviour {
 		data ["iconStatus"] = data ["iconStatus"] ?? icons;
 		CryptoPlayerPrefs.SetInt ("Coins", Value ("Coins"));
 		CryptoPlayerPrefs.SetInt ("Jems", Value ("Jems"));
+		CryptoPlayerPrefs.SetInt ("Level", Value ("Level"));
 		mainMenuScript.gc.tnetMultiplayerScript.UpdatePlayerName (CombuManager.localUser.userName);
 		mainMenuScript.PlayerActivated ();
 	}

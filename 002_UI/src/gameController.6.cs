@@ -438,6 +438,7 @@ public partial class gameController : MonoBehaviour {
 		// next threshold.
 		if (newVills >= villagersNeededValue) {
 			CombuManager.localUser.customData["Level"] = int.Parse(CombuManager.localUser.customData["Level"].ToString()) + 1;
+			CryptoPlayerPrefs.SetInt("Level", int.Parse(CombuManager.localUser.customData["Level"].ToString()));
 
 			// Called with the new level, so the rewarded-video value follows the level just
 			// reached.

@@ -2429,8 +2429,8 @@ public class mainMenu : MonoBehaviour {
 
 
 
-    vsRedLevelText.text = "Level " + CryptoPlayerPrefs.GetInt ("Level", 1).ToString ();
-    vsBlueLevelText.text = "Level " + level.ToString ();
+    vsRedLevelText.text = "Level " + (gc.host ? CryptoPlayerPrefs.GetInt ("Level", 1) : level).ToString ();
+    vsBlueLevelText.text = "Level " + (gc.host ? level : CryptoPlayerPrefs.GetInt ("Level", 1)).ToString ();
 
     StartCoroutine (LoadIcon (0, 1));
   }

@@ -67,13 +67,18 @@ public class AccountTests : GameTest
 	[Fact]
 	public void ASecondStartLogsTheSavedGuestIn()
 	{
-		mainMenu m = Guest(Data("Coins", 120, "Jems", 7, "launchTotal", 4));
+		mainMenu m = Guest(Data("Coins", 120, "Jems", 7, "launchTotal", 4, "Level", 7));
 		Assert.True(CombuManager.instance.isAuthenticated);
 		Assert.Equal("120", m.coinsText.text);
 		Assert.Equal("7", m.jemsText.text);
+		Assert.Equal(7, CryptoPlayerPrefs.GetInt("Level"));
 		Assert.Equal(5, StandIn.CombuData("Guest_1")["launchTotal"]);
 		Assert.True(m.freeCoinsButtonCollider.enabled);
 		Assert.False(m.firstRegistrationMenuGooglePlay.activeSelf);
+		m.ShowOnlineGameMenu();
+		m.SelectOnlineMatch(GameObject.Find("25"));
+		StandIn.Frames(2);
+		Assert.Equal(7, StandIn.TNetSent.Single(s => s.name == "IncomingMatchRequest").args[0]); // the match request asks at our level
 	}
 
 	[Fact]

@@ -76,7 +76,7 @@ public class OnlineTests : GameTest
 	[Fact]
 	public void RandomMatchJoinsTheOtherDevicesRequestWithTheSameWagerAndStartsAsGuest()
 	{
-		mainMenu m = Guest(Data("Coins", 100));
+		mainMenu m = Guest(Data("Coins", 100, "Level", 2));
 		Player other = StandIn.TNetJoin(0, "Guest_2");
 		StandIn.TNetReceive(Rfc, "IncomingMatchRequest", 3, 100, 99);
 		StandIn.TNetReceive(Rfc, "IncomingMatchRequest", 3, 25, other.id);
@@ -90,11 +90,12 @@ public class OnlineTests : GameTest
 		StandIn.TNetReceive(Rfc, "HostedMatchIsWaiting", 777, other.id.ToString());
 		StandIn.Frames(3);
 		Assert.True(TNManager.IsInChannel(777));
-		Assert.Equal("Guest_1,1,island0,mascot1", Sent("GuestLoadedRFC")[0]);
+		Assert.Equal("Guest_1,2,island0,mascot1", Sent("GuestLoadedRFC")[0]);
 		StandIn.TNetReceive(Rfc, "HostIconSent", new Vector3(0, 2, 3));
 		StandIn.TNetReceive(Rfc, "HostLoadedRFC", "Guest_2", 4, TNManager.serverTime, "island0", "mascot2");
 		Assert.True(m.vsMenu.activeSelf);
 		Assert.Equal("Guest_2", m.vsRedOpponentNameText.text);
+		Assert.Equal(new[] { "YOU", "Level 2", "Level 4" }, new[] { m.vsBlueNameText.text, m.vsBlueLevelText.text, m.vsRedLevelText.text }); // the versus screen as the guest: each level on its own side
 		Assert.False(Gc.host);
 
 		OpponentPieces(Rfc);
@@ -211,6 +212,7 @@ public class OnlineTests : GameTest
 		Assert.Equal(new object[] { 2, 15, 10 }, new[] { saved["Level"], saved["Villagers"], saved["Jems"] }); // 10 villagers a level up
 		Assert.True(Gc.levelUpMenu.activeSelf);
 		Assert.Equal("2", Gc.levelUpValue.text);
+		Assert.Equal(2, CryptoPlayerPrefs.GetInt("Level")); // the next match request asks at the new level
 		Assert.Empty(StandIn.Exceptions);
 	}
 
