@@ -93,7 +93,11 @@ public static class Scene
 		"crateLeftGroup", "crateRightGroup", "quitYesButton", "quitNoButton", // crates pop in, the quit button shows yes/no
 		"firstRegistrationMenuGooglePlay", "firstRegistrationMenuGameCenter", "playerRegistrationMenu",
 		"loginMenu", "resetPasswordGroup", "playerInfoMenu", "playerOptionsMenu", "generalMainMenuMessageGroup", "leaderboardGroup",
-		"newsGroup", "newsUpdateButton", "bonusCoinMenu", "feedbackMenu" };
+		"newsGroup", "newsUpdateButton", "bonusCoinMenu", "feedbackMenu", "optionsMenu", "guestOptionsMenu", "vsMenu",
+		"findingOpponentMenu", "selectOnlineGameMenu", "challengeSentElements", "incomingChallengeMenu", "notAvailableMenu",
+		"comingSoonMenu", "notLoggedInMenu", "localWiFiMenu", "previousHostGameMessage", "hostWiFiWaitingMenu",
+		"guestWiFiWaitingMenu", "localDifficultyMenu", "reg_messageGroup", "login_messageGroup", "deleteAccountMenu", "freeCoinsMenu",
+		"mpCountdownMenu", "howToPlayMenu", "generalMessageGroup", "winningMenu", "levelUpMenu", "losingVillagersGroup", "demoGameMenu" };
 	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
 	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null),
 		("tiles", "tileNumber", null), ("layoutPiece", "buildingNumber", null) };

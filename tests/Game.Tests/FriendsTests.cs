@@ -151,6 +151,9 @@ public class FriendsTests : GameTest
 	public void FreeCoinsOnceAnHourByTheServersTimeElseTheBonusVideo()
 	{
 		mainMenu m = Guest(Data("Coins", 10));
+		m.ToggleFreeCoinsMenu(); // the Free Coins button: the first tap opens the menu
+		Assert.True(m.freeCoinsMenu.activeSelf);
+		Assert.Equal("Free Coins\n25 coins!", m.nextFreeCoinsText.text);
 		m.GetFreeCoins();
 		StandIn.Frames(2);
 		Assert.Equal(35, StandIn.CombuData("Guest_1")["Coins"]);
