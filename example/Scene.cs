@@ -97,14 +97,20 @@ public static class Scene
 		"findingOpponentMenu", "selectOnlineGameMenu", "challengeSentElements", "incomingChallengeMenu", "notAvailableMenu",
 		"comingSoonMenu", "notLoggedInMenu", "localWiFiMenu", "previousHostGameMessage", "hostWiFiWaitingMenu",
 		"guestWiFiWaitingMenu", "localDifficultyMenu", "reg_messageGroup", "login_messageGroup", "deleteAccountMenu", "freeCoinsMenu",
-		"mpCountdownMenu", "howToPlayMenu", "generalMessageGroup", "winningMenu", "levelUpMenu", "losingVillagersGroup", "demoGameMenu" };
+		"mpCountdownMenu", "howToPlayMenu", "generalMessageGroup", "winningMenu", "levelUpMenu", "losingVillagersGroup", "demoGameMenu",
+		"onlineMenu", "localMenu", "howToPlayGUI", "insufficientCoinsObject", "customLevelContent", "pairGuestWithGoogleButton", "friendInfoMenu",
+		"insufficientCoinsMenu", "gamePlayGUI", "multiplayerMenuGUI", "gameOverGUI", "onlineGameOverGUI", "gameOverButton", "pauseGameButton",
+		"leftPlayerCoinsgroup", "rightPlayerCoinsgroup", "leftPlayerSmallBG", "rightPlayerSmallBG", "leftPlayerLargeBG", "rightPlayerLargeBG",
+		"selectRed", "selectBlue", "redRebuilderSelectButton", "blueRebuilderSelectButton", "redRepairIconObject", "blueRepairIconObject",
+		"readySetFireObject", "mpChooseSideText", "powerUpIslandLeft", "powerUpIslandRight" };
 	// Array elements the scene numbered (their id field held the index), under the group object the code broadcasts to.
 	static readonly (string array, string id, string group)[] numbered = { ("c_tiles", "tileID", "c_tilesGroup"), ("c_buildingColliders", "buildingID", null),
 		("tiles", "tileNumber", null), ("layoutPiece", "buildingNumber", null) };
 	// The online menu's wager buttons: a click sends the button itself, its name the wager.
 	static readonly string[] wagers = { "25", "100", "500", "2500", "10000" };
-	// Labels whose text the code int.Parse's: the scene held "0".
-	static readonly string[] zeros = { "redCoinTotalText", "blueCoinTotalText", "friendInfoCoins", "friendInfoMatchValue" };
+	// Labels whose text the code int.Parse's: the scene held "0", each in the group the code shows it by.
+	static readonly (string label, string group)[] zeros = { ("redCoinTotalText", "rightPlayerCoinsgroup"), ("blueCoinTotalText", "leftPlayerCoinsgroup"),
+		("friendInfoCoins", "friendInfoMenu"), ("friendInfoMatchValue", "friendInfoMenu") };
 	// Placeholder names that are tags the code looks objects up by.
 	static readonly string[] tags = { "rotator" };
 	// Numbers and switches the scene's objects and the prefabs held, where the code only reads them: (a part of the
@@ -201,6 +207,7 @@ public static class Scene
 		Life();
 		foreach (MonoBehaviour s in all) Set(s, s.name);
 		foreach (string n in hidden) ((GameObject)sceneObjects[n]).SetActive(false);
+		foreach (var (l, g) in zeros) ((GameObject)sceneObjects[l]).transform.SetParent(((GameObject)sceneObjects[g]).transform, false);
 		foreach (var (a, id, g) in numbered)
 			for (int i = 0; sceneObjects.TryGetValue(a + i, out Object o); i++)
 			{
@@ -330,7 +337,7 @@ public static class Scene
 		if (tags.Contains(name)) go.tag = name;
 		foreach (Type t in (extra.TryGetValue(field, out Type[] ts) ? ts : new Type[0]).Append(type).Where(t => t != typeof(GameObject) && go.GetComponent(t) == null))
 			if (go.AddComponent(t) is MonoBehaviour s && t.Assembly == game) Fill(s, new Dictionary<string, Object>(), go.transform, inScene);
-		if (zeros.Contains(name) && go.GetComponent<UILabel>() is UILabel l) l.text = "0";
+		if (zeros.Any(z => z.label == name) && go.GetComponent<UILabel>() is UILabel l) l.text = "0";
 		return go;
 	}
 
