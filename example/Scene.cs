@@ -38,7 +38,7 @@ public static class Scene
 	// Plain scene objects the code finds by name (positions, goals, gears, sharks, the island editor's circles).
 	static readonly string[] named = new[] { "redMascotPosition", "blueMascotPosition", "unlockCardPosition", "redRebuildStatus", "blueRebuildStatus" }
 		.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "redGoal0" + i, "blueGoal0" + i, "redGear" + i, "blueGear" + i, "redShark" + i, "blueShark" + i }))
-		.Concat(new[] { "ocean" }) // the sea the losing villagers swim in
+		.Concat(new[] { "ocean", "islandLeft", "islandRight" }) // the sea the losing villagers swim in, the islands a ball lands on
 		.Concat(Enumerable.Range(0, 35).Select(i => "circletest" + i.ToString("00"))).ToArray();
 
 	// Fields that name a scene object by another name.
@@ -110,7 +110,8 @@ public static class Scene
 		("gameController", "blueBuildingHealth", Enumerable.Repeat(1, 10).ToArray()), ("gameController", "blueBuildingsActive", 10), // standing
 		("gameController", "redTargetList", Enumerable.Range(0, 10).ToArray()), ("gameController", "blueTargetList", Enumerable.Range(0, 10).ToArray()),
 		("gameController", "redPosOnePlayer", Enumerable.Range(0, 35).Select(Hex).ToArray()), ("gameController", "hexQuads", Quads()),
-		("gameController", "bluePositions", Enumerable.Range(0, 35).Select(Blue).ToArray()), ("gameController", "targetLoc", Aim(Enumerable.Range(0, 35).Select(h => Vector3.Scale(Blue(h), new Vector3(1, 1, 1.1f))))),
+		("gameController", "bluePositions", Enumerable.Range(0, 35).Select(Blue).ToArray()), ("gameController", "targetLoc", Aim(Enumerable.Range(0, 35).Select(h => World(Blue(h), -1)))),
+		("gameController", "cliffHexPositions", Enumerable.Range(0, 35).Select(h => new Quaternion(Hex(h).x, Hex(h).z, 0, 0)).ToArray()), // a hex's tile (x, z)
 		("launcherTouchRight", "playerSide", 1), ("launcherTouchLeft", "playerSide", -1), ("CannonBallColliderScripts", "weAreCollider", true),
 		("redCannonBallColliderScripts", "playerSide", 1), ("blueCannonBallColliderScripts", "playerSide", -1),
 		("redTeam/", "playerSide", 1), ("blueTeam/", "playerSide", -1), ("redTeam/villagers/", "redVillager", true),
@@ -131,10 +132,14 @@ public static class Scene
 			.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "bluePosition" + i, "bluePosition2P" + i })).ToArray()),
 	};
 
-	// The islands, plainly: 35 hexes a side in 7 rows of 5, red on the right (x > 0) with the tower hexes 14, 19 and 24 at the
-	// back, the ground at 8.1 (villager.cs:1001); blue mirrored through the centre; boxes for the islands and the ocean.
-	static Vector3 Hex(int h) => new Vector3(10 + h % 5 * 3.5f, 8.1f, (h / 5 - 3) * 2.5f);
+	// The islands, plainly: 35 hexes a side in 7 rows of 5 in their side's group (playerGroupRight/Left), red on the right (x > 0)
+	// with the tower hexes 14, 19 and 24 at the back, the ground at 8.1 (villager.cs:1001); blue mirrored through the centre; boxes
+	// for the islands and the ocean. The scene holds the groups at x ±10, y -1.5: where a two-player game puts them, less the wide
+	// screen's margin (gameController.2.cs:275), so there the islands are only that margin further apart.
+	static Vector3 Group(int side) => new Vector3(10 * side, -1.5f, 0);
+	static Vector3 Hex(int h) => new Vector3(h % 5 * 3.5f, 9.6f, (h / 5 - 3) * 2.5f);
 	static Vector3 Blue(int h) => Vector3.Scale(Hex(h), new Vector3(-1, 1, -1));
+	static Vector3 World(Vector3 at, int side) => Vector3.Scale(at, new Vector3(1, 1, 1.1f)) + Group(side); // the buildings' groups are stretched in z (gameController.2.cs:338)
 	static readonly (string name, Vector3 at, Vector3 size)[] boxes = {
 		("islandRight", new Vector3(17, 7.1f, 0), new Vector3(18, 2, 19)), ("islandLeft", new Vector3(-17, 7.1f, 0), new Vector3(18, 2, 19)),
 		("ocean", new Vector3(0, 5.1f, 0), new Vector3(400, 2, 400)),
@@ -151,18 +156,17 @@ public static class Scene
 	}
 
 	/// <summary>The bots' aim at each hex (x power, y yaw less the red side's 180): the ball's path (cannonBallMotion's
-	/// tables) from the red tower in hex 14 to each point (a hex of the blue island, stretched in z), and so from blue to red.</summary>
-	static Quaternion[] Aim(IEnumerable<Vector3> to)
+	/// tables) from the red tower in hex 14 (or the given start) to each point on the ground (a hex of the blue island), and so from blue to red.</summary>
+	public static Quaternion[] Aim(IEnumerable<Vector3> to, Vector3? from = null)
 	{
 		var g = StandIn.Asset("aim", typeof(gameController), typeof(cannonBallMotion));
 		var t = g.GetComponent<gameController>();
 		(t.cannonBallLong, t.cannonBallShort) = (new Vector2[181], new Vector2[181]);
 		g.GetComponent<cannonBallMotion>().gc = t;
 		typeof(cannonBallMotion).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g.GetComponent<cannonBallMotion>(), null);
-		Vector3 from = Vector3.Scale(Hex(14), new Vector3(1, 1, 1.1f)) + new Vector3(0, 3, 0); // the islands are stretched in z (gameController.2.cs:338)
 		return to.Select(at =>
 		{
-			Vector3 d = at - from;
+			Vector3 d = at - (from ?? World(Hex(14), 1) + new Vector3(0, 3, 0)); // the red tower's balls start 3 up (artilleryPlacerRight)
 			float yaw = Enumerable.Range(0, 3600).Select(a => a / 10f).OrderBy(a => (Quaternion.Euler(0, a, 0) * new Vector3(-1, 0, 0) - new Vector3(d.x, 0, d.z).normalized).sqrMagnitude).First();
 			float power = Enumerable.Range(0, 1250).Select(p => p / 10f).OrderBy(p =>
 			{
@@ -223,6 +227,8 @@ public static class Scene
 		((GameObject)sceneObjects["gameController"]).GetComponent<gameController>().tnetRFCscript = New("tnetRFC").AddComponent<tnetRFC>();
 		foreach (var (launcher, team) in new[] { ("Right", "red"), ("Left", "blue") }) // each launcher's collider balls (online shots) are its side's
 			((GameObject)sceneObjects["launcherTouch" + launcher]).GetComponent<launcherControl>().cannonBallColliders = Enumerable.Range(0, 10).Select(i => ((GameObject)sceneObjects[team + "CannonBallColliderScripts" + i]).GetComponent<cannonball>()).ToArray();
+		foreach (launcherControl l in new[] { "Right", "Left" }.Select(s => ((GameObject)sceneObjects["launcherTouch" + s]).GetComponent<launcherControl>())) // the touch and its mirrored
+			foreach (GameObject m in new[] { l.targetObject, l.targetMarkerObject }) m.transform.SetParent(l.targetObjectGroup.transform, false); // marker sit in the group the code centres on the launcher
 		foreach (string l in new[] { "lobbyOnline", "lobbyLocal" }) sceneObjects[l + "Prefab"].name = l; // the prefabs' names: the code finds their copies by them
 		foreach (string w in wagers) new GameObject(w).transform.SetParent(((GameObject)sceneObjects["selectOnlineGameMenu"]).transform, false);
 	}
@@ -244,8 +250,14 @@ public static class Scene
 	/// code shows it.</summary>
 	static void Life()
 	{
-		foreach (var (group, side) in new[] { ("blueGroup", "playerGroupLeft"), ("redGroup", "playerGroupRight") }) // the buildings' groups sit in their side's
-			((GameObject)sceneObjects[group]).transform.SetParent(((GameObject)sceneObjects[side]).transform, false); // (and sink with it)
+		foreach (var (side, team, s) in new[] { ("Left", "blue", -1), ("Right", "red", 1) })
+		{
+			Transform g = ((GameObject)sceneObjects["playerGroup" + side]).transform;
+			g.position = Group(s);
+			foreach (string n in new[] { team + "Group", team + "SideItemGroup", team + "LauncherOffset", "cliff" + side + "Group", "island" + side })
+				((GameObject)sceneObjects[n]).transform.SetParent(g, false); // the buildings, props, launcher, tiles and island sit in their side's group (and sink with it)
+		}
+		((GameObject)sceneObjects["cliffLeftGroup"]).transform.localEulerAngles = new Vector3(0, 180, 0); // blue's tiles mirrored, as its hexes
 		foreach (string n in named.Where(n => n.Contains("Shark")))
 		{
 			var g = (GameObject)sceneObjects[n];

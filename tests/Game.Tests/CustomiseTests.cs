@@ -93,6 +93,7 @@ public class CustomiseTests : GameTest
 
 		menu.RebuildIsland(); // the main menu's island, and an online match's host, build the selected layout
 		Assert.Equal(layout, menu.gc.redBuildingsHex);
+		StandIn.Frames(1); // the old island goes at the frame's end
 		Assert.Equal(new Vector3(menu.gc.cliffHexPositions[14].x, 3.6f, menu.gc.cliffHexPositions[14].y), GameObject.Find("mm_gunTower(Clone)").transform.localPosition);
 		Assert.Empty(StandIn.Exceptions);
 	}
