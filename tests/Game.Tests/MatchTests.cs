@@ -50,6 +50,26 @@ public class MatchTests : GameTest
 		Assert.Equal("redPosition2P1", gc.redVillager1.GetComponent<villager>().launcherLocation.name);
 		StandIn.Seconds(20);
 		Assert.Equal(0, gc.launcherControlLeftScript.currentCannonBall + gc.launcherControlRightScript.currentCannonBall); // no bot
+		foreach (var (lc, touch, theirs) in new[] { (gc.launcherControlLeftScript, gc.launcherTouchLeft, gc.redBuildingsGroup), (gc.launcherControlRightScript, gc.launcherTouchRight, gc.blueBuildingsGroup) })
+		{
+			Vector3 at = lc.launcher.transform.position;
+			GameObject b = theirs.Skip(1).OrderBy(o => (o.transform.position - at).sqrMagnitude).Last(); // their farthest building
+			float power = Scene.Aim(new[] { b.transform.position }, lc.cannonBalls[0].cannonBallPlacer.transform.position)[0].x;
+			Assert.True(power < 100);                                          // within a full-power ball's reach
+			Vector3 to = Vector3.Scale(b.transform.position - at, new Vector3(1, 0, 1)).normalized;
+			UICamera.currentTouchID = 1;
+			UICamera.lastHit = new RaycastHit { point = at };
+			touch.SendMessage("OnPress", true);
+			for (float k = 0; Field<float>(lc, "power") < power / 100; k += 0.05f) // drags toward it until the arrow shows the power
+			{
+				UICamera.lastHit = new RaycastHit { point = at + to * k };
+				touch.SendMessage("OnDrag", Vector2.zero);
+			}
+			touch.SendMessage("OnPress", false);
+			StandIn.Seconds(3);
+			Assert.True(b.GetComponent<buildings>().destroyedBuildingGroup.activeSelf, b.name); // struck, it fell
+		}
+		Assert.Equal(new[] { 9, 9 }, new[] { gc.redBuildingsActive, gc.blueBuildingsActive });
 		Assert.Empty(StandIn.Exceptions);
 	}
 
