@@ -228,6 +228,9 @@ public static class Scene
 			t.greenHex.name = "hexGreen";
 			t.GetComponent<SpriteRenderer>().sprite = t.greenHex;
 		}
+		var upLeft = ((GameObject)sceneObjects["powerUpIslandLeft"]).transform; // the left crate in its power-up island, which stands so that
+		upLeft.position = Crate(-1) - new Vector3(-0.22f, 3.64f, 0); // the crate's spot is where a two-player game sets it (gameController.2.cs:309)
+		((GameObject)sceneObjects["crateLeftGroup"]).transform.SetParent(upLeft, false);
 		foreach (var (n, at, size) in boxes)
 		{
 			var b = sceneObjects.TryGetValue(n, out Object o) ? (GameObject)o : New(n);

@@ -50,13 +50,12 @@ public class MatchTests : GameTest
 		Assert.Equal("redPosition2P1", gc.redVillager1.GetComponent<villager>().launcherLocation.name);
 		StandIn.Seconds(20);
 		Assert.Equal(0, gc.launcherControlLeftScript.currentCannonBall + gc.launcherControlRightScript.currentCannonBall); // no bot
-		foreach (var (lc, touch, theirs) in new[] { (gc.launcherControlLeftScript, gc.launcherTouchLeft, gc.redBuildingsGroup), (gc.launcherControlRightScript, gc.launcherTouchRight, gc.blueBuildingsGroup) })
+		void Fire(launcherControl lc, GameObject touch, Vector3 target) // a touch shot at the target
 		{
 			Vector3 at = lc.launcher.transform.position;
-			GameObject b = theirs.Skip(1).OrderBy(o => (o.transform.position - at).sqrMagnitude).Last(); // their farthest building
-			float power = Scene.Aim(new[] { b.transform.position }, lc.cannonBalls[0].cannonBallPlacer.transform.position)[0].x;
+			float power = Scene.Aim(new[] { target }, lc.cannonBalls[0].cannonBallPlacer.transform.position)[0].x;
 			Assert.True(power < 100);                                          // within a full-power ball's reach
-			Vector3 to = Vector3.Scale(b.transform.position - at, new Vector3(1, 0, 1)).normalized;
+			Vector3 to = Vector3.Scale(target - at, new Vector3(1, 0, 1)).normalized;
 			UICamera.currentTouchID = 1;
 			UICamera.lastHit = new RaycastHit { point = at };
 			touch.SendMessage("OnPress", true);
@@ -67,9 +66,21 @@ public class MatchTests : GameTest
 			}
 			touch.SendMessage("OnPress", false);
 			StandIn.Seconds(3);
+		}
+		foreach (var (lc, touch, theirs) in new[] { (gc.launcherControlLeftScript, gc.launcherTouchLeft, gc.redBuildingsGroup), (gc.launcherControlRightScript, gc.launcherTouchRight, gc.blueBuildingsGroup) })
+		{
+			GameObject b = theirs.Skip(1).OrderBy(o => (o.transform.position - lc.launcher.transform.position).sqrMagnitude).Last(); // their farthest building
+			Fire(lc, touch, b.transform.position);
 			Assert.True(b.GetComponent<buildings>().destroyedBuildingGroup.activeSelf, b.name); // struck, it fell
 		}
 		Assert.Equal(new[] { 9, 9 }, new[] { gc.redBuildingsActive, gc.blueBuildingsActive });
+		for (int s = 0; s < 300 && !gc.powerUpGroupLeft.activeSelf; s++) // the left crate pops in (a right one is taken first)
+			if (gc.powerUpGroupRight.activeSelf) Fire(gc.launcherControlRightScript, gc.launcherTouchRight, gc.powerUpGroupRight.transform.position);
+			else StandIn.Seconds(1);
+		Assert.True(gc.powerUpGroupLeft.transform.position.y > 7);          // above the sea
+		Fire(gc.launcherControlLeftScript, gc.launcherTouchLeft, gc.powerUpGroupLeft.transform.position);
+		Assert.False(gc.powerUpGroupLeft.activeSelf);                      // struck, and blue took it
+		Assert.Equal(-1, Field<int>(gc, "oc"));
 		Assert.Empty(StandIn.Exceptions);
 	}
 
