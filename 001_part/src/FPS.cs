@@ -36,7 +36,8 @@ public partial class FPS : MonoBehaviour
 		++frames;
 		if(((float) timeleft) <= 0.0f)
 		{
-			// Counters restart every updateInterval seconds, 0.5 by default.
+			// Shows the mean rate, then counters restart every updateInterval seconds, 0.5 by default.
+			GetComponent<GUIText>().text = (accum / frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0;
 			frames = 0;

@@ -113,7 +113,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
-	public sealed class GUIText : Behaviour { }
+	public sealed class GUIText : Behaviour { public string text { get; set; } }
 	public sealed class Projector : Behaviour { public float orthographicSize { get; set; } }
 	public partial class ParticleSystem : Component
 	{

@@ -17,6 +17,7 @@ public class EffectsTests : GameTest
 		StandIn.Frames(15);   // 25 frames of 0.02 s use up the 0.5 s interval
 		Assert.Equal(0, Field<int>(fps, "frames"));
 		Assert.Equal(0.5f, Field<float>(fps, "timeleft"), 4);
+		Assert.Equal("50.00", go.GetComponent<GUIText>().text);
 		Assert.True(fps.enabled);
 	}
 
