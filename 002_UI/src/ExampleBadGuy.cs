@@ -18,7 +18,7 @@ public class WagerLevel : IComparable<WagerLevel>
 
     /// <summary>
     /// Entries whose Wager matches the saved wager sort first; among those, the Level closer to the
-    /// saved level comes first.
+    /// saved level comes first, and equally close ones count as equal.
     /// </summary>
     public int CompareTo(WagerLevel other)
     {
@@ -39,7 +39,7 @@ public class WagerLevel : IComparable<WagerLevel>
             {
                 return -1;
             }
-            return 1;
+            return Mathf.Abs(Level - lvl) > Mathf.Abs(other.Level - lvl) ? 1 : 0;
         }
         else if(other.Wager == wgr)
         {

@@ -419,6 +419,7 @@ public class friendsMenu : MonoBehaviour
 		}
 		else
 		{
+			mainMenuScript.blockInput.SetActive(false);
 			selectionValid = true;
 		}
 		

@@ -48,6 +48,7 @@ public class IconSelectionManager : MonoBehaviour {
 				}
 			}
 		}
+		selectedIsland = CryptoPlayerPrefs.GetInt("selectedIsland"); // island 1 if it was reset above
 		if (selectMenu!=null) { Destroy(selectMenu); } 
 		selectMenu = Instantiate(Resources.Load ("prefabs/island"+selectedIsland+"/launcherSelection", typeof(GameObject))) as GameObject;
 		selectMenu.transform.parent = gameObject.transform;

@@ -67,6 +67,7 @@ public class c_tile : MonoBehaviour
 	public void OrangeLight()
 	{
 		hasBuilding = true;
+		currentColor = orangeColor;
 		tileSprite.color = orangeColor;
 	}
 

@@ -346,9 +346,9 @@ public partial class cannonball : MonoBehaviour
 				matchingCannonBallScript.WeWillHit (objectStruck.gameObject.name, currentFrame, objectStruck.contacts [0].point);
 				if (gc.onlineGame) {
 					if (gc.host && playerSide == 1) {
-						gc.tnetRFCscript.RightShotPreHit (objectStruck.gameObject.name, currentFrame, ourID, hitV3);
+						gc.tnetRFCscript.RightShotPreHit (objectStruck.gameObject.name, currentFrame, ourID, objectStruck.contacts [0].point);
 					} else if (!gc.host && playerSide != 1) {
-						gc.tnetRFCscript.LeftShotPreHit (objectStruck.gameObject.name, currentFrame, ourID, hitV3);
+						gc.tnetRFCscript.LeftShotPreHit (objectStruck.gameObject.name, currentFrame, ourID, objectStruck.contacts [0].point);
 					}
 				}
 			}

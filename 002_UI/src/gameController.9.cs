@@ -518,7 +518,7 @@ public partial class gameController : MonoBehaviour{
 	public void LeftShotPreHit(string a, int b, int c, Vector3 d){
 	}
 	public void LeftOpponentFiring(long a, float b, float c, Vector3 d, int e){
-		tnetRFCscript.RightOpponentFired(a, b, c, d, e);
+		tnetRFCscript.LeftOpponentFired(a, b, c, d, e);
 	}
 	public void WeDestroyedBuilding(int a, double b){
 	}

@@ -597,10 +597,10 @@ public partial class gameController : MonoBehaviour {
 					redVillagers.BroadcastMessage("CannonHit",new Vector4(hitPosition.x,hitPosition.y,hitPosition.z,0),SendMessageOptions.DontRequireReceiver);}
 					break;
 
-			// Red side props can only be destroyed by blue. The code does not check first in this
-			// case, so a red ball on a red prop also destroys it and pays blue.
+			// Red side props can only be destroyed by blue. A red ball on a red prop only smokes, as
+			// in an inactive round.
 			case "redSideItemOne1" :
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -634,7 +634,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemOne2" :
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -659,7 +659,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemOne3" :
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -685,7 +685,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemTwo1" : 
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -714,7 +714,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemTwo2" : 
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -739,7 +739,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemTwo3" : 
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -764,7 +764,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemThree1" : 
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -790,7 +790,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemThree2" :
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -814,7 +814,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "redSideItemThree3" : 
-				if (!gameActive) {
+				if (!gameActive || first == 1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioRight.PlayOneShot (snd_hit);
@@ -839,13 +839,13 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			// Blue side props can only be taken out by red, and the payout goes through
-			// UpdateRedCoins.
+			// UpdateRedCoins. A blue ball on a blue prop only smokes, as in an inactive round.
 			case "blueSideItemOne1" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
-					// For the blue "One" props only, an inactive round returns here. That skips
+					// For the blue "One" props only, an inactive round (or blue's own ball) returns here. That skips
 					// the villager broadcast and the shield check at the end of the method.
 					return;
 				} else {
@@ -872,7 +872,7 @@ public partial class gameController : MonoBehaviour {
 					break;
 
 			case "blueSideItemOne2" : 
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -901,7 +901,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "blueSideItemOne3" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -932,7 +932,7 @@ public partial class gameController : MonoBehaviour {
 			// Unlike the "One" row above, this branch does not return when the round is inactive,
 			// so villagers and the shield check still run.
 			case "blueSideItemTwo1" : 
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -957,7 +957,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "blueSideItemTwo2" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -982,7 +982,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "blueSideItemTwo3" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -1007,7 +1007,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "blueSideItemThree1" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -1032,7 +1032,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "blueSideItemThree2" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);
@@ -1057,7 +1057,7 @@ public partial class gameController : MonoBehaviour {
 				break;
 
 			case "blueSideItemThree3" :
-				if (!gameActive) {
+				if (!gameActive || first == -1) {
 					if (first == 1) {RedCannonBallSmoke(0,hitPosition);}
 					else {BlueCannonBallSmoke(0,hitPosition);}
 					audioLeft.PlayOneShot (snd_hit);

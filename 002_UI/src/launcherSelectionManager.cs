@@ -62,6 +62,7 @@ public class launcherSelectionManager : MonoBehaviour {
 			}
 		}
 		
+		currentSelectedIsland = CryptoPlayerPrefs.GetInt("selectedIsland"); // island 1 if it was reset above
 		if (currentScreen != null) {
             Destroy(currentScreen);
         }	

@@ -133,10 +133,8 @@ public class mainMenuTVOS : MonoBehaviour {
 			PlayerPrefs.SetInt("player2Side",p2s);			
 			gc.SelectTwoPlayerGame();
 			}
-			// When p2Cont is 1, player 1's side is read from the P1 or P3 horizontal axis,
-			// otherwise from the P2 axis. Both branches call PickSide for controller 1 or 2 as
-			// written.
-			if(p2Cont==1)
+			// Player 1's side is read from the P1 or P3 horizontal axis and player 2's from the P2
+			// axis, so both players pick in the same frame.
 			{
 			if(Input.GetAxis("ATV_P1_LeftStick_Horizontal")<-0.5f || Input.GetAxis("ATV_P3_LeftStick_Horizontal")<-0.5f)
 			{
@@ -163,7 +161,6 @@ public class mainMenuTVOS : MonoBehaviour {
 			buttpr4=false;								
 			}
 			}
-			else
 			{
 			if(Input.GetAxis("ATV_P2_LeftStick_Horizontal")<-0.5f)
 			{

@@ -56,6 +56,7 @@ public class tnetMultiplayer : TNBehaviour {
             TcpProtocol.defaultListenerInterface = (addressFamily == AddressFamily.IP_v_6) ? IPAddress.IPv6Any : IPAddress.Any;
             if (_eventManager == null) {
                 _eventManager = this;
+                mInstance = this;
                 DontDestroyOnLoad(gameObject);
             } else {
                 Destroy(gameObject);
@@ -81,6 +82,15 @@ public class tnetMultiplayer : TNBehaviour {
         TNManager.onPlayerLeave += OnPlayerLeave;
         TNManager.onDisconnect += OnDisconnect;
         TNManager.onLeaveChannel += OnLeaveChannel;
+    }
+
+    void OnDisable() {
+        TNManager.onConnect -= OnConnect;
+        TNManager.onJoinChannel -= OnJoinChannel;
+        TNManager.onPlayerJoin -= OnPlayerJoin;
+        TNManager.onPlayerLeave -= OnPlayerLeave;
+        TNManager.onDisconnect -= OnDisconnect;
+        TNManager.onLeaveChannel -= OnLeaveChannel;
     }
 
     public bool IsServerActive() {

@@ -944,9 +944,11 @@ public class tnetRFC : TNBehaviour
     [RFC]
     public void CancelingMatchRequest(int idFinder)
     {
-        // Also clears requestingOpponent on the receiving client, which ends its
-        // CreatedMatchTimeOut without a fallback.
-        requestingOpponent = false;
+        // Only the cancelling player's own request stops waiting for an opponent.
+        if (idFinder == TNManager.playerID)
+        {
+            requestingOpponent = false;
+        }
         for (int i = 0; i < mainMenuScript.availableMatches.Count; i++)
         {
             if (mainMenuScript.availableMatches[i].Index == idFinder)

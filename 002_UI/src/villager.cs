@@ -552,7 +552,7 @@ public class villager : MonoBehaviour
         {
             transform.localEulerAngles = new Vector3(0, 180f, 0f);
         }
-        transform.localPosition = launcherLocation.transform.position;
+        transform.position = launcherLocation.transform.position;
         transform.localEulerAngles = launcherLocation.transform.localEulerAngles;
 
         status = statLoading;
@@ -811,7 +811,7 @@ public class villager : MonoBehaviour
         myNavAgent.enabled = false;
 
         myNavAgent.speed = runSpeed * tempSpeedMod;
-        if (temp2StatusFlag != statSleeping) 
+        if (status != statSleeping) 
         {
             temp2StatusFlag = status;
         }

@@ -81,6 +81,7 @@ public class villagerSelectionManager : MonoBehaviour {
 				}
 			}
 		}
+		selectedTheme = CryptoPlayerPrefs.GetInt("selectedIsland"); // island 1 if it was reset above
 		Debug.Log("here2");
 		if (okPrefab != null) {
 			Destroy(okPrefab);

@@ -48,6 +48,12 @@ public class CustomiseTests : GameTest
 		Assert.Equal("Please place all 10 buildings first", menu.cantSaveText.text);
 		Assert.False(menu.saveLevelMenu.activeSelf);
 
+		GameObject b4 = GameObject.Find("c_buildingColliders4");      // dragged over the taken tile and on: it stays orange
+		b4.SendMessage("OnPress", true);
+		GameObject.Find("c_tiles12").SendMessage("OnDragOver");
+		GameObject.Find("c_tiles13").SendMessage("OnDragOver");
+		Assert.Equal(new Color(1f, 0.93f, 0f, 0.47f), GameObject.Find("c_tiles12").GetComponent<UISprite>().color);
+		b4.SendMessage("OnPress", false);
 		GameObject.Find("c_tiles12").SendMessage("OnPress", true); // a tap on a taken tile
 		GameObject.Find("c_tiles12").SendMessage("OnPress", false);
 		Assert.Equal(999, gc.redBuildingsHex[3]);
@@ -164,6 +170,18 @@ public class CustomiseTests : GameTest
 		Assert.Equal("50", saved["Jems"].ToString());
 		Assert.Equal("3", saved["selectedLauncher"].ToString());
 		Assert.Equal("The launcher has been recruited!", Message(menu));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void AnIslandThisVersionLacksOpensIslandOnesLauncherMenu()
+	{
+		mainMenu menu = Boot(new Hashtable { ["selectedIsland"] = 2, ["selectedLauncher"] = 0, ["launcherStatus"] = "A,1,1,-4,0,B,1,1,-2,0,C,1,1,1,1,",
+			["Coins"] = 10, ["Jems"] = 150 });
+		menu.ToggleSelectLauncherMenu();
+		StandIn.Frames(1);
+		Assert.Equal(1, CryptoPlayerPrefs.GetInt("selectedIsland"));
+		Assert.Equal("3/5", Find<UILabel>("lockText2").text); // island 1's cards
 		Assert.Empty(StandIn.Exceptions);
 	}
 

@@ -120,6 +120,7 @@ public class InMatchTests : GameTest
 		Assert.Contains(v[0].status, new[] { 2, 3 });        // going or building again
 
 		gc.blueVillagers.BroadcastMessage("StartSleeping");
+		gc.blueVillagers.BroadcastMessage("StartSleeping"); // a second sleep while asleep
 		Assert.Equal(8, v[3].status);
 		gc.blueVillagers.BroadcastMessage("SpeedUpVillager");
 		Assert.Equal(3.5f * 1.5f, v[3].myNavAgent.speed);

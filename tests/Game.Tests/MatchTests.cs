@@ -221,6 +221,10 @@ public class MatchTests : GameTest
 		Assert.False(gc.redSideItems[5].activeSelf);
 		Assert.Equal("5", gc.blueCoinTotalText.text);                      // 5% of the wager for a prop
 		Assert.Equal("idleArmedHit", gc.blueLauncherAnim.state);
+		Hit(1, "redSideItemTwo2");                                         // a side's own prop: smoke only
+		Hit(-1, "blueSideItemOne1");
+		Assert.True(gc.redSideItems[4].activeSelf && gc.blueSideItems[0].activeSelf);
+		Assert.Equal(("5", "0"), (gc.blueCoinTotalText.text, gc.redCoinTotalText.text));
 		Hit(1, "B_gunTower");                                              // shield up: smoke only
 		Assert.Equal(1, gc.blueBuildingHealth[0]);
 		Assert.Equal("idleArmedMiss", gc.redLauncherAnim.state);

@@ -102,6 +102,10 @@ public class MenuTests : GameTest
 		Stick("ATV_P2_LeftStick_Horizontal", 1);
 		StandIn.Seconds(0.2f);
 		Assert.Equal(5f, tv.player2Icon.transform.localPosition.x);
+		tv.blueColumnPos.localPosition = new Vector3(-5, 0, 0);
+		Stick("ATV_P1_LeftStick_Horizontal", -1); // player 1 picks in the same menu: blue
+		StandIn.Seconds(0.2f);
+		Assert.Equal(-5f, tv.player1Icon.transform.localPosition.x);
 		StandIn.Tap(KeyCode.JoystickButton0); // back: sides cleared
 		StandIn.Frames(1);
 		Assert.Equal(0f, tv.player2Icon.transform.localPosition.x);

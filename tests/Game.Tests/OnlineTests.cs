@@ -125,6 +125,8 @@ public class OnlineTests : GameTest
 		m.SelectOnlineMatch(GameObject.Find("25"));
 		StandIn.Frames(2);
 		Assert.Equal(new[] { "IncomingMatchRequest" }, StandIn.TNetSent.Select(s => s.name));
+		StandIn.TNetReceive(Rfc, "CancelingMatchRequest", 9); // another's cancel leaves ours waiting
+		Assert.True(Gc.tnetRFCscript.requestingOpponent);
 		m.CancelOnlineMatch();
 		Assert.Single(Sent("CancelingMatchRequest"));
 		Assert.True(m.selectOnlineGameMenu.activeSelf && !m.findingOpponentMenu.activeSelf);
@@ -253,6 +255,7 @@ public class OnlineTests : GameTest
 		var sent = StandIn.TNetSent.Last();
 		Assert.Equal(("IncomingFriendChallenge", bea.id, "100," + TNManager.playerID), (sent.name, sent.playerID, string.Join(",", sent.args)));
 		Assert.Equal("You challenged:\nBea_7\nWaiting for a response.\nTime out in 30 seconds.", m.challengeSentText.text);
+		Assert.False(m.blockInput.activeSelf); // a guest's challenge skips the online check and leaves the menu free
 
 		StandIn.TNetReceive(Rfc, "IncomingChallengeAccepted");
 		StandIn.Frames(2);
