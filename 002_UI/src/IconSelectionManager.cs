@@ -341,7 +341,7 @@ public class IconSelectionManager : MonoBehaviour {
 			cutOff1 = data.Substring(0,startIndex);
 		}
 		if (localIsland<26) {
-			cutOff2 = data.Substring(startIndex+lengthIndex,data.Length-startIndex-lengthIndex-1);
+			cutOff2 = data.Substring(startIndex+lengthIndex,data.Length-startIndex-lengthIndex);
 		}
 		data = data.Substring(startIndex,lengthIndex);
 		

@@ -412,7 +412,7 @@ public class launcherSelectionManager : MonoBehaviour {
 			prefix = currentLauncherStatus.Substring(0,locationOfNextIsland);
 		}
 		if (currentSelectedIsland < 26) {
-			suffix = currentLauncherStatus.Substring(locationOfNextIsland + charEnd, currentLauncherStatus.Length - locationOfNextIsland - charEnd - 1);
+			suffix = currentLauncherStatus.Substring(locationOfNextIsland + charEnd, currentLauncherStatus.Length - locationOfNextIsland - charEnd);
 		}
 		
 		currentLauncherStatus = currentLauncherStatus.Substring(locationOfNextIsland, charEnd);

@@ -448,6 +448,7 @@ public class mainMenu : MonoBehaviour {
     availableMatches = new System.Collections.Generic.List<WagerLevel> ();
     IslandGameobjects = new GameObject[10];         //place the buildings
     IslandActiveBuildings = new bool[35];           //red bricks marked off
+    foreach (Transform oldItem in islandItemHolder.transform) Destroy (oldItem.gameObject); // a restart fills the island afresh
     FillMainMenuIsland (false);
 
     myCamera.transform.localPosition = new Vector3 (myCamera.transform.localPosition.x, myCamera.transform.localPosition.y, -115);

@@ -163,6 +163,7 @@ public class villagerSelectionManager : MonoBehaviour {
 		}
 
 		sourceVillager = ( (string)CryptoPlayerPrefs.GetString("selectedVillagers") ).ToString();
+		count = sourceVillager.IndexOf( (char)(65 + selectedTheme) );
 		if (selectedTheme < 26) {
 			ammount = (sourceVillager.IndexOf( (char)(66 + selectedTheme) ) ) - count;
 		} else {
@@ -322,6 +323,7 @@ public class villagerSelectionManager : MonoBehaviour {
 		Vector2 villagerSelection = Vector2.zero;
 		int selectedTheme = 0;
 			selectedTheme = Int32.Parse( CombuManager.localUser.customData["selectedIsland"].ToString() );
+		up = selectedTheme; // the island whose icon UnlockVillager gives
 		string stringStatus = CryptoPlayerPrefs.GetString("villagerStatus");
 		
 		int found = 0;
@@ -338,7 +340,7 @@ public class villagerSelectionManager : MonoBehaviour {
 			firstRow = stringStatus.Substring(0, found);
 		}
 		if (selectedTheme < 26) {
-			lastRow = stringStatus.Substring(found+ammount2, stringStatus.Length - found - ammount2-1);
+			lastRow = stringStatus.Substring(found+ammount2, stringStatus.Length - found - ammount2);
 		}
 		stringStatus = stringStatus.Substring( found, ammount2 );
 		int count = 0;
@@ -364,6 +366,9 @@ public class villagerSelectionManager : MonoBehaviour {
 
 						UnlockVillager(id);
 					} else {
+						CombuManager.localUser.customData["Coins"] = Int32.Parse( CombuManager.localUser.customData["Coins"].ToString()) + ammount;
+						CombuManager.localUser.customData["villagerStatus"] = CryptoPlayerPrefs.GetString("villagerStatus");
+						CryptoPlayerPrefs.SetInt("Coins", Int32.Parse(CombuManager.localUser.customData["Coins"].ToString()) );
 						mainMenuScript.ShowGenericMessage("Failed to unlock the Villager. Could not reach server. Please check connection and try again.", 3);
 						return;
 					}
@@ -403,6 +408,9 @@ public class villagerSelectionManager : MonoBehaviour {
 						
 						UnlockVillager(id);
 					} else {
+						CombuManager.localUser.customData["Coins"] = Int32.Parse( CombuManager.localUser.customData["Coins"].ToString()) + ammount;
+						CombuManager.localUser.customData["villagerStatus"] = CryptoPlayerPrefs.GetString("villagerStatus");
+						CryptoPlayerPrefs.SetInt("Coins", Int32.Parse(CombuManager.localUser.customData["Coins"].ToString()) );
 						mainMenuScript.ShowGenericMessage("Failed to unlock the Villager. Could not reach server. Please check connection and try again.", 3);
 						return;
 					}
@@ -440,6 +448,9 @@ public class villagerSelectionManager : MonoBehaviour {
 
 						UnlockVillager(id);
 					} else {
+						CombuManager.localUser.customData["Coins"] = Int32.Parse( CombuManager.localUser.customData["Coins"].ToString()) + ammount;
+						CombuManager.localUser.customData["villagerStatus"] = CryptoPlayerPrefs.GetString("villagerStatus");
+						CryptoPlayerPrefs.SetInt("Coins", Int32.Parse(CombuManager.localUser.customData["Coins"].ToString()) );
 						mainMenuScript.ShowGenericMessage("Failed to unlock the Villager. Could not reach server. Please check connection and try again.", 3);
 						return;
 					}
@@ -474,6 +485,9 @@ public class villagerSelectionManager : MonoBehaviour {
 
 						UnlockVillager(id);
 					} else {
+						CombuManager.localUser.customData["Coins"] = Int32.Parse( CombuManager.localUser.customData["Coins"].ToString()) + ammount;
+						CombuManager.localUser.customData["villagerStatus"] = CryptoPlayerPrefs.GetString("villagerStatus");
+						CryptoPlayerPrefs.SetInt("Coins", Int32.Parse(CombuManager.localUser.customData["Coins"].ToString()) );
 						mainMenuScript.ShowGenericMessage("Failed to unlock the Villager. Could not reach server. Please check connection and try again.", 3);
 						return;
 					}

@@ -136,10 +136,25 @@ public class CustomiseTests : GameTest
 		Tap("villagerChoice3");
 		StandIn.Frames(2);
 		Hashtable saved = StandIn.CombuData("ann");
-		Assert.StartsWith("A,1,1,1,-3,0,B,1,1,1,1,1", (string)saved["villagerStatus"]);
+		Assert.Equal("A,1,1,1,-3,0,B,1,1,1,1,1,", (string)saved["villagerStatus"]);
 		Assert.Equal("300", saved["Coins"].ToString());
 		Assert.Equal("1", saved["iconStatus"].ToString().Split(',')[11]); // the villager's first icon comes with it
 		Assert.Equal("The Villager has been recruited!", Message(menu));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void TheSecondIslandsVillagerMenuShowsItsTeamAndRecruitsWithItsIcons()
+	{
+		mainMenu menu = Boot(new Hashtable { ["selectedIsland"] = 1, ["selectedVillagers"] = "A,0,1,2,3,0,B,3,2,1,0,4,C,0,1,2,3,0,",
+			["villagerStatus"] = "A,1,1,-10,-3,0,B,1,1,0,1,1,C,1,1,1,1,1,", ["iconStatus"] = Icons(), ["Coins"] = 800, ["Jems"] = 7 });
+		menu.ToggleSelectVillagersMenu();
+		StandIn.Frames(1);
+		Assert.True(GameObject.Find("1selectedVillager4").activeSelf); // island 1's team: villager 3 on the first tile
+		Tap("villagerChoice3");
+		StandIn.Frames(2);
+		Assert.Equal("A,1,1,-10,-3,0,B,1,1,1,1,1,C,1,1,1,1,1,", StandIn.CombuData("ann")["villagerStatus"]);
+		Assert.Equal("1", StandIn.CombuData("ann")["iconStatus"].ToString().Split(',')[26 + 11]); // the villager's first icon on island 1
 		Assert.Empty(StandIn.Exceptions);
 	}
 
@@ -166,7 +181,7 @@ public class CustomiseTests : GameTest
 		Tap("launcher4");
 		StandIn.Frames(2);
 		Hashtable saved = StandIn.CombuData("ann");
-		Assert.StartsWith("A,1,1,-4,1,B,1,-3,-5,0", (string)saved["launcherStatus"]);
+		Assert.Equal("A,1,1,-4,1,B,1,-3,-5,0,", (string)saved["launcherStatus"]);
 		Assert.Equal("50", saved["Jems"].ToString());
 		Assert.Equal("3", saved["selectedLauncher"].ToString());
 		Assert.Equal("The launcher has been recruited!", Message(menu));

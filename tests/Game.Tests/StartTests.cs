@@ -21,6 +21,12 @@ public class StartTests : GameTest
 		Assert.Equal("Randomized", menu.currentSelectedLevel.text);
 		Assert.NotNull(GameObject.Find("iconMainMenu"));                    // the player's icon
 		Assert.False(menu.combuScript.offlineButton.activeSelf);           // online: Combu starts instead
+
+		int items = menu.islandItemHolder.transform.childCount;
+		menu.ResetMainMenu();                                              // the intro again, on one island
+		StandIn.Seconds(5);
+		Assert.Equal(items, menu.islandItemHolder.transform.childCount);
+		Assert.Empty(StandIn.Exceptions);
 	}
 
 	[Fact]
