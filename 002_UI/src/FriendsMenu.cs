@@ -252,10 +252,8 @@ public class friendsMenu : MonoBehaviour
 
 				friendInfoName.text = user.userName;
 
-				// The availability test uses the friends array again inside the callback. If
-				// friendID changes before the load finishes, the result can belong to a different
-				// friend than the one whose data was loaded.
-				if(gc.tnetMultiplayerScript.IsFriendInRoom(CombuManager.localUser.friends[friendID].userName))
+				// The availability test names the friend whose data was loaded.
+				if(gc.tnetMultiplayerScript.IsFriendInRoom(user.userName))
 				{
 					friendInfoAvailable.text = "Available? YES";
 				}

@@ -42,7 +42,7 @@ public class c_tile : MonoBehaviour
 		{
 			LightUp();
 		}
-		if (mainMenuScript.chosenTile > -1)
+		if (mainMenuScript.chosenTile > -1 && mainMenuScript.chosenTile != tileID)
 		{
 			mainMenuScript.c_tiles[mainMenuScript.chosenTile].SendMessage("SwitchLightBack");
 		}

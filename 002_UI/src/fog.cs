@@ -34,19 +34,18 @@ public class fog : MonoBehaviour {
 		myRenderer.color = new Vector4(1f,1f,1f,0f);
 
 		if (isTransparent){
-			myRenderer.DOColor(new Vector4(1f,1f,1f,0.33f),1.5f).OnComplete(CloudBounce);
+			myRenderer.DOColor(new Vector4(1f,1f,1f,0.33f),1.5f);
 		}  else {
-			myRenderer.DOColor(new Vector4(1f,1f,1f,1f),1.5f).OnComplete(CloudBounce);
+			myRenderer.DOColor(new Vector4(1f,1f,1f,1f),1.5f);
 		}
 
 	}
 
 	void HideCloud (){
 
-		// Stops the wobble loop before fading; otherwise the next CloudBounce would restart it on
-		// a cloud being hidden.
-		DOTween.Kill("cloudBounce1");
-		DOTween.Kill("cloudBounce2");
+		// Stops this cloud's wobble loop before fading; otherwise the next CloudBounce would restart
+		// it on a cloud being hidden.
+		DOTween.Kill(transform);
 
 
 		myRenderer.DOColor(new Vector4(1f,1f,1f,0f),1f).OnComplete(TurnUsOff);
@@ -66,7 +65,7 @@ public class fog : MonoBehaviour {
 
 		transform.DOScale(new Vector3(9.2f,8.9f,1f),timeA).SetEase(Ease.InOutSine).SetId("cloudBounce1");
 
-		// Re-schedules itself on completion, so the wobble loops until HideCloud kills both ids;
+		// Re-schedules itself on completion, so the wobble loops until HideCloud kills this cloud's tweens;
 		// the delay of timeA makes the second half start after the first ends.
 		transform.DOScale(new Vector3(8.9f,9.2f,1f),timeB).SetDelay(timeA).SetEase(Ease.InOutSine).OnComplete(CloudBounce).SetId("cloudBounce2");
 

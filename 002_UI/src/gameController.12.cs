@@ -388,9 +388,9 @@ public partial class gameController : MonoBehaviour {
 				// [1.5,2.99), so type 1 is drawn about a third of the time and types 0 and 2
 				// slightly less; the values match the cases in ActivatePowerUp.
 				oa = Mathf.RoundToInt(Random.Range(0f, 2.99f));
-				// The int overload of Random.Range excludes its upper bound, so Range(1, 2) always
-				// returns 1 and offline power-ups always take the oc == 1 branches.
-				oc = Mathf.RoundToInt(Random.Range(1, 2));
+				// The int overload of Random.Range excludes its upper bound: Range(0, 2) gives 0 or 1,
+				// so the side is -1 or 1.
+				oc = Random.Range(0, 2) * 2 - 1;
 				ActivatePowerUp();
 			}
 		}
@@ -567,9 +567,9 @@ public partial class gameController : MonoBehaviour {
 		// IndexOf returns -1 and the Substring below receives a bad start or length and throws.
 		int indexOfIsland = vData.IndexOf((char)(65+playerIsland));//65 is "A"
 		
-		// Segment length runs up to the next island's letter; for island 26 and above there is no
-		// following letter to search for, so the segment runs to the end of the string.
-		if (playerIsland < 26) {
+		// Segment length runs up to the next island's letter; for the last island, or one whose
+		// next letter the data lacks, the segment runs to the end of the string.
+		if (vData.IndexOf((char)(65 + playerIsland + 1)) > -1) {
 			lenx = vData.IndexOf((char)(65 + playerIsland + 1)) - indexOfIsland;
 		} else {
 			lenx = vData.Length - indexOfIsland;

@@ -21,7 +21,10 @@ public partial class gameController : MonoBehaviour {
 		//Coundown ready set fire
 		double timeDelay;
 		if(onlineGame){
-			timeDelay = onlineStartTime + 2;
+			timeDelay = onlineStartTime + 2000;
+			while(timeDelay > TNManager.serverTime){
+				yield return null;
+			}
 		}else{
 			timeDelay = Time.time + 2f;
 			while(Time.time < timeDelay ){
@@ -137,7 +140,7 @@ public partial class gameController : MonoBehaviour {
 		// A single standing building means the shields are down.
 		if(redBuildingsActive == 1){
 			shieldsRightText.text = "Down!";
-			StartCoroutine(FlashShieldsLeftText());
+			StartCoroutine(FlashShieldsRightText());
 		}else{
 			// Shield percent is (active buildings - 1) * 11.1, rounded. For example, 10 buildings
 			// give 9 * 11.1 = 99.9, shown as 100%, and 5 buildings give 44%.

@@ -330,9 +330,6 @@ public partial class gameController : MonoBehaviour
         }
         else // blue won
         {
-            // This sound plays for every blue win, before any mode-specific sound is chosen.
-            audioCenter.PlayOneShot(music_lose);
-
             // This mirrors the red-win formula with the colours swapped. The loser gets 66 plus up
             // to 33 from nx out of 9.
             redDamage = 66 + (int)(33.0f * (nx / 9.0f));

@@ -195,9 +195,9 @@ public partial class gameController : MonoBehaviour
 
             }
 
+            // gameActive may have turned false during the wait above: then nothing is fired.
+            if (!gameActive) break;
             redCannonBallHit = false;
-            // gameActive may have turned false during the wait above. The animation and the repair
-            // lockout are skipped then, but the launch below still happens.
             if (gameActive)
             {
                 aiCanRepair = false;
@@ -709,9 +709,7 @@ public partial class gameController : MonoBehaviour
                         }
                         break;
                     case 1:
-                        // This case checks currentRedTarget, whereas the other counts check
-                        // currentBlueTarget.
-                        if (currentRedTarget != 0)
+                        if (currentBlueTarget != 0)
                         {
                             if (targetDecision < 95.0f)
                             {
@@ -1015,6 +1013,7 @@ public partial class gameController : MonoBehaviour
             }
         }
 
+        mz = redShotType; // the firing loop's miss check reads it
         switch (redShotType)
         {
             case "miss":

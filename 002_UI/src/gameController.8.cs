@@ -128,6 +128,7 @@ public partial class gameController : MonoBehaviour {
 					StartCoroutine (AimBlueLauncher ());
 				}
 			}
+			if (!gameActive) break; // the match ended during the wait: nothing is fired
 			blueCannonBallHit = false;
             if (gameActive)
             {
@@ -742,6 +743,7 @@ public partial class gameController : MonoBehaviour {
 				FindClosestRedTarget();
 			}
 		}
+		na = blueShotType; // the firing loop's miss check reads it
 		switch(blueShotType) {
 		case "miss":
 			if (ne != -1) {

@@ -3255,7 +3255,7 @@ public class mainMenu : MonoBehaviour {
       exitFailed = true;
     }
 
-    if (exitFailed) {
+    if (exitFailed || intent == null) {
     }
     else {
       currentActivity.Call ("startActivity", intent);
@@ -3536,11 +3536,11 @@ public class mainMenu : MonoBehaviour {
         if (data != null) {
           if (data.ContainsKey ("success")) {
             bool.TryParse (data["success"].ToString(), out success);
-            ShowGenericMessage ("The feedback was sent. Thanks!", 3);
+            if (success) ShowGenericMessage ("The feedback was sent. Thanks!", 3);
           }
-          if (!success && data.ContainsKey ("message")) {
+          if (!success) {
             ShowGenericMessage ("Failed to send the feedback. Please retry", 3);
-            error = data["message"].ToString();
+            error = "" + data["message"];
           }
         }
       }

@@ -13,10 +13,10 @@ public class mainMenuTVOS : MonoBehaviour {
 	public gameController gc;
 	public Vector2[] lastPosition;
 
-	int screenHeight = Screen.height;
+	int screenHeight;
 
 	float upDown;
-    int screenWidth = Screen.width;
+    int screenWidth;
 
 	int currentMenu=1;
 
@@ -53,6 +53,8 @@ public class mainMenuTVOS : MonoBehaviour {
 	int p2Cont = 2;
 	// Use this for initialization
 	void Start () {
+		screenHeight = Screen.height;
+		screenWidth = Screen.width;
 		StartCoroutine(UpdateJoysticks());
 	
 	}
@@ -230,8 +232,7 @@ public class mainMenuTVOS : MonoBehaviour {
 			}
 			else
 			{
-				// upDown is only accumulated by OnDrag in menu 1, so in menu 2 it stays at the 0
-				// set on press and neither branch fires.
+				// A swipe must travel more than half the screen width; rightward is red.
 				if (upDown >= screenWidth / 2f)
 				{
 					PickSide(1,1);
@@ -260,6 +261,10 @@ public class mainMenuTVOS : MonoBehaviour {
 			upDown += (lastPosition[0].y - UICamera.currentTouch.pos.y);
 			lastPosition[0].y = UICamera.currentTouch.pos.y;
 			}
+		break;
+		case (2):
+		upDown += (UICamera.currentTouch.pos.x - lastPosition[0].x);
+		lastPosition[0].x = UICamera.currentTouch.pos.x;
 		break;
 		}
 	}

@@ -30,6 +30,10 @@ public class selectVillager : MonoBehaviour {
 			}
 	else
 		{
+		if (ourID!=UICamera.currentTouchID)
+			{
+			return;
+			}
 		ourID=-100;
 		vsManager.ReleasedVillager(villagerNumber);
 		}
