@@ -534,7 +534,7 @@ public partial class gameController : MonoBehaviour
         friendsMenuGUI.SetActive(false);
         multiplayerMenuGUI.SetActive(true);
         cancelMultiplayerButton.SetActive(true);
-        multiplayerMenuText.text = "Prepare for battle\nwith " + chId + "!";
+        multiplayerMenuText.text = "Prepare for battle\nwith " + chName + "!";
         gamePlayGUI.SetActive(true);
         blueBuildingsHex[9] = -1;
         redBuildingsHex[9] = -1;

@@ -1026,7 +1026,7 @@ public class mainMenu : MonoBehaviour {
 		bottomButtonsWidget.alpha = 1;
     bottomButtons.transform.localScale = new Vector3 (1f, 0.00001f, 1f);
     bottomButtons.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay (0.2f).SetEase(Ease.OutBack);
-  	mmBackground.material.DOColor (new Vector4 (1f, 1f, 1f, 0f), "MainTex", 1f);
+  	mmBackground.material.DOColor (new Vector4 (1f, 1f, 1f, 0f), "_Color", 1f);
 
   }
 
@@ -3543,6 +3543,9 @@ public class mainMenu : MonoBehaviour {
             error = "" + data["message"];
           }
         }
+      }
+      else {
+        ShowGenericMessage ("Failed to send the feedback. Please retry", 3);
       }
     });
 

@@ -25,6 +25,7 @@ public class selectedVillagerTile : MonoBehaviour {
     	if(CryptoPlayerPrefs.GetInt("currentSelectedVillager")>-1)
     	{
     	vsManager.UpdateCurrentSelectedTile(ourID);
+    	StopAllCoroutines(); // one flash at a time
     	StartCoroutine(StartFlashing());
     	}
     }

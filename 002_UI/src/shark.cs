@@ -137,6 +137,7 @@ public void StartChasing(GameObject villager)
 	float speed=7.5f;
 	Vector3 lastPosition = transform.position;
 	GameObject myTarget = new GameObject();
+	myTarget.transform.parent = transform; // the helper goes with the shark
 	myTarget.transform.position=transform.position;
 	Transform initialRotation = transform;
 	while(gameObject)

@@ -104,9 +104,9 @@ public class tnetMultiplayer : TNBehaviour {
 
     public void ConnectToServer() {
         if (TNManager.isConnected) {
-            // Already connected but outside the lobby channel 0 is treated as logged in; inside
-            // channel 0 the join is repeated.
-            if (!TNManager.IsInChannel(0)) {
+            // Already connected: inside the lobby channel 0 that is logged in; outside it the
+            // lobby is joined.
+            if (TNManager.IsInChannel(0)) {
                 mainMenuScript.PlayerLoggedIn();
             } else {
                 TNManager.JoinChannel(0, true, true);

@@ -69,8 +69,7 @@ public class tnetRFC : TNBehaviour
             {
                 challengePlayerID = challengerID;
                 string challengerName = TNManager.players[i].name;
-                // The friend list loads asynchronously. The break below stops the loop, so i still
-                // points at the challenger's entry when this callback reads TNManager.players[i].
+                // The friend list loads asynchronously, so the callback uses the name read here.
                 Combu.CombuManager.localUser.LoadFriends(eContactType.Ignore, (bool loaded) =>
                 {
                     if (loaded)
@@ -87,12 +86,12 @@ public class tnetRFC : TNBehaviour
                         }
                         if (challengeAllowed)
                         {
-                            mainMenuScript.ShowIncomingChallengeMenu(TNManager.players[i].name, wager);
+                            mainMenuScript.ShowIncomingChallengeMenu(challengerName, wager);
                         }
                     }
                     else
                     {
-                        mainMenuScript.ShowIncomingChallengeMenu(TNManager.players[i].name, wager);
+                        mainMenuScript.ShowIncomingChallengeMenu(challengerName, wager);
                     }
                 });
                 break;
@@ -954,6 +953,7 @@ public class tnetRFC : TNBehaviour
             if (mainMenuScript.availableMatches[i].Index == idFinder)
             {
                 mainMenuScript.availableMatches.RemoveAt(i);
+                i--;
             }
         }
     }
@@ -999,6 +999,7 @@ public class tnetRFC : TNBehaviour
             if (mainMenuScript.availableMatches[i].Index == idFinder)
             {
                 mainMenuScript.availableMatches.RemoveAt(i);
+                i--;
             }
         }
     }

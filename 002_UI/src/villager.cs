@@ -1035,19 +1035,19 @@ public class villager : MonoBehaviour
     }
 
     /// <summary>
-    /// Both tweens are killed first so a half-finished move to a building does not keep dragging
-    /// the villager after navigation resumes.
+    /// Both of this villager's tweens are killed first so a half-finished move to a building does
+    /// not keep dragging the villager after navigation resumes.
     /// </summary>
     public void ReturnToLauncher()
     {
         if (DOTween.IsTweening("moveToPosition"))
         {
-            DOTween.Kill("moveToPosition");
+            DOTween.Kill(transform, "moveToPosition");
         }
 
         if (DOTween.IsTweening("turnToPosition"))
         {
-            DOTween.Kill("turnToPosition");
+            DOTween.Kill(transform, "turnToPosition");
         }
 
         //if this villager wasn't trying to leave to go back to the launcher already then do this stuff

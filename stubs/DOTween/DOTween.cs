@@ -133,6 +133,13 @@ namespace DG.Tweening
 			return n;
 		}
 
+		/// <summary>Kills the tweens of this target that carry this id.</summary>
+		public static int Kill(object target, object id, bool complete = false)
+		{
+			foreach (Tween t in tweens.ToArray()) if (ReferenceEquals(t.target, target) && Equals(t.id, id)) t.dead = true;
+			return tweens.RemoveAll(t => t.dead);
+		}
+
 		public static bool IsTweening(object targetOrId) => tweens.Exists(t => Matches(t, targetOrId));
 	}
 }
