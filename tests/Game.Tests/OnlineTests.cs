@@ -170,6 +170,8 @@ public class OnlineTests : GameTest
 		int rfc = Rfc;
 		StandIn.TNetReceive(rfc, "UpdateBlueLauncher", 30f);
 		Assert.Equal(30f, Gc.blueLauncher.transform.localEulerAngles.y, 3);
+		Gc.LeftOpponentFiring(TNManager.serverTime, 50f, 30f, Vector3.zero, 0); // the left launcher fires
+		Assert.True(Gc.launcherControlLeftScript.reloading);
 		StandIn.TNetReceive(rfc, "LeftOpponentFired", TNManager.serverTime, 50f, 30f, Vector3.zero, 0);
 		Assert.True(Gc.launcherControlLeftScript.reloading);
 		StandIn.TNetReceive(rfc, "PositionBlueRebuildMeter", new Vector3(1, 2, 3));
