@@ -134,7 +134,7 @@ namespace DG.Tweening
 		}
 
 		/// <summary>Kills the tweens of this target that carry this id.</summary>
-		public static int Kill(object target, object id, bool complete = false)
+		public static int Kill(object target, object id)
 		{
 			foreach (Tween t in tweens.ToArray()) if (ReferenceEquals(t.target, target) && Equals(t.id, id)) t.dead = true;
 			return tweens.RemoveAll(t => t.dead);
