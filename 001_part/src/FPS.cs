@@ -34,7 +34,7 @@ public partial class FPS : MonoBehaviour
 		// Adds this frame's rate scaled by time scale; deltaTime 0.02 at scale 1 adds 50.
 		accum += Time.timeScale / Time.deltaTime;
 		++frames;
-		if(((float) timeleft) <= 0.0f)
+		if(timeleft <= 0.0f)
 		{
 			// Shows the mean rate, then counters restart every updateInterval seconds, 0.5 by default.
 			GetComponent<GUIText>().text = (accum / frames).ToString("f2");

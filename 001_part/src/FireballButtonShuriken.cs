@@ -16,7 +16,7 @@ public partial class FireballButtonShuriken : MonoBehaviour
 	public virtual void OnMouseDown()
 	{
 		// The int overload excludes the max, so x is -4 to 3 and z is 3 to 12.
-		fireball.transform.position = new Vector3((float) Random.Range(-4, 4), (float) 10, (float) Random.Range(3, 13));
+		fireball.transform.position = new Vector3(Random.Range(-4, 4), 10, Random.Range(3, 13));
 		fireball.Play();
 	}
 

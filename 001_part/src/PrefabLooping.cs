@@ -23,15 +23,14 @@ public partial class PrefabLooping : MonoBehaviour
 	public virtual void Burst()
 	{
 		if(!gameObject.activeSelf) return;
-		GameObject obj = null;
 		Vector3 pos = transform.position;
 		// Each axis shifts within plus or minus positionFactor of this object.
 		pos.x = pos.x + Random.Range(-positionFactor, positionFactor);
 		pos.y = pos.y + Random.Range(-positionFactor, positionFactor);
 		pos.z = pos.z + Random.Range(-positionFactor, positionFactor);
-		obj = (GameObject) GameObject.Instantiate(FXLoop, pos, transform.rotation);
+		GameObject obj = GameObject.Instantiate(FXLoop, pos, transform.rotation);
 		// About killtime divided by the interval copies are alive at once.
-		GameObject.Destroy(obj.gameObject, killtime);
+		GameObject.Destroy(obj, killtime);
 	}
 
 	public virtual void Main() {}
