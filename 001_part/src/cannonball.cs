@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Declares no Unity message methods, so Unity calls nothing on it.
+/// This part holds only the constructor and Main; the ball's Unity messages are in the other part.
 /// </summary>
 [Serializable]
 public partial class cannonball : MonoBehaviour
