@@ -34,7 +34,7 @@ public partial class gameController : MonoBehaviour {
         // stands.
         if (redBuildingsActive > 1 && gameActive == true)
         {
-            nt = false;
+            redShieldDown = false;
             redTowerForceField.SetActive(true);
         }
 	
@@ -49,7 +49,7 @@ public partial class gameController : MonoBehaviour {
 		
         if (blueBuildingsActive > 1 && gameActive == true)
         {
-            nu = false;
+            blueShieldDown = false;
             blueTowerForceField.SetActive(true);
         }
 	

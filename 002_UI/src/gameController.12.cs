@@ -113,11 +113,11 @@ public partial class gameController : MonoBehaviour {
 	public void LoadRFCscript(bool isGuest = false, bool announceToRFC = true) {
 		// Any previous RFC object is deactivated before a new one is created, so only the newest
 		// instance is referenced by tnetRFCscript.
-		if (nz) {
-			nz.SetActive(false);
+		if (tnetRFCobject) {
+			tnetRFCobject.SetActive(false);
 		}
-		nz = Instantiate(tnetRFCprefab);
-		tnetRFCscript = nz.GetComponent<tnetRFC>();
+		tnetRFCobject = Instantiate(tnetRFCprefab);
+		tnetRFCscript = tnetRFCobject.GetComponent<tnetRFC>();
 		
 		// With announceToRFC false the object is created but neither side is told it has loaded.
 		if (!announceToRFC) {
@@ -132,26 +132,26 @@ public partial class gameController : MonoBehaviour {
 	}
 
 	void ActivatePowerUp() {
-		switch (oa) {
+		switch (activePowerUpType) {
 			case 0: //fog
-				if (oc == 1) {
-					og = 1;
+				if (activePowerUpSide == 1) {
+					rightFogActive = 1;
 					ShowRightClouds();
 				} else {
-					of = 1;
+					leftFogActive = 1;
 					ShowLeftClouds();
 				}
 				
 				if (onlineGame) {
 					// Online games time power-ups on TNManager.time so both peers count down
-					// against the same clock; offline uses Time.time in od.
-					oe = TNManager.time + 15; //15 buffer powerup time
+					// against the same clock; offline uses Time.time in powerUpEndTime.
+					onlinePowerUpEndTime = TNManager.time + 15; //15 buffer powerup time
 				} else {
-					od = Time.time + 15; //15 buffer powerup time
+					powerUpEndTime = Time.time + 15; //15 buffer powerup time
 				}
 				break;
 			case 1: //mega sleep
-				if (oc == 1) {
+				if (activePowerUpSide == 1) {
 					blueVillagers.BroadcastMessage("StartSleeping", false, SendMessageOptions.DontRequireReceiver);
 					blueRepairCollider.enabled = true;
 					blueRepairIconMaterial.color = new Vector4(1f, 1f, 1f, 0.5f);
@@ -164,27 +164,27 @@ public partial class gameController : MonoBehaviour {
 				}
 				
 				if (onlineGame) {
-					oe = TNManager.time + 10; //10 buffer powerup time
+					onlinePowerUpEndTime = TNManager.time + 10; //10 buffer powerup time
 				} else {
-					od = Time.time + 10; //10 buffer powerup time
+					powerUpEndTime = Time.time + 10; //10 buffer powerup time
 				}
 				break;
 			case 2: //speed up
-				if (oc == 1) {
+				if (activePowerUpSide == 1) {
 					redVillagers.BroadcastMessage("SpeedUpVillager", false, SendMessageOptions.DontRequireReceiver);
 				} else {
 					blueVillagers.BroadcastMessage("SpeedUpVillager", false, SendMessageOptions.DontRequireReceiver);
 				}
 				
 				if (onlineGame) {
-					oe = TNManager.time + 20; //20 buffer powerup time
+					onlinePowerUpEndTime = TNManager.time + 20; //20 buffer powerup time
 				} else {
-					od = Time.time + 20; //20 buffer powerup time
+					powerUpEndTime = Time.time + 20; //20 buffer powerup time
 				}
 				break;
 		}
 		
-		if (oc == 1) {
+		if (activePowerUpSide == 1) {
 			StartCoroutine(MonitorPowerUpRight());
 		} else {
 			StartCoroutine(MonitorPowerUpLeft());
@@ -211,7 +211,7 @@ public partial class gameController : MonoBehaviour {
 		// countdown.
 		powerupActive = false;
 
-		switch (oa) {
+		switch (activePowerUpType) {
 		case 0:
 			powerUpIconFogLeft.SetActive(true);
 			break;
@@ -224,46 +224,46 @@ public partial class gameController : MonoBehaviour {
 		}
 
 		if (onlineGame) {
-			// The monitor reads the same oe or od written in ActivatePowerUp, so a new power-up
+			// The monitor reads the same onlinePowerUpEndTime or powerUpEndTime written in ActivatePowerUp, so a new power-up
 			// started before this loop ends extends or shortens this countdown.
-			while ((oe) > TNManager.time) {
+			while ((onlinePowerUpEndTime) > TNManager.time) {
 				yield return new WaitForFixedUpdate();//can't find an alternative
 
 				// Adding 1 before truncating shows a ceiling-style count, e.g. 4.2 seconds left
 				// shows "5", and the last visible value is "1" rather than "0".
-				powerUpTimertextLeft.text = "" + ((int)(oe - TNManager.time + 1)).ToString();
+				powerUpTimertextLeft.text = "" + ((int)(onlinePowerUpEndTime - TNManager.time + 1)).ToString();
 			}
 		} else {
-			while ((od) > Time.time) {
+			while ((powerUpEndTime) > Time.time) {
 				yield return new WaitForFixedUpdate();//can't find an alternative
 
-				powerUpTimertextLeft.text = "" + ((int)(od - Time.time + 1)).ToString();
+				powerUpTimertextLeft.text = "" + ((int)(powerUpEndTime - Time.time + 1)).ToString();
 			}
 		}
 		
-		// The effect is undone by reading oa and oc as they are now, so they must not change
+		// The effect is undone by reading activePowerUpType and activePowerUpSide as they are now, so they must not change
 		// before the countdown finishes or the wrong side's effect is cleared.
-		switch (oa) {
+		switch (activePowerUpType) {
 		case 0:
-			if (oc == 1) {
-				og = 0;
+			if (activePowerUpSide == 1) {
+				rightFogActive = 0;
 				HideRightClouds();
 			} else {
-				of = 0;
+				leftFogActive = 0;
 				HideLeftClouds();
 			}
 			break;
 		// Sleep is ended by broadcasting NormalSpeedVillager, not a separate wake message; the
 		// sleeping flags are cleared at the end of the coroutine.
 		case 1:
-			if (oc == 1) {
+			if (activePowerUpSide == 1) {
 				blueVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
 			} else {
 				redVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
 			}
 			break;
 		case 2:
-			if (oc == 1) {
+			if (activePowerUpSide == 1) {
 				redVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
 			} else {
 				blueVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
@@ -302,7 +302,7 @@ public partial class gameController : MonoBehaviour {
 	
 		powerupActive = false;
 
-		switch (oa) {
+		switch (activePowerUpType) {
 		case 0:
 			powerUpIconFogRight.SetActive(true);
 			break;
@@ -315,38 +315,38 @@ public partial class gameController : MonoBehaviour {
 		}
 
 		if (onlineGame) {
-			while ((oe) > TNManager.time) {
+			while ((onlinePowerUpEndTime) > TNManager.time) {
 				yield return new WaitForFixedUpdate();//can't find an alternative
 
-				powerUpTimertextRight.text = "" + ((int)(oe - TNManager.time + 1)).ToString();
+				powerUpTimertextRight.text = "" + ((int)(onlinePowerUpEndTime - TNManager.time + 1)).ToString();
 			}
 		} else {
-			while ((od) > Time.time) {
+			while ((powerUpEndTime) > Time.time) {
 				yield return new WaitForFixedUpdate();//can't find an alternative
 
-				powerUpTimertextRight.text = "" + ((int)(od - Time.time + 1)).ToString();
+				powerUpTimertextRight.text = "" + ((int)(powerUpEndTime - Time.time + 1)).ToString();
 			}
 		}
 		
-		switch (oa) {
+		switch (activePowerUpType) {
 		case 0:
-			if (oc == 1) {
-				og = 0;
+			if (activePowerUpSide == 1) {
+				rightFogActive = 0;
 				HideRightClouds();
 			} else {
-				of = 0;
+				leftFogActive = 0;
 				HideLeftClouds();
 			}
 			break;
 		case 1:
-			if (oc == 1) {
+			if (activePowerUpSide == 1) {
 				blueVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
 			} else {
 				redVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
 			}
 			break;
 		case 2:
-			if (oc == 1) {
+			if (activePowerUpSide == 1) {
 				redVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
 			} else {
 				blueVillagers.BroadcastMessage("NormalSpeedVillager", false, SendMessageOptions.DontRequireReceiver);
@@ -387,10 +387,10 @@ public partial class gameController : MonoBehaviour {
 				// Random.Range(0f, 2.99f) rounded gives 0 for [0,0.5), 1 for [0.5,1.5), 2 for
 				// [1.5,2.99), so type 1 is drawn about a third of the time and types 0 and 2
 				// slightly less; the values match the cases in ActivatePowerUp.
-				oa = Mathf.RoundToInt(Random.Range(0f, 2.99f));
+				activePowerUpType = Mathf.RoundToInt(Random.Range(0f, 2.99f));
 				// The int overload of Random.Range excludes its upper bound: Range(0, 2) gives 0 or 1,
 				// so the side is -1 or 1.
-				oc = Random.Range(0, 2) * 2 - 1;
+				activePowerUpSide = Random.Range(0, 2) * 2 - 1;
 				ActivatePowerUp();
 			}
 		}
@@ -406,21 +406,21 @@ public partial class gameController : MonoBehaviour {
 		// 100 and 7 blue buildings left, loss is 3 and the base is 30.
 		int redLoss = 10 - blueBuildingsActive;
 		earnings = (int)(redLoss * 0.1f *  CryptoPlayerPrefs.GetInt("Wager"));
-		// Bonus by ny: 1..4 adds 5% of the wager per step (ny = 4 gives 20); 5..8 adds 20% plus 7%
-		// per step beyond 4 (ny = 8 gives 48 on a wager of 100); 9 adds the full wager; any other
+		// Bonus by blueSideItemsDestroyed: 1..4 adds 5% of the wager per step (blueSideItemsDestroyed = 4 gives 20); 5..8 adds 20% plus 7%
+		// per step beyond 4 (blueSideItemsDestroyed = 8 gives 48 on a wager of 100); 9 adds the full wager; any other
 		// value adds nothing.
-		switch (ny) {
+		switch (blueSideItemsDestroyed) {
 		case 1:
 		case 2:
 		case 3:
 		case 4:
-			earnings += (int)(ny * 0.05f *  CryptoPlayerPrefs.GetInt("Wager"));
+			earnings += (int)(blueSideItemsDestroyed * 0.05f *  CryptoPlayerPrefs.GetInt("Wager"));
 			break;
 		case 5:
 		case 6:
 		case 7:
 		case 8:
-			earnings += (int)((0.2f *  CryptoPlayerPrefs.GetInt("Wager"))+((ny-4) * 0.07f *  CryptoPlayerPrefs.GetInt("Wager")));
+			earnings += (int)((0.2f *  CryptoPlayerPrefs.GetInt("Wager"))+((blueSideItemsDestroyed-4) * 0.07f *  CryptoPlayerPrefs.GetInt("Wager")));
 			break;
 		case 9:
 			earnings +=  CryptoPlayerPrefs.GetInt("Wager");
@@ -453,21 +453,21 @@ public partial class gameController : MonoBehaviour {
 		int lastBlueCoinTotal = int.Parse(blueCoinTotalText.text);
 		
 		// Mirrors UpdateRedCoins: blue's base payout comes from red buildings lost, and the bonus
-		// tiers are driven by nx.
+		// tiers are driven by redSideItemsDestroyed.
 		int blueLoss = 10 - redBuildingsActive;
 		earnings = (int)(blueLoss * 0.1f *  CryptoPlayerPrefs.GetInt("Wager"));
-		switch (nx) {
+		switch (redSideItemsDestroyed) {
 		case 1:
 		case 2:
 		case 3:
 		case 4:
-			earnings += (int)(nx * 0.05f *  CryptoPlayerPrefs.GetInt("Wager"));
+			earnings += (int)(redSideItemsDestroyed * 0.05f *  CryptoPlayerPrefs.GetInt("Wager"));
 			break;
 		case 5:
 		case 6:
 		case 7:
 		case 8:
-			earnings += (int)((0.2f *  CryptoPlayerPrefs.GetInt("Wager"))+((nx-4) * 0.07f *  CryptoPlayerPrefs.GetInt("Wager")));
+			earnings += (int)((0.2f *  CryptoPlayerPrefs.GetInt("Wager"))+((redSideItemsDestroyed-4) * 0.07f *  CryptoPlayerPrefs.GetInt("Wager")));
 			break;
 		case 9:
 			earnings +=  CryptoPlayerPrefs.GetInt("Wager");

@@ -25,9 +25,9 @@ public partial class gameController : MonoBehaviour
             aiBuildingsLeft = blueBuildingsActive;
         }
 
-        // oi is the difficulty from 0 (super easy) to 3 (hard). Any other value starts no
+        // botSkillTier is the difficulty from 0 (super easy) to 3 (hard). Any other value starts no
         // coroutine, so no villager is chosen.
-        if (oi == 3) //hard
+        if (botSkillTier == 3) //hard
         {
             // Only building counts from 10 down to 1 are handled. Any other count starts no
             // coroutine on this call.
@@ -131,7 +131,7 @@ public partial class gameController : MonoBehaviour
                 }
             }
         }
-        else if (oi == 2) //normal
+        else if (botSkillTier == 2) //normal
         {
             if (theirBuildingsLeft == 10)
             {
@@ -218,7 +218,7 @@ public partial class gameController : MonoBehaviour
                 }
             }
         }
-        else if (oi == 1) //easy
+        else if (botSkillTier == 1) //easy
         {
             if (theirBuildingsLeft == 10)
             {
@@ -302,7 +302,7 @@ public partial class gameController : MonoBehaviour
                 }
             }
         }
-        else if (oi == 0) //super easy
+        else if (botSkillTier == 0) //super easy
         {
             // Super easy only checks its own count from 3 opposing buildings downward. Above that,
             // the thresholds depend on the opposing count alone.
@@ -406,7 +406,7 @@ public partial class gameController : MonoBehaviour
         else if (ai_guestID == 2)
         {
             nessieButton.SendMessage("ButtonClicked", ai_guestID, SendMessageOptions.DontRequireReceiver);
-            if (oi < 2)
+            if (botSkillTier < 2)
                 yield return new WaitForSeconds(Random.Range(2f, 3f));
             else
                 yield return new WaitForSeconds(Random.Range(2f, 3f));

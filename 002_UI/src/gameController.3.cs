@@ -300,15 +300,15 @@ public partial class gameController : MonoBehaviour
         // The scripted shot always uses the fourth target. Its y value is the turret yaw and its x
         // value is passed to Launch. The one-second wait below matches the one-second rotate
         // tween.
-        my = blueTargets[3].y;
-        mx = blueTargets[3].x;
-        blueLauncher.transform.DORotate(new Vector3(0, my, 0), 1).SetEase(Ease.InOutSine).SetId("blueTurret");
+        blueAimAngle = blueTargets[3].y;
+        blueAimPower = blueTargets[3].x;
+        blueLauncher.transform.DORotate(new Vector3(0, blueAimAngle, 0), 1).SetEase(Ease.InOutSine).SetId("blueTurret");
         
         yield return new WaitForSeconds(1);
         
         // Fires blue's current cannonball directly instead of going through the bot, so the
         // tutorial can count on a building being hit.
-        launcherControlLeftScript.cannonBalls[launcherControlLeftScript.currentCannonBall].Launch(-1, mx, my, Vector3.zero,0);
+        launcherControlLeftScript.cannonBalls[launcherControlLeftScript.currentCannonBall].Launch(-1, blueAimPower, blueAimAngle, Vector3.zero,0);
         launcherControlLeftScript.Reloading();
         launcherControlLeftScript.audioLeft.PlayOneShot(launcherControlLeftScript.snd_launch);
 

@@ -457,23 +457,23 @@ public partial class gameController : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// nm remembers that the opponent was told we quit when the app was backgrounded. On resume
+	/// toldOpponentWeQuit remembers that the opponent was told we quit when the app was backgrounded. On resume
 	/// that flag makes this player lose: the host's red side falls, or the client's blue side
 	/// falls.
 	/// </summary>
 	void OnApplicationPause (bool status) {
 	    if(status) {
 	        //I think this means the game is going into the background
-	        nm = false;
+	        toldOpponentWeQuit = false;
 	        if(onlineGame && gameActive && !singlePlayerGame && !local2PlayerGame){
                 tnetRFCscript.TellOpponentWeQuit();
-	        	nm = true;
+	        	toldOpponentWeQuit = true;
 	        }
-	    }else if(nm){
+	    }else if(toldOpponentWeQuit){
 	    	// Stop play before destroying buildings so no further game actions run during the
 	    	// teardown.
 	    	gameActive = false;
-	        nm = false;
+	        toldOpponentWeQuit = false;
 
 	        if(host){
 				winner = -1;
@@ -505,7 +505,7 @@ public partial class gameController : MonoBehaviour {
 			StartGameOver(winner);
 	    }else{
 	    	// Resuming without a recorded quit only clears the flag.
-	    	nm = false;
+	    	toldOpponentWeQuit = false;
 	    }
 	}
 }

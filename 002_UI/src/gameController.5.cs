@@ -149,13 +149,13 @@ public partial class gameController : MonoBehaviour
             vsMenu.SetActive(false);
 
             // Damage is a percentage built from integer-truncated fractions. The loser starts at
-            // 66 and adds up to 33 by ny out of 9, so ny = 9 gives 66 + 33 = 99 and ny = 4 gives
+            // 66 and adds up to 33 by blueSideItemsDestroyed out of 9, so blueSideItemsDestroyed = 9 gives 66 + 33 = 99 and blueSideItemsDestroyed = 4 gives
             // 66 + (int)14.67 = 80.
-            blueDamage = 66 + (int)(33.0f * (ny / 9.0f));
-            // The winner loses 6.6 points per building still standing and gains up to 33 by nx.
-            // With redBuildingsActive = 5 and nx = 3 this gives 66 - 33 + (int)11 = 44. Ten
-            // standing buildings and nx = 0 give 0.
-            redDamage = 66 - (int)(66.0f * (redBuildingsActive / 10.0f)) + (int)(33.0f * (nx / 9.0f));
+            blueDamage = 66 + (int)(33.0f * (blueSideItemsDestroyed / 9.0f));
+            // The winner loses 6.6 points per building still standing and gains up to 33 by redSideItemsDestroyed.
+            // With redBuildingsActive = 5 and redSideItemsDestroyed = 3 this gives 66 - 33 + (int)11 = 44. Ten
+            // standing buildings and redSideItemsDestroyed = 0 give 0.
+            redDamage = 66 - (int)(66.0f * (redBuildingsActive / 10.0f)) + (int)(33.0f * (redSideItemsDestroyed / 9.0f));
 
             if (local2PlayerGame)
             {
@@ -331,11 +331,11 @@ public partial class gameController : MonoBehaviour
         else // blue won
         {
             // This mirrors the red-win formula with the colours swapped. The loser gets 66 plus up
-            // to 33 from nx out of 9.
-            redDamage = 66 + (int)(33.0f * (nx / 9.0f));
+            // to 33 from redSideItemsDestroyed out of 9.
+            redDamage = 66 + (int)(33.0f * (redSideItemsDestroyed / 9.0f));
             // The winner, blue, loses 6.6 points per standing blue building. For example,
-            // blueBuildingsActive = 10 and ny = 9 give 66 - 66 + 33 = 33.
-            blueDamage = 66 - (int)(66.0f * (blueBuildingsActive / 10.0f)) + (int)(33.0f * (ny / 9.0f));
+            // blueBuildingsActive = 10 and blueSideItemsDestroyed = 9 give 66 - 66 + 33 = 33.
+            blueDamage = 66 - (int)(66.0f * (blueBuildingsActive / 10.0f)) + (int)(33.0f * (blueSideItemsDestroyed / 9.0f));
 
             if (local2PlayerGame)
             {

@@ -316,9 +316,9 @@ public partial class gameController : MonoBehaviour {
 			winningVillagersObject.transform.localScale = Vector3.zero;
 		}
 
-		// ok is set only by AddNewVillagers when a level is gained. AddNewVillagers must run
+		// leveledUp is set only by AddNewVillagers when a level is gained. AddNewVillagers must run
 		// before this menu for the level-up screen to appear.
-		if (ok) {
+		if (leveledUp) {
 			Invoke("ShowLevelUpMenu", 0.5f);
 		}
 	}
@@ -363,7 +363,7 @@ public partial class gameController : MonoBehaviour {
 			}
 		}
 
-		if (ok) {
+		if (leveledUp) {
 			Invoke("ShowLevelUpMenu", 0.5f);
 		}
 	}
@@ -448,7 +448,7 @@ public partial class gameController : MonoBehaviour {
 			CombuManager.localUser.customData["Villagers"] = newVills;
 			CombuManager.localUser.customData["Jems"] = int.Parse(CombuManager.localUser.customData["Jems"].ToString()) + 10;
 
-			ok = true;
+			leveledUp = true;
 		}
 	}
 	
@@ -558,12 +558,12 @@ public partial class gameController : MonoBehaviour {
 				break;
 			}
 		} else if (didWeWin) {
-			// The host checks ny and the guest checks nx, against 9.
-			if ((host && ny==9) || (!host && nx==9)) {//Extra damage messages
-				if (host && ny==9) {
+			// The host checks blueSideItemsDestroyed and the guest checks redSideItemsDestroyed, against 9.
+			if ((host && blueSideItemsDestroyed==9) || (!host && redSideItemsDestroyed==9)) {//Extra damage messages
+				if (host && blueSideItemsDestroyed==9) {
 					gameOverText3.text = "BLUE DAMAGE: 100%";
 				}
-				if (!host && nx==9) {
+				if (!host && redSideItemsDestroyed==9) {
 					gameOverText3.text = "RED DAMAGE: 100%";
 				}
 				gameOverText5.text = "TOTAL DOMINATION!!!";
@@ -596,17 +596,17 @@ public partial class gameController : MonoBehaviour {
 				}
 			}
 		} else {
-			if ((host && nx==9) || (!host && ny==9)) {
+			if ((host && redSideItemsDestroyed==9) || (!host && blueSideItemsDestroyed==9)) {
 				gameOverText5.text = "100% HUMILIATION!!!";
 				
-				if (host && nx==9) {
+				if (host && redSideItemsDestroyed==9) {
 					if (local2PlayerGame) {
 						gameOverText2.text = "RED DAMAGE: 100%";
 					} else {
 						gameOverText2.text = "YOUR DAMAGE: 100%";
 					}
 				}
-				if (!host && ny==9) {
+				if (!host && blueSideItemsDestroyed==9) {
 					if (local2PlayerGame) {
 						gameOverText2.text = "BLUE DAMAGE: 100%";
 					} else {

@@ -27,27 +27,27 @@ public partial class gameController : MonoBehaviour
             tempPlayerLevel = int.Parse(Combu.CombuManager.localUser.customData["Level"].ToString());
         }
 
-        // Tier bands: levels below 6 give oi 0, 6 to 15 give 1, 16 to 25 give 2, 26 and above give
+        // Tier bands: levels below 6 give botSkillTier 0, 6 to 15 give 1, 16 to 25 give 2, 26 and above give
         // 3. For example, level 15 is normal and level 16 is hard.
         if(tempPlayerLevel < 6)
         {
             //beginner difficulty
-            oi = 0;
+            botSkillTier = 0;
         }
         else if(tempPlayerLevel < 16)
         {
             //normal difficulty
-            oi = 1;
+            botSkillTier = 1;
         }
         else if(tempPlayerLevel < 26)
         {
             //hard difficulty
-            oi = 2;
+            botSkillTier = 2;
         }
         else
         {
             //expert difficulty
-            oi = 3;
+            botSkillTier = 3;
         }
 
         // Rotation smoothing is started before the wait below, so the launcher follows
@@ -137,7 +137,7 @@ public partial class gameController : MonoBehaviour
             {
                 if (blueBuildingHealth[redTargetList[currentRedTarget]] != 1)
                 {
-                    nb = 0;
+                    redShotsAtTarget = 0;
                     FindClosestBlueTarget();
                     StartCoroutine(AimRedLauncher());
                 }
@@ -149,7 +149,7 @@ public partial class gameController : MonoBehaviour
                 if (!powerUpGroupRight.activeSelf && currentRedTarget == 10 || !powerUpGroupLeft.activeSelf && currentRedTarget == 11)
                 {
                     currentRedTarget = 0;
-                    nb = 0;
+                    redShotsAtTarget = 0;
                     // This branch calls FindClosestRedTarget, while the matching branches
                     // elsewhere call FindClosestBlueTarget.
                     FindClosestRedTarget();
@@ -168,16 +168,16 @@ public partial class gameController : MonoBehaviour
 
         while (gameActive)
         {
-            // ni is set while an aim coroutine is rotating the turret. Waiting on it as well as on
+            // redIsAiming is set while an aim coroutine is rotating the turret. Waiting on it as well as on
             // reload means a shot is never fired mid-turn.
-            while (redIsReloading || ni)
+            while (redIsReloading || redIsAiming)
             {
                 yield return new WaitForSeconds(0.1f);
                 if (currentRedTarget < 10)
                 {
                     if (blueBuildingHealth[redTargetList[currentRedTarget]] != 1)
                     {
-                        nb = 0;
+                        redShotsAtTarget = 0;
                         FindClosestBlueTarget();
                         StartCoroutine(AimRedLauncher());
                     }
@@ -187,7 +187,7 @@ public partial class gameController : MonoBehaviour
                     if (!powerUpGroupRight.activeSelf && currentRedTarget == 10 || !powerUpGroupLeft.activeSelf && currentRedTarget == 11)
                     {
                         currentRedTarget = 0;
-                        nb = 0;
+                        redShotsAtTarget = 0;
                         FindClosestBlueTarget();
                         StartCoroutine(AimRedLauncher());
                     }
@@ -204,15 +204,15 @@ public partial class gameController : MonoBehaviour
                 redLauncherAnim.Play("launcherFiring");
             }
 
-            // Launches with the most recent aim values: mv as the force and mw as the rotation,
+            // Launches with the most recent aim values: redAimPower as the force and redAimAngle as the rotation,
             // both written by AimRedLauncher.
-            launcherControlRightScript.cannonBalls[launcherControlRightScript.currentCannonBall].Launch(-1, mv, mw, Vector3.zero, 0);
+            launcherControlRightScript.cannonBalls[launcherControlRightScript.currentCannonBall].Launch(-1, redAimPower, redAimAngle, Vector3.zero, 0);
             launcherControlRightScript.Reloading();
 
             launcherControlRightScript.audioRight.PlayOneShot(launcherControlRightScript.snd_launch);
-            // nb counts consecutive shots at one target. AimRedLauncher uses it to raise hit
+            // redShotsAtTarget counts consecutive shots at one target. AimRedLauncher uses it to raise hit
             // chance and narrow spread, and it is reset whenever the target changes.
-            nb++;
+            redShotsAtTarget++;
 
             redIsReloading = true;
             StartCoroutine(WaitForRedReload());
@@ -221,7 +221,7 @@ public partial class gameController : MonoBehaviour
             // after a shot that has not landed yet.
             int moveOnChoice = UnityEngine.Random.Range(0, 4);
             float delayTargeting = 0.0f;
-            switch (oi)
+            switch (botSkillTier)
             {
                 // Beginner always waits for the ball to land before re-aiming. The higher tiers
                 // only wait for a shrinking window: 2 to 2.5 s, then 1 to 2 s, then 0.5 to 1 s.
@@ -240,7 +240,7 @@ public partial class gameController : MonoBehaviour
                     }
                     // Moves on without a confirmed hit only when the last shot was not a
                     // deliberate miss.
-                    if (!redCannonBallHit && moveOnChoice == 0 && mz != "miss")
+                    if (!redCannonBallHit && moveOnChoice == 0 && redAimShotType != "miss")
                     {
                         FindClosestBlueTarget();
                     }
@@ -251,7 +251,7 @@ public partial class gameController : MonoBehaviour
                     {
                         yield return null;
                     }
-                    if (!redCannonBallHit && moveOnChoice == 1 && mz != "miss")
+                    if (!redCannonBallHit && moveOnChoice == 1 && redAimShotType != "miss")
                     {
                         FindClosestBlueTarget();
                     }
@@ -262,7 +262,7 @@ public partial class gameController : MonoBehaviour
                     {
                         yield return null;
                     }
-                    if (!redCannonBallHit && moveOnChoice == 2 && mz != "miss")
+                    if (!redCannonBallHit && moveOnChoice == 2 && redAimShotType != "miss")
                     {
                         FindClosestBlueTarget();
                     }
@@ -281,7 +281,7 @@ public partial class gameController : MonoBehaviour
                 }
                 else
                 {
-                    ni = true;
+                    redIsAiming = true;
                     StartCoroutine(AimRedLauncher());
                 }
             }
@@ -297,12 +297,12 @@ public partial class gameController : MonoBehaviour
                     int playerLevel = Mathf.Clamp(CryptoPlayerPrefs.GetInt("Level", 1) / 20, 0, 9);
                     yield return new WaitForSeconds(Mathf.Clamp(1.5f - playerLevel, 0.0f, 1.5f));
                     // Setting the target to -1 makes FindClosestBlueTarget treat slot 0 as the
-                    // reference, and nd = -1 drops any side-item target.
+                    // reference, and redItemTarget = -1 drops any side-item target.
                     currentRedTarget = -1;
-                    nd = -1;
-                    nb = 0;
+                    redItemTarget = -1;
+                    redShotsAtTarget = 0;
                     FindClosestBlueTarget();
-                    ni = true;
+                    redIsAiming = true;
                     StartCoroutine(AimRedLauncher());
                 }
                 else
@@ -310,11 +310,11 @@ public partial class gameController : MonoBehaviour
                     //Secondly, check the current target's health
                     if (blueBuildingHealth[redTargetList[currentRedTarget]] != 1)
                     {
-                        nb = 0;
+                        redShotsAtTarget = 0;
                         FindClosestBlueTarget();
                     }
 
-                    ni = true;
+                    redIsAiming = true;
                     StartCoroutine(AimRedLauncher());
                 }
             }
@@ -346,7 +346,7 @@ public partial class gameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Decides once per call whether red should keep boosting its rebuild. The no flag stops
+    /// Decides once per call whether red should keep boosting its rebuild. The botRepairRunning flag stops
     /// overlapping runs, and the boost loop is capped at 300 s.
     /// </summary>
     private IEnumerator RedBotManageManualRepair()
@@ -354,14 +354,14 @@ public partial class gameController : MonoBehaviour
         //to give it the dynamic and changing feel, have the bot check his building count
         //and then take a decision to start boosting.  The more buildings he has left, the less likely he'll boost
         //but the less buildings the player has left, the quicker and more urgent the AI needs to add buildings.
-        if (no == false)
+        if (botRepairRunning == false)
         {
             float lastBuildingCheck = 0.0f;
             int remainginBuildings = 0;
             bool doBoost = false;
             float randomBoostValue = 0.0f;
             aiCanRepair = true;
-            no = true;
+            botRepairRunning = true;
             float timeOut = Time.time + 300.0f;
 
             //This scans for available buildings to repair, then takes charge to rebuild
@@ -379,7 +379,7 @@ public partial class gameController : MonoBehaviour
                 lastBuildingCheck = Time.time + 5.0f;
             }
             // No boost is rolled while the repair collider is enabled. doBoost then stays false
-            // and the method just clears no.
+            // and the method just clears botRepairRunning.
             if (redRepairCollider.enabled == false)
             {
                 randomBoostValue = UnityEngine.Random.Range(0.0f, 100.0f);
@@ -390,7 +390,7 @@ public partial class gameController : MonoBehaviour
                     // With one building left, the boost odds rise with the tier: 65, 80, 95, then
                     // 100 percent.
                     case 1:
-                        switch (oi)
+                        switch (botSkillTier)
                         {
                             case 0:
                                 if (randomBoostValue < 65.0f)
@@ -418,7 +418,7 @@ public partial class gameController : MonoBehaviour
                     case 2:
                     case 3:
                     case 4:
-                        switch (oi)
+                        switch (botSkillTier)
                         {
                             case 0:
                                 if (randomBoostValue < 40.0f)
@@ -451,7 +451,7 @@ public partial class gameController : MonoBehaviour
                     case 5:
                     case 6:
                     case 7:
-                        switch (oi)
+                        switch (botSkillTier)
                         {
                             case 0:
                                 if (randomBoostValue < 40.0f)
@@ -481,7 +481,7 @@ public partial class gameController : MonoBehaviour
                         break;
                     case 8:
                     case 9:
-                        switch (oi)
+                        switch (botSkillTier)
                         {
                             case 0:
                                 if (randomBoostValue < 20.0f)
@@ -530,13 +530,13 @@ public partial class gameController : MonoBehaviour
                     }
                 }
             }
-            no = false;
+            botRepairRunning = false;
         }
     }
 
     /// <summary>
     /// Rolls whether red diverts to a power-up crate. The odds depend on red's intact building
-    /// count and on oa; values of oa other than 0 to 2 never choose a crate.
+    /// count and on activePowerUpType; values of activePowerUpType other than 0 to 2 never choose a crate.
     /// </summary>
     private IEnumerator PowerUpAvailableForRed()
     {
@@ -556,7 +556,7 @@ public partial class gameController : MonoBehaviour
         switch (remainginBuildings)
         {
             case 10:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 30.0f)
@@ -579,7 +579,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 9:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 40.0f)
@@ -588,7 +588,7 @@ public partial class gameController : MonoBehaviour
                         }
                         break;
                     case 1:
-                        // When currentBlueTarget is 0, oa 1 always takes the crate.
+                        // When currentBlueTarget is 0, activePowerUpType 1 always takes the crate.
                         if (currentBlueTarget != 0)
                         {
                             if (targetDecision < 80.0f)
@@ -610,7 +610,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 8:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 50.0f)
@@ -640,7 +640,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 7:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 60.0f)
@@ -670,7 +670,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 6:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 70.0f)
@@ -700,7 +700,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 5:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 80.0f)
@@ -730,7 +730,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 4:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 80.0f)
@@ -760,7 +760,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 3:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 80.0f)
@@ -790,7 +790,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 2:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         if (targetDecision < 10.0f)
@@ -816,7 +816,7 @@ public partial class gameController : MonoBehaviour
                 }
                 break;
             case 1:
-                switch (oa)
+                switch (activePowerUpType)
                 {
                     case 0:
                         break;
@@ -845,19 +845,19 @@ public partial class gameController : MonoBehaviour
         }
         else
         {
-            // Waits 0.25 s plus 1.5 - oi, clamped to at least 0. Beginner waits 1.75 s, normal
+            // Waits 0.25 s plus 1.5 - botSkillTier, clamped to at least 0. Beginner waits 1.75 s, normal
             // 0.75 s, hard and expert 0.25 s.
-            yield return new WaitForSeconds(0.25f + Mathf.Clamp(1.5f - oi, 0.0f, 1.5f));
+            yield return new WaitForSeconds(0.25f + Mathf.Clamp(1.5f - botSkillTier, 0.0f, 1.5f));
             // The right crate, slot 10, is preferred. The left one, slot 11, is only tried when
             // the right one is inactive. It is skipped while an aim is already in progress.
             if (powerUpGroupRight.activeSelf)
             {
-                if (currentRedTarget != 10 && ni == false)
+                if (currentRedTarget != 10 && redIsAiming == false)
                 {
-                    ni = true;
-                    nb = 0;
+                    redIsAiming = true;
+                    redShotsAtTarget = 0;
                     currentRedTarget = 10;
-                    nd = -1;
+                    redItemTarget = -1;
                     StartCoroutine(AimRedLauncher());
                 }
             }
@@ -865,12 +865,12 @@ public partial class gameController : MonoBehaviour
             {
                 if (powerUpGroupLeft.activeSelf)
                 {
-                    if (currentRedTarget != 11 && ni == false)
+                    if (currentRedTarget != 11 && redIsAiming == false)
                     {
-                        ni = true;
-                        nb = 0;
+                        redIsAiming = true;
+                        redShotsAtTarget = 0;
                         currentRedTarget = 11;
-                        nd = -1;
+                        redItemTarget = -1;
                         StartCoroutine(AimRedLauncher());
                     }
                 }
@@ -884,24 +884,24 @@ public partial class gameController : MonoBehaviour
     /// </summary>
     private IEnumerator PowerUpGoneForRed()
     {
-        yield return new WaitForSeconds(Mathf.Clamp(1.5f - oi, 0.0f, 1.5f));
-        if (ni == false)
+        yield return new WaitForSeconds(Mathf.Clamp(1.5f - botSkillTier, 0.0f, 1.5f));
+        if (redIsAiming == false)
         {
             if (currentRedTarget == 10 || currentRedTarget == 11)
             {
                 currentRedTarget = -1;
-                nd = -1;
-                nb = 0;
+                redItemTarget = -1;
+                redShotsAtTarget = 0;
                 FindClosestBlueTarget();
-                ni = true;
+                redIsAiming = true;
                 StartCoroutine(AimRedLauncher());
             }
         }
     }
 
     /// <summary>
-    /// Sets the aim values mw (yaw) and mv (force) for the current target, then turns the turret in
-    /// two tweens. ni is cleared when the turn finishes.
+    /// Sets the aim values redAimAngle (yaw) and redAimPower (force) for the current target, then turns the turret in
+    /// two tweens. redIsAiming is cleared when the turn finishes.
     /// </summary>
     private IEnumerator AimRedLauncher()
     {
@@ -912,10 +912,10 @@ public partial class gameController : MonoBehaviour
         float dirRange = 0.0f;
         float forceRange = 0.0f;
 
-        // Example: blue ahead by 2 with nb at 3 gives 20 + 45 + 10 = 75. That is "hit" on hard and
+        // Example: blue ahead by 2 with redShotsAtTarget at 3 gives 20 + 45 + 10 = 75. That is "hit" on hard and
         // expert, and "random" on beginner and normal.
-        shotAimResult = (buildingLead * 10) + (nb * 15) + 10;
-        switch (oi)
+        shotAimResult = (buildingLead * 10) + (redShotsAtTarget * 15) + 10;
+        switch (botSkillTier)
         {
             case 0: //beginner
                 if (shotAimResult > 95)
@@ -930,11 +930,11 @@ public partial class gameController : MonoBehaviour
                 {
                     redShotType = "miss";
                 }
-                // Spread shrinks by 1 per shot taken at the same target. When nb exceeds the base,
+                // Spread shrinks by 1 per shot taken at the same target. When redShotsAtTarget exceeds the base,
                 // the range goes negative, and Range(-r, r) with r negative still returns a value
                 // between the two bounds.
-                dirRange = 10 - nb;
-                forceRange = 15 - nb;
+                dirRange = 10 - redShotsAtTarget;
+                forceRange = 15 - redShotsAtTarget;
                 break;
             case 1: //normal
                 if (shotAimResult > 85)
@@ -949,8 +949,8 @@ public partial class gameController : MonoBehaviour
                 {
                     redShotType = "miss";
                 }
-                dirRange = 9 - nb;
-                forceRange = 13 - nb;
+                dirRange = 9 - redShotsAtTarget;
+                forceRange = 13 - redShotsAtTarget;
                 break;
             case 2: //hard
                 if (shotAimResult > 75)
@@ -965,8 +965,8 @@ public partial class gameController : MonoBehaviour
                 {
                     redShotType = "miss";
                 }
-                dirRange = 8 - nb;
-                forceRange = 11 - nb;
+                dirRange = 8 - redShotsAtTarget;
+                forceRange = 11 - redShotsAtTarget;
                 break;
             default: //expert
                 if (shotAimResult > 65)
@@ -981,22 +981,22 @@ public partial class gameController : MonoBehaviour
                 {
                     redShotType = "miss";
                 }
-                dirRange = 7 - nb;
-                forceRange = 9 - nb;
+                dirRange = 7 - redShotsAtTarget;
+                forceRange = 9 - redShotsAtTarget;
                 break;
         }
 
-        // of equal to 1 (blue took the fog) forces every shot to miss, whatever the tier.
-        if(of == 1)
+        // leftFogActive equal to 1 (blue took the fog) forces every shot to miss, whatever the tier.
+        if(leftFogActive == 1)
         {
             redShotType = "miss";
         }
 
-        // nd is not -1 while red is aiming at a blue side item rather than a building, and the
+        // redItemTarget is not -1 while red is aiming at a blue side item rather than a building, and the
         // item's position replaces the building's.
-        if (nd != -1 && currentRedTarget < 10)
+        if (redItemTarget != -1 && currentRedTarget < 10)
         {
-            if (blueSideItems[nd].activeSelf == false)
+            if (blueSideItems[redItemTarget].activeSelf == false)
             {
                 FindClosestBlueTarget();
             }
@@ -1013,48 +1013,48 @@ public partial class gameController : MonoBehaviour
             }
         }
 
-        mz = redShotType; // the firing loop's miss check reads it
+        redAimShotType = redShotType; // the firing loop's miss check reads it
         switch (redShotType)
         {
             case "miss":
-                if (nd != -1)
+                if (redItemTarget != -1)
                 {
                     // A miss offsets the yaw by 7.5 to 9 degrees, randomly left or right because
                     // Range(0, 2) * 2 - 1 is -1 or 1. The force is offset by -8 to +15, which
                     // leans long.
-                    mw = 180.0f + (targetLoc[blueSideItemPosition[nd]].y + (UnityEngine.Random.Range(7.5f, 9.0f) * (UnityEngine.Random.Range(0, 2) * 2 - 1)));
-                    mv = targetLoc[blueSideItemPosition[nd]].x + UnityEngine.Random.Range(-8.0f, 15.0f);
+                    redAimAngle = 180.0f + (targetLoc[blueSideItemPosition[redItemTarget]].y + (UnityEngine.Random.Range(7.5f, 9.0f) * (UnityEngine.Random.Range(0, 2) * 2 - 1)));
+                    redAimPower = targetLoc[blueSideItemPosition[redItemTarget]].x + UnityEngine.Random.Range(-8.0f, 15.0f);
                 }
                 else
                 {
                     // Indexes redTargets, which has ten entries. This path must not run with the
                     // target at 10 or 11, and also not at -1.
-                    mw = 180.0f + (redTargets[currentRedTarget].y + (UnityEngine.Random.Range(7.5f, 9.0f) * (UnityEngine.Random.Range(0, 2) * 2 - 1)));
-                    mv = redTargets[currentRedTarget].x + UnityEngine.Random.Range(-8.0f, 15.0f);
+                    redAimAngle = 180.0f + (redTargets[currentRedTarget].y + (UnityEngine.Random.Range(7.5f, 9.0f) * (UnityEngine.Random.Range(0, 2) * 2 - 1)));
+                    redAimPower = redTargets[currentRedTarget].x + UnityEngine.Random.Range(-8.0f, 15.0f);
                 }
                 break;
             case "random":
-                if (nd != -1)
+                if (redItemTarget != -1)
                 {
-                    mw = 180.0f + (targetLoc[blueSideItemPosition[nd]].y + UnityEngine.Random.Range(-dirRange, dirRange));
-                    mv = targetLoc[blueSideItemPosition[nd]].x + UnityEngine.Random.Range(-forceRange, forceRange);
+                    redAimAngle = 180.0f + (targetLoc[blueSideItemPosition[redItemTarget]].y + UnityEngine.Random.Range(-dirRange, dirRange));
+                    redAimPower = targetLoc[blueSideItemPosition[redItemTarget]].x + UnityEngine.Random.Range(-forceRange, forceRange);
                 }
                 else
                 {
-                    mw = 180.0f + (redTargets[currentRedTarget].y + UnityEngine.Random.Range(-dirRange, dirRange));
-                    mv = redTargets[currentRedTarget].x + UnityEngine.Random.Range(-forceRange, forceRange);
+                    redAimAngle = 180.0f + (redTargets[currentRedTarget].y + UnityEngine.Random.Range(-dirRange, dirRange));
+                    redAimPower = redTargets[currentRedTarget].x + UnityEngine.Random.Range(-forceRange, forceRange);
                 }
                 break;
             case "hit":
-                if (nd != -1)
+                if (redItemTarget != -1)
                 {
-                    mw = 180.0f + targetLoc[blueSideItemPosition[nd]].y;
-                    mv = targetLoc[blueSideItemPosition[nd]].x;
+                    redAimAngle = 180.0f + targetLoc[blueSideItemPosition[redItemTarget]].y;
+                    redAimPower = targetLoc[blueSideItemPosition[redItemTarget]].x;
                 }
                 else
                 {
-                    mw = 180.0f + redTargets[currentRedTarget].y;
-                    mv = redTargets[currentRedTarget].x;
+                    redAimAngle = 180.0f + redTargets[currentRedTarget].y;
+                    redAimPower = redTargets[currentRedTarget].x;
                 }
                 break;
         }                
@@ -1064,7 +1064,7 @@ public partial class gameController : MonoBehaviour
         {
             if(currentRedTarget == 10 || currentRedTarget == 11)
             {
-                mw -= 180.0f;
+                redAimAngle -= 180.0f;
             }
         }
 
@@ -1073,11 +1073,11 @@ public partial class gameController : MonoBehaviour
         // The first tween overshoots by up to 10 degrees. The second one, delayed until the first
         // ends, settles on the true yaw. Both share the "redTurret" id so they can be killed
         // together.
-        redLauncherRotation.transform.DORotate(new Vector3(0.0f, mw + UnityEngine.Random.Range(-10.0f, 10.0f), 0.0f), rotationTime1).SetEase(Ease.InOutSine).SetId("redTurret");
-        redLauncherRotation.transform.DORotate(new Vector3(0.0f, mw, 0.0f), rotationTime2).SetEase(Ease.InOutSine).SetDelay(rotationTime1).SetId("redTurret");
+        redLauncherRotation.transform.DORotate(new Vector3(0.0f, redAimAngle + UnityEngine.Random.Range(-10.0f, 10.0f), 0.0f), rotationTime1).SetEase(Ease.InOutSine).SetId("redTurret");
+        redLauncherRotation.transform.DORotate(new Vector3(0.0f, redAimAngle, 0.0f), rotationTime2).SetEase(Ease.InOutSine).SetDelay(rotationTime1).SetId("redTurret");
         float delay = 0.0f;
         yield return new WaitForSeconds(rotationTime1 + rotationTime2 + delay);
-        ni = false;
+        redIsAiming = false;
     }
 
     /// <summary>
@@ -1093,7 +1093,7 @@ public partial class gameController : MonoBehaviour
             {
                 if (blueBuildingHealth[redTargetList[currentRedTarget]] != 1)
                 {
-                    nb = 0;
+                    redShotsAtTarget = 0;
                     FindClosestBlueTarget();
                     StartCoroutine(AimRedLauncher());
                 }
@@ -1104,7 +1104,7 @@ public partial class gameController : MonoBehaviour
                 if (!powerUpGroupRight.activeSelf && currentRedTarget == 10 || !powerUpGroupLeft.activeSelf && currentRedTarget == 11)
                 {
                     currentRedTarget = 0;
-                    nb = 0;
+                    redShotsAtTarget = 0;
                     FindClosestBlueTarget();
                     StartCoroutine(AimRedLauncher());
                 }
@@ -1188,24 +1188,24 @@ public partial class gameController : MonoBehaviour
             }
             else
             {
-                // Side items are only targeted while red has more than one building active and ny
+                // Side items are only targeted while red has more than one building active and blueSideItemsDestroyed
                 // is below 9.
-                if (redBuildingsActive > 1 && ny < 9)
+                if (redBuildingsActive > 1 && blueSideItemsDestroyed < 9)
                 {
                     closestTarget = 1000.0f;
                     int closestToothbrush = -1;
-                    if (nd != -1)
+                    if (redItemTarget != -1)
                     {
-                        if (blueSideItems[nd].activeSelf == false)
+                        if (blueSideItems[redItemTarget].activeSelf == false)
                         {
-                            nb = 0;
-                            // When the side item currently targeted is gone, nd jumps to the
+                            redShotsAtTarget = 0;
+                            // When the side item currently targeted is gone, redItemTarget jumps to the
                             // nearest remaining active one. It becomes -1 if none are left.
                             for (int a = 0; a < 9; a++)
                             {
-                                if (blueSideItems[a].activeSelf == true && a != nd)
+                                if (blueSideItems[a].activeSelf == true && a != redItemTarget)
                                 {
-                                    thisTarget = Vector3.Distance(blueSideItems[nd].transform.position, blueSideItems[a].transform.position);
+                                    thisTarget = Vector3.Distance(blueSideItems[redItemTarget].transform.position, blueSideItems[a].transform.position);
 
                                     if (thisTarget < closestTarget)
                                     {
@@ -1214,7 +1214,7 @@ public partial class gameController : MonoBehaviour
                                     }
                                 }
                             }
-                            nd = closestToothbrush;
+                            redItemTarget = closestToothbrush;
                         }
                     }
                     else
@@ -1226,17 +1226,17 @@ public partial class gameController : MonoBehaviour
                         {
                             if (blueSideItems[a].activeSelf == true)
                             {
-                                nd = a;
+                                redItemTarget = a;
                                 break;
                             }
                         }
-                        nb = 0;
+                        redShotsAtTarget = 0;
                     }
                 }
                 else
                 {
                     newTarget = 0;
-                    nd = -1;
+                    redItemTarget = -1;
                 }
             }
         }

@@ -18,16 +18,16 @@ public partial class gameController : MonoBehaviour {
 			tempPlayerLevel = int.Parse(Combu.CombuManager.localUser.customData["Level"].ToString());
 		}
 
-		// Skill tier oi from the player's level: below 6 gives 0, 6 to 15 gives 1, 16 to 25 gives
+		// Skill tier botSkillTier from the player's level: below 6 gives 0, 6 to 15 gives 1, 16 to 25 gives
 		// 2, 26 and up gives 3. A higher tier aims tighter and re-targets sooner.
 		if(tempPlayerLevel<6) {
-			oi = 0;
+			botSkillTier = 0;
 		} else if(tempPlayerLevel>=6 && tempPlayerLevel<16) {
-			oi = 1;
+			botSkillTier = 1;
 		} else if(tempPlayerLevel>=16 && tempPlayerLevel<26) {
-			oi = 2;
+			botSkillTier = 2;
 		} else {
-			oi = 3;
+			botSkillTier = 3;
 		}
 
 		StartCoroutine (HandleBlueLauncherRotation ());
@@ -94,13 +94,13 @@ public partial class gameController : MonoBehaviour {
 			yield return new WaitForSeconds (0.1f);
 			if (currentBlueTarget < 10) {
 				if (redBuildingHealth [blueTargetList [currentBlueTarget]] != 1) {
-					nc = 0;
+					blueShotsAtTarget = 0;
 					FindClosestRedTarget ();
 					StartCoroutine (AimBlueLauncher ());
 				}
 			} else if ((!powerUpGroupRight.activeSelf && currentBlueTarget == 10) || (!powerUpGroupLeft.activeSelf && currentBlueTarget == 11)) {
 				currentBlueTarget = 0;
-				nc = 0;
+				blueShotsAtTarget = 0;
 				FindClosestRedTarget ();
 				StartCoroutine (AimBlueLauncher ());
 			}
@@ -110,20 +110,20 @@ public partial class gameController : MonoBehaviour {
 		}
 		yield return new WaitForSeconds (Random.Range (0.2f, 0.75f));
 		while (gameActive) {
-            // nj is true while an aim is in progress. Do not fire until both the reload and any
+            // blueIsAiming is true while an aim is in progress. Do not fire until both the reload and any
             // aim have finished.
-            while (blueIsReloading || nj)
+            while (blueIsReloading || blueIsAiming)
             {
 				yield return new WaitForSeconds (0.1f);
 				if (currentBlueTarget < 10) {
 					if (redBuildingHealth [blueTargetList [currentBlueTarget]] != 1) {
-						nc = 0;
+						blueShotsAtTarget = 0;
 						FindClosestRedTarget ();
 						StartCoroutine (AimBlueLauncher ());
 					}
 				} else if ((!powerUpGroupRight.activeSelf && currentBlueTarget == 10) || (!powerUpGroupLeft.activeSelf && currentBlueTarget == 11)) {
 					currentBlueTarget = 0;
-					nc = 0;
+					blueShotsAtTarget = 0;
 					FindClosestRedTarget ();
 					StartCoroutine (AimBlueLauncher ());
 				}
@@ -135,12 +135,12 @@ public partial class gameController : MonoBehaviour {
                 aiCanRepair = false;
                 blueLauncherAnim.Play("launcherFiring");
             }
-            // Fires with the mx and my values set by the last AimBlueLauncher. The nc counter
+            // Fires with the blueAimPower and blueAimAngle values set by the last AimBlueLauncher. The blueShotsAtTarget counter
             // rises with each shot and raises the chance of a hit on the next aim.
-            launcherControlLeftScript.cannonBalls[launcherControlLeftScript.currentCannonBall].Launch(-1, mx, my, Vector3.zero, 0);
+            launcherControlLeftScript.cannonBalls[launcherControlLeftScript.currentCannonBall].Launch(-1, blueAimPower, blueAimAngle, Vector3.zero, 0);
             launcherControlLeftScript.Reloading();
 			launcherControlLeftScript.audioLeft.PlayOneShot(launcherControlLeftScript.snd_launch);
-			nc++;
+			blueShotsAtTarget++;
             blueIsReloading = true;
 			StartCoroutine (WaitForBlueReload ());
 			int moveOnChoice = Random.Range(0,4);
@@ -148,7 +148,7 @@ public partial class gameController : MonoBehaviour {
 			// The pause after a shot depends on the tier. Tier 0 always waits for the impact.
 			// Higher tiers stop waiting after a shorter timeout, and if the ball has not landed,
 			// one chance in four switches target early, unless the last aim was a deliberate miss.
-			switch(oi) {
+			switch(botSkillTier) {
 			case 0:
                 while (!blueCannonBallHit)
                 {
@@ -162,7 +162,7 @@ public partial class gameController : MonoBehaviour {
                 {
                     yield return null;
                 }
-                if (!blueCannonBallHit && moveOnChoice == 0 && na != "miss")
+                if (!blueCannonBallHit && moveOnChoice == 0 && blueAimShotType != "miss")
                 {
                     FindClosestRedTarget();
                 }
@@ -173,7 +173,7 @@ public partial class gameController : MonoBehaviour {
                 {
                     yield return null;
                 }
-                if (!blueCannonBallHit && moveOnChoice == 1 && na != "miss")
+                if (!blueCannonBallHit && moveOnChoice == 1 && blueAimShotType != "miss")
                 {
                     FindClosestRedTarget();
                 }
@@ -184,7 +184,7 @@ public partial class gameController : MonoBehaviour {
                 {
                     yield return null;
                 }
-                if (!blueCannonBallHit && moveOnChoice == 2 && na != "miss")
+                if (!blueCannonBallHit && moveOnChoice == 2 && blueAimShotType != "miss")
                 {
                     FindClosestRedTarget();
                 }
@@ -196,7 +196,7 @@ public partial class gameController : MonoBehaviour {
 		if ((powerUpGroupRight.activeSelf && currentBlueTarget != 10) || (powerUpGroupLeft.activeSelf && currentBlueTarget != 11)) {
 				StartCoroutine (PowerUpAvailableForBlue ());
 		} else if ((currentBlueTarget == 10 && powerUpGroupRight.activeSelf) || (currentBlueTarget == 11 && powerUpGroupLeft.activeSelf)) {
-                nj = true;
+                blueIsAiming = true;
                 StartCoroutine(AimBlueLauncher());
         } else if (currentBlueTarget == 10 || currentBlueTarget == 11) {
 		// Integer division: stored levels 0 to 19 give 0, so the wait is 1.5s. Level 20 and up
@@ -204,17 +204,17 @@ public partial class gameController : MonoBehaviour {
 		int playerLevel = CryptoPlayerPrefs.GetInt ("Level", 1) / 20;
 		yield return new WaitForSeconds (Mathf.Clamp(1.5f - playerLevel,0f,1.5f));
 				currentBlueTarget = -1;
-				ne = -1;
-				nc = 0;
+				blueItemTarget = -1;
+				blueShotsAtTarget = 0;
 				FindClosestRedTarget ();
-                nj = true;
+                blueIsAiming = true;
                 StartCoroutine (AimBlueLauncher ());
 			} else {
 				if (redBuildingHealth [blueTargetList [currentBlueTarget]] != 1) {
-					nc = 0;
+					blueShotsAtTarget = 0;
 					FindClosestRedTarget ();
 				}
-                nj = true;
+                blueIsAiming = true;
                 StartCoroutine (AimBlueLauncher ());
 			}
 		}
@@ -240,17 +240,17 @@ public partial class gameController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs at most once at a time, guarded by no. It decides whether the bot boosts its own
+	/// Runs at most once at a time, guarded by botRepairRunning. It decides whether the bot boosts its own
 	/// rebuild, based on how many buildings are fully healthy and on the tier.
 	/// </summary>
 	IEnumerator BlueBotManageManualRepair() {
-		if (!no) {
+		if (!botRepairRunning) {
 			float lastBuildingCheck = 0f;
 			int remainginBuildings = 0;
 			bool doBoost = false;
 			float randomBoostValue = 0f;
 			aiCanRepair = true;
-			no = true;
+			botRepairRunning = true;
             float timeOut = Time.time + 300f;
 			// lastBuildingCheck is a local set to 0 just above, so this count always runs once per
 			// call.
@@ -270,7 +270,7 @@ public partial class gameController : MonoBehaviour {
 				// 10 never boosts.
 				switch (remainginBuildings) {
 				case 1:
-					switch (oi) {
+					switch (botSkillTier) {
 					case 0:
 						if (randomBoostValue < 65f) {
 							doBoost = true;
@@ -294,7 +294,7 @@ public partial class gameController : MonoBehaviour {
 				case 2:
 				case 3:
 				case 4:
-					switch (oi) {
+					switch (botSkillTier) {
 					case 0:
 						if (randomBoostValue < 40f) {
 							doBoost = true;
@@ -320,7 +320,7 @@ public partial class gameController : MonoBehaviour {
 				case 5:
 				case 6:
 				case 7:
-					switch (oi) {
+					switch (botSkillTier) {
 					case 0:
 						if (randomBoostValue < 40f){
 							doBoost = true;
@@ -345,7 +345,7 @@ public partial class gameController : MonoBehaviour {
 					break;
 				case 8:
 				case 9:
-					switch (oi) {
+					switch (botSkillTier) {
 					case 0:
 						if (randomBoostValue < 20f) {
 							doBoost = true;
@@ -386,13 +386,13 @@ public partial class gameController : MonoBehaviour {
 					}
 				}
 			}
-			no = false;
+			botRepairRunning = false;
 		}
 	}
 
 	/// <summary>
 	/// Decides whether to switch aim to a power-up crate. The chance depends on how many blue
-	/// buildings are fully healthy and on oa. For oa 1, the crate is always taken when
+	/// buildings are fully healthy and on activePowerUpType. For activePowerUpType 1, the crate is always taken when
 	/// currentRedTarget is 0.
 	/// </summary>
 	IEnumerator PowerUpAvailableForBlue() {
@@ -406,7 +406,7 @@ public partial class gameController : MonoBehaviour {
 		float targetDecision = Random.Range(0f,100f);
 		switch(remainginBuildings) {
 		case 1:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0: break;
 			case 1:
 				if(currentRedTarget!=0) {
@@ -421,7 +421,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 2:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<10f) {
 					targetCrate = true;
@@ -440,7 +440,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 3:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<80f) {
 					targetCrate = true;
@@ -463,7 +463,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 4:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<80f) {
 					targetCrate = true;
@@ -486,7 +486,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 5:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<80f) {
 					targetCrate = true;
@@ -509,7 +509,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 6:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<70f) {
 					targetCrate = true;
@@ -532,7 +532,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 7:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<60f) {
 					targetCrate = true;
@@ -555,7 +555,7 @@ public partial class gameController : MonoBehaviour {
 			}
 		break;
 		case 8:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<50f) {
 					targetCrate = true;
@@ -578,7 +578,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 9:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<40f) {
 					targetCrate = true;
@@ -601,7 +601,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 		case 10:
-			switch(oa) {
+			switch(activePowerUpType) {
 			case 0:
 				if(targetDecision<30f) {
 					targetCrate = true;
@@ -625,22 +625,22 @@ public partial class gameController : MonoBehaviour {
 		} else {
 			// Reaction delay before going for a crate: 1.75s at tier 0, 0.75s at tier 1, 0.25s at
 			// tier 2 and above. The right crate (slot 10) is preferred when both are up.
-			yield return new WaitForSeconds(0.25f+Mathf.Clamp(1.5f - oi,0f,1.5f));
+			yield return new WaitForSeconds(0.25f+Mathf.Clamp(1.5f - botSkillTier,0f,1.5f));
 			if(powerUpGroupRight.activeSelf) {
-				// The !nj check avoids starting a second aim while one is still running.
-				if(currentBlueTarget!=10 && !nj) {
-					nj = true;
-					nc = 0;
+				// The !blueIsAiming check avoids starting a second aim while one is still running.
+				if(currentBlueTarget!=10 && !blueIsAiming) {
+					blueIsAiming = true;
+					blueShotsAtTarget = 0;
 					currentBlueTarget = 10;
-					ne = -1;
+					blueItemTarget = -1;
 					StartCoroutine (AimBlueLauncher ());
 				}
 			} else if (powerUpGroupLeft.activeSelf) {
-				if(currentBlueTarget!=11 && !nj) {
-					nj = true;
-					nc = 0;
+				if(currentBlueTarget!=11 && !blueIsAiming) {
+					blueIsAiming = true;
+					blueShotsAtTarget = 0;
 					currentBlueTarget = 11;
-					ne = -1;
+					blueItemTarget = -1;
 					StartCoroutine (AimBlueLauncher ());
 				}
 			}
@@ -652,23 +652,23 @@ public partial class gameController : MonoBehaviour {
 	/// buildings unless an aim is already in progress.
 	/// </summary>
 	IEnumerator PowerUpGoneForBlue() {
-		yield return new WaitForSeconds(Mathf.Clamp(1.5f - oi,0f,1.5f));
-        if (!nj)
+		yield return new WaitForSeconds(Mathf.Clamp(1.5f - botSkillTier,0f,1.5f));
+        if (!blueIsAiming)
         {
             if (currentBlueTarget == 10 || currentBlueTarget == 11)
             {
                 currentBlueTarget = -1;
-                ne = -1;
-                nc = 0;
+                blueItemTarget = -1;
+                blueShotsAtTarget = 0;
                 FindClosestRedTarget();
-                nj = true;
+                blueIsAiming = true;
                 StartCoroutine(AimBlueLauncher());
             }
         }
     }
 
 	/// <summary>
-	/// Computes mx and my for the next shot. The score is 10 per building lead plus 15 per shot
+	/// Computes blueAimPower and blueAimAngle for the next shot. The score is 10 per building lead plus 15 per shot
 	/// taken on the target, plus 10. For example, a lead of 2 after 3 shots gives 20 + 45 + 10 =
 	/// 75, which is a sure hit at tier 2 and above.
 	/// </summary>
@@ -678,8 +678,8 @@ public partial class gameController : MonoBehaviour {
 		int shotAimResult = 0;
 		float dirRange = 0f;
 		float forceRange = 0f;
-		shotAimResult = buildingLead*10 + nc*15 + 10;
-		switch (oi) {
+		shotAimResult = buildingLead*10 + blueShotsAtTarget*15 + 10;
+		switch (botSkillTier) {
 		case 0: 
 			if(shotAimResult > 95) {
 				blueShotType = "hit";
@@ -688,11 +688,11 @@ public partial class gameController : MonoBehaviour {
 			} else {
 				blueShotType = "miss";
 			}
-			// The scatter for a "random" shot shrinks by 1 with each shot on the target. Once nc
+			// The scatter for a "random" shot shrinks by 1 with each shot on the target. Once blueShotsAtTarget
 			// passes the range it goes negative, and Random.Range still returns a value between
 			// the two bounds.
-			dirRange = 10 - nc;
-			forceRange = 15 - nc;
+			dirRange = 10 - blueShotsAtTarget;
+			forceRange = 15 - blueShotsAtTarget;
 			break;
 		case 1:
 			if(shotAimResult > 85) {
@@ -702,8 +702,8 @@ public partial class gameController : MonoBehaviour {
 			} else {
 				blueShotType = "miss";
 			}
-			dirRange = 9 - nc;
-			forceRange = 13 - nc;
+			dirRange = 9 - blueShotsAtTarget;
+			forceRange = 13 - blueShotsAtTarget;
 			break;
 		case 2:
 			if(shotAimResult > 75) {
@@ -713,8 +713,8 @@ public partial class gameController : MonoBehaviour {
 			} else {
 				blueShotType = "miss";
 			}
-			dirRange = 8 - nc;
-			forceRange = 11 - nc;
+			dirRange = 8 - blueShotsAtTarget;
+			forceRange = 11 - blueShotsAtTarget;
 			break;
 		default:
 			if(shotAimResult > 65) {
@@ -724,18 +724,18 @@ public partial class gameController : MonoBehaviour {
 			} else {
 				blueShotType = "miss";
 			}
-			dirRange = 7 - nc;
-			forceRange = 9 - nc;
+			dirRange = 7 - blueShotsAtTarget;
+			forceRange = 9 - blueShotsAtTarget;
 			break;
 		}
-		// When og is 1, every shot is a deliberate miss whatever the score.
-		if(og==1) {
+		// When rightFogActive is 1, every shot is a deliberate miss whatever the score.
+		if(rightFogActive==1) {
 			blueShotType = "miss";
 		}
-		// When ne is not -1, the bot aims at red side item ne rather than a building. If that item
+		// When blueItemTarget is not -1, the bot aims at red side item blueItemTarget rather than a building. If that item
 		// is gone, or the building target is destroyed (health 0), it re-targets before aiming.
-		if (ne != -1 && currentBlueTarget < 10) {
-			if(!redSideItems[ne].activeSelf) {
+		if (blueItemTarget != -1 && currentBlueTarget < 10) {
+			if(!redSideItems[blueItemTarget].activeSelf) {
 				FindClosestRedTarget();
 			}
 		} else if(currentBlueTarget!=-1 && currentBlueTarget<10) {
@@ -743,48 +743,48 @@ public partial class gameController : MonoBehaviour {
 				FindClosestRedTarget();
 			}
 		}
-		na = blueShotType; // the firing loop's miss check reads it
+		blueAimShotType = blueShotType; // the firing loop's miss check reads it
 		switch(blueShotType) {
 		case "miss":
-			if (ne != -1) {
+			if (blueItemTarget != -1) {
 				// A miss lands 7.5 to 9 units to either side in y, with the sign picked by
 				// Random.Range(0,2)*2-1 giving -1 or 1, plus an offset in x that leans long.
-				my = targetLoc[redSideItemPosition[ne]].y + Random.Range(7.5f,9f) * (Random.Range(0,2)*2 - 1);
-				mx = targetLoc[redSideItemPosition[ne]].x + Random.Range(-8f,15f);
+				blueAimAngle = targetLoc[redSideItemPosition[blueItemTarget]].y + Random.Range(7.5f,9f) * (Random.Range(0,2)*2 - 1);
+				blueAimPower = targetLoc[redSideItemPosition[blueItemTarget]].x + Random.Range(-8f,15f);
 			} else {
-				my = blueTargets[currentBlueTarget].y + Random.Range(7.5f,9f) * (Random.Range(0,2)*2 - 1);
-				mx = blueTargets[currentBlueTarget].x + Random.Range(-8f,15f);
+				blueAimAngle = blueTargets[currentBlueTarget].y + Random.Range(7.5f,9f) * (Random.Range(0,2)*2 - 1);
+				blueAimPower = blueTargets[currentBlueTarget].x + Random.Range(-8f,15f);
 			}
 			break;
 		case "random":
-			if (ne != -1) {
-				my = targetLoc[redSideItemPosition[ne]].y + Random.Range(-dirRange,dirRange);
-				mx = targetLoc[redSideItemPosition[ne]].x + Random.Range(-forceRange,forceRange);
+			if (blueItemTarget != -1) {
+				blueAimAngle = targetLoc[redSideItemPosition[blueItemTarget]].y + Random.Range(-dirRange,dirRange);
+				blueAimPower = targetLoc[redSideItemPosition[blueItemTarget]].x + Random.Range(-forceRange,forceRange);
 			} else {
-				my = blueTargets[currentBlueTarget].y + Random.Range (-dirRange, dirRange);
-				mx = blueTargets[currentBlueTarget].x + Random.Range (-forceRange, forceRange);
+				blueAimAngle = blueTargets[currentBlueTarget].y + Random.Range (-dirRange, dirRange);
+				blueAimPower = blueTargets[currentBlueTarget].x + Random.Range (-forceRange, forceRange);
 			}
 			break;
 		case "hit":
-			if (ne != -1) {
-				my = targetLoc[redSideItemPosition[ne]].y;
-				mx = targetLoc[redSideItemPosition[ne]].x;
+			if (blueItemTarget != -1) {
+				blueAimAngle = targetLoc[redSideItemPosition[blueItemTarget]].y;
+				blueAimPower = targetLoc[redSideItemPosition[blueItemTarget]].x;
 			} else {
-				my = blueTargets[currentBlueTarget].y;
-				mx = blueTargets[currentBlueTarget].x;
+				blueAimAngle = blueTargets[currentBlueTarget].y;
+				blueAimPower = blueTargets[currentBlueTarget].x;
 			}
 			break;
 		}
 		float rotationTime1 = Random.Range(0.25f,1f);
 		float rotationTime2 = Random.Range(0.25f,0.5f);
-        // Rotates in two steps: first past the aim by up to 10 degrees, then settles on my after
-        // rotationTime1. nj is cleared only after both steps finish, so firing waits for the final
+        // Rotates in two steps: first past the aim by up to 10 degrees, then settles on blueAimAngle after
+        // rotationTime1. blueIsAiming is cleared only after both steps finish, so firing waits for the final
         // heading.
-        blueLauncherRotation.transform.DORotate((new Vector3(0f, my + Random.Range(-10f,10f), 0f)), rotationTime1, RotateMode.Fast).SetEase(Ease.InOutSine).SetId("blueTurret");
-        blueLauncherRotation.transform.DORotate((new Vector3(0f, my, 0f)), rotationTime2, RotateMode.Fast).SetEase(Ease.InOutSine).SetId("blueTurret").SetDelay(rotationTime1);
+        blueLauncherRotation.transform.DORotate((new Vector3(0f, blueAimAngle + Random.Range(-10f,10f), 0f)), rotationTime1, RotateMode.Fast).SetEase(Ease.InOutSine).SetId("blueTurret");
+        blueLauncherRotation.transform.DORotate((new Vector3(0f, blueAimAngle, 0f)), rotationTime2, RotateMode.Fast).SetEase(Ease.InOutSine).SetId("blueTurret").SetDelay(rotationTime1);
         float delay = 0f;
         yield return new WaitForSeconds (rotationTime1 + rotationTime2 + delay);
-        nj = false;
+        blueIsAiming = false;
     }
 
 	/// <summary>
@@ -796,13 +796,13 @@ public partial class gameController : MonoBehaviour {
 			yield return new WaitForSeconds (0.1f);
 			if (currentBlueTarget < 10) {
 				if (redBuildingHealth [blueTargetList [currentBlueTarget]] != 1) {
-					nc = 0;
+					blueShotsAtTarget = 0;
 					FindClosestRedTarget ();
 					StartCoroutine (AimBlueLauncher ());
 				}
 			} else if ((!powerUpGroupRight.activeSelf && currentBlueTarget == 10) || (!powerUpGroupLeft.activeSelf && currentBlueTarget == 11)) {
 				currentBlueTarget = 0;
-				nc = 0;
+				blueShotsAtTarget = 0;
 				FindClosestRedTarget ();
 				StartCoroutine (AimBlueLauncher ());
 			}
@@ -855,43 +855,43 @@ public partial class gameController : MonoBehaviour {
 			}
 		}
 		// No other healthy building was found. Stay on the current one if it is still healthy.
-		// Otherwise, while the bot has more than one building and nx is under 9, switch to red
-		// side items: ne moves to the nearest active item, or to the first active one if none was
-		// chosen yet. If no item is found, ne becomes -1.
+		// Otherwise, while the bot has more than one building and redSideItemsDestroyed is under 9, switch to red
+		// side items: blueItemTarget moves to the nearest active item, or to the first active one if none was
+		// chosen yet. If no item is found, blueItemTarget becomes -1.
 		if (selectedTarget == -1) {
 			selectedTarget = 0;
 			if (redBuildingHealth [blueTargetList [currentBlueTarget]] == 1 && currentBlueTarget != 0) {
 				selectedTarget = currentBlueTarget;
-			} else if (blueBuildingsActive > 1 && nx < 9) {
+			} else if (blueBuildingsActive > 1 && redSideItemsDestroyed < 9) {
 				closestDistance = 1000f;
 				int cssi = -1;
-				if (ne != -1) {
-					if (!redSideItems [ne].activeSelf) {
-						nc = 0;
+				if (blueItemTarget != -1) {
+					if (!redSideItems [blueItemTarget].activeSelf) {
+						blueShotsAtTarget = 0;
 						for (int k = 0; k < 9; k++) {
-							if (redSideItems [k].activeSelf && k != ne) {
-								checkDistance = Vector3.Distance (redSideItems [ne].transform.position, redSideItems [k].transform.position);
+							if (redSideItems [k].activeSelf && k != blueItemTarget) {
+								checkDistance = Vector3.Distance (redSideItems [blueItemTarget].transform.position, redSideItems [k].transform.position);
 								if (checkDistance < closestDistance) {
 									closestDistance = checkDistance;
 									cssi = k;
 								}
 							}
 						}
-						ne = cssi;
+						blueItemTarget = cssi;
 					}
 				} else {
 					closestDistance = 1000f;
 					for (int k = 0; k < 9; k++) {
 						if (redSideItems [k].activeSelf) {
-							ne = k;
+							blueItemTarget = k;
 							break;
 						}
 					}
-					nc = 0;
+					blueShotsAtTarget = 0;
 				}
 			} else {
 				selectedTarget = 0;
-				ne = -1;
+				blueItemTarget = -1;
 			}
 		}
 		currentBlueTarget = selectedTarget;

@@ -7,36 +7,36 @@ using System;
 using UnityEngine.UI;
 
 public partial class gameController : MonoBehaviour {
-	// Round state kept under short names
-	private float mv;
-	private float mw;
-	private float mx;
-	private float my;
-	public string mz;
-	public string na;
-	private int nb;
-	private int nc;
-	private int nd = -1;
-	private int ne = -1;
+	// Round state
+	private float redAimPower;
+	private float redAimAngle;
+	private float blueAimPower;
+	private float blueAimAngle;
+	public string redAimShotType;
+	public string blueAimShotType;
+	private int redShotsAtTarget;
+	private int blueShotsAtTarget;
+	private int redItemTarget = -1;
+	private int blueItemTarget = -1;
 	private bool nh;
-	private bool ni;
-	private bool nj;
-	private bool nm;
-	private bool no;
+	private bool redIsAiming;
+	private bool blueIsAiming;
+	private bool toldOpponentWeQuit;
+	private bool botRepairRunning;
 	private bool ns;
-	private bool nt;
-	private bool nu;
-	private float nx;
-	private float ny;
-	public GameObject nz;
-	private int oa;
-	private int oc;
-	private float od;
-	private double oe;
-	private int of;
-	private int og;
-	private int oi;
-	private bool ok;
+	private bool redShieldDown;
+	private bool blueShieldDown;
+	private float redSideItemsDestroyed;
+	private float blueSideItemsDestroyed;
+	public GameObject tnetRFCobject;
+	private int activePowerUpType;
+	private int activePowerUpSide;
+	private float powerUpEndTime;
+	private double onlinePowerUpEndTime;
+	private int leftFogActive;
+	private int rightFogActive;
+	private int botSkillTier;
+	private bool leveledUp;
 
 	// Audio
 	public AudioSource audioCenter;
@@ -444,28 +444,28 @@ public partial class gameController : MonoBehaviour {
 
 					if (hitName == "crateRightGroup"){
 						if (first == 1) {
-							// oc records who took the crate: 1 for red and -1 for blue. The code
+							// activePowerUpSide records who took the crate: 1 for red and -1 for blue. The code
 							// after this reads it when granting the power-up.
-							oc = 1;
+							activePowerUpSide = 1;
 							RedCannonBallExplosion(0,hitPosition);
 							RedBuildingExplosionPlay(0,powerUpGroupRight.transform.position);
 							if (gameActive) {launcherTouchRight.SendMessage("PlayIdleArmedHit");}
 						}
 						else {
-							oc = -1;
+							activePowerUpSide = -1;
 							BlueCannonBallExplosion(0,hitPosition);
 							BlueBuildingExplosionPlay(0,powerUpGroupRight.transform.position);
 							if (gameActive) {launcherTouchLeft.SendMessage("PlayIdleArmedHit");}
 						}
 					} else {
 						if (first == 1) {
-							oc = 1;
+							activePowerUpSide = 1;
 							RedCannonBallExplosion(0,hitPosition);
 							RedBuildingExplosionPlay(0,powerUpGroupLeft.transform.position);
 							if (gameActive) {launcherTouchRight.SendMessage("PlayIdleArmedHit");}
 						}
 						else {
-							oc = -1;
+							activePowerUpSide = -1;
 							BlueCannonBallExplosion(0,hitPosition);
 							BlueBuildingExplosionPlay(0,powerUpGroupLeft.transform.position);
 							if (gameActive) {launcherTouchLeft.SendMessage("PlayIdleArmedHit");}
@@ -483,9 +483,9 @@ public partial class gameController : MonoBehaviour {
 					// was hit.
 					DOTween.To(x=>DelayHitSound(x), 0, 1, 0.1f);
 
-					// The power-up is granted before the crates are hidden, while oc still holds
+					// The power-up is granted before the crates are hidden, while activePowerUpSide still holds
 					// this shot's colour.
-					oa = nextPowerUpType;
+					activePowerUpType = nextPowerUpType;
 					ActivatePowerUp ();
 
 					// Hiding both groups keeps the activeSelf test above false until something
@@ -610,9 +610,9 @@ public partial class gameController : MonoBehaviour {
 					// tenth item could not be addressed.
 					int hit0 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit0--;
-					// nx counts red props destroyed and ny counts blue props destroyed. Both rise
+					// redSideItemsDestroyed counts red props destroyed and blueSideItemsDestroyed counts blue props destroyed. Both rise
 					// only while the round is active.
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					// The building explosion plays at the prop's own position, not at the point of
@@ -641,7 +641,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit1 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit1--;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit1].transform.position);
@@ -666,7 +666,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit2 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit2--;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit2].transform.position);
@@ -694,7 +694,7 @@ public partial class gameController : MonoBehaviour {
 					// The "Two" props use the last digit plus 2, so names ending in 1 to 3 map to
 					// indices 3 to 5. redSideItems must therefore hold at least 9 entries.
 					hit3 = hit3+2;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit3].transform.position);
@@ -721,7 +721,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit4 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit4= hit4+2;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit4].transform.position);
@@ -746,7 +746,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit5 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit5= hit5+2;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit5].transform.position);
@@ -773,7 +773,7 @@ public partial class gameController : MonoBehaviour {
 					// The "Three" props use the last digit plus 5, so names ending in 1 to 3 map
 					// to indices 6 to 8.
 					hit6 = hit6+5;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit6].transform.position);
@@ -797,7 +797,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit7 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit7 = hit7+5;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit7].transform.position);
@@ -821,7 +821,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit8 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit8 = hit8+5;
-					nx++;
+					redSideItemsDestroyed++;
 
 					BlueCannonBallExplosion(0,hitPosition);
 					BlueBuildingExplosionPlay(0,redSideItems[hit8].transform.position);
@@ -851,7 +851,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit9 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit9--;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit9].transform.position);
@@ -880,7 +880,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit10 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit10--;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit10].transform.position);
@@ -909,7 +909,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit11 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit11--;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit11].transform.position);
@@ -939,7 +939,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit12 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit12 = hit12+2;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit12].transform.position);
@@ -964,7 +964,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit13 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit13 = hit13+2;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit13].transform.position);
@@ -989,7 +989,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit14 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit14 = hit14+2;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit14].transform.position);
@@ -1014,7 +1014,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit15 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit15 = hit15+5;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit15].transform.position);
@@ -1039,7 +1039,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit16 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit16 = hit16+5;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit16].transform.position);
@@ -1064,7 +1064,7 @@ public partial class gameController : MonoBehaviour {
 				} else {
 					int hit17 = int.Parse (hitName.Substring (hitName.Length-1, 1));
 					hit17 = hit17+5;
-					ny++;
+					blueSideItemsDestroyed++;
 
 					RedCannonBallExplosion(0,hitPosition);
 					RedBuildingExplosionPlay(0,blueSideItems[hit17].transform.position);
@@ -1091,9 +1091,9 @@ public partial class gameController : MonoBehaviour {
 					}
 				} else {
 					
-					// nu turns true only once the blue shield has been removed at the end of a
+					// blueShieldDown turns true only once the blue shield has been removed at the end of a
 					// landing. Until then red shots at the tower produce smoke and do no damage.
-					if ((nu) &&( gameActive)) {
+					if ((blueShieldDown) &&( gameActive)) {
 						blueBuildingHealth [0]--;
 						// The effect offset is the tower's z times 100, truncated. For example, z
 						// = 0.35 gives 35. The red side uses -100, so its offsets have the
@@ -1129,7 +1129,7 @@ public partial class gameController : MonoBehaviour {
 						audioLeft.PlayOneShot (snd_ground);
 						// This repeats the shield test. The miss pose is shown only while the
 						// shield is still up and the round is running.
-						if ((!nu) &&( gameActive)) {
+						if ((!blueShieldDown) &&( gameActive)) {
 							launcherTouchRight.SendMessage ("PlayIdleArmedMiss");
 						}
 					}
@@ -1432,12 +1432,12 @@ public partial class gameController : MonoBehaviour {
 			case "R_gunTower" : 
 				// Any value of first other than 1 counts as a blue shot at this tower.
 				if (first != 1) {
-					// nt is set true only when the red shield drops. Until then blue shots at the
+					// redShieldDown is set true only when the red shield drops. Until then blue shots at the
 					// tower produce smoke only.
-					if ((!nt) ||( !gameActive)) {
+					if ((!redShieldDown) ||( !gameActive)) {
 						audioRight.PlayOneShot (snd_ground);
 						BlueCannonBallSmoke ((int)(redPositions [redBuildingsHex [0]].z * -100f), hitPosition);
-						if ((!nt)&&(gameActive)) {
+						if ((!redShieldDown)&&(gameActive)) {
 							launcherTouchLeft.SendMessage ("PlayIdleArmedMiss");
 						}
 					} else {
@@ -1989,13 +1989,13 @@ public partial class gameController : MonoBehaviour {
 		// not reach this check.
 		if ((redBuildingsActive == 1) && (redTowerForceField.activeSelf)) {
 			redTowerForceField.SetActive (false);
-			nt = true;
+			redShieldDown = true;
 			audioRight.PlayOneShot (snd_forcefield);
 		}
-		// This is the blue counterpart. Setting nu here is what lets red shots damage B_gunTower.
+		// This is the blue counterpart. Setting blueShieldDown here is what lets red shots damage B_gunTower.
 		if ((blueBuildingsActive == 1) && (blueTowerForceField.activeSelf)) {
 			blueTowerForceField.SetActive (false);
-			nu = true;
+			blueShieldDown = true;
 			audioLeft.PlayOneShot (snd_forcefield);
 		}
 	}

@@ -44,9 +44,9 @@ public class InMatchTests : GameTest
 		return type;
 	}
 
-	/// <summary>An angle's size in degrees (-180..180 folded), and how far the red bot's aim (mw) is off its target's yaw.</summary>
+	/// <summary>An angle's size in degrees (-180..180 folded), and how far the red bot's aim (redAimAngle) is off its target's yaw.</summary>
 	static float Off(float d) { d = ((d % 360) + 540) % 360 - 180; return Mathf.Abs(d); }
-	float AimOff() => Off(Field<float>(gc, "mw") - 180 - gc.redTargets[Field<int>(gc, "currentRedTarget")].y);
+	float AimOff() => Off(Field<float>(gc, "redAimAngle") - 180 - gc.redTargets[Field<int>(gc, "currentRedTarget")].y);
 
 	villager[] Villagers(string tag) => GameObject.FindGameObjectsWithTag(tag).Select(g => g.GetComponent<villager>()).OrderBy(v => v.id).ToArray();
 
@@ -58,7 +58,7 @@ public class InMatchTests : GameTest
 		Assert.Equal(1, gc.blueBuildingsActive);
 		Assert.Equal("Down!", gc.shieldsLeftText.text);
 		Assert.False(gc.blueTowerForceField.activeSelf);
-		Assert.True(Field<bool>(gc, "nu"));                  // the blue tower can be hit now
+		Assert.True(Field<bool>(gc, "blueShieldDown"));      // the blue tower can be hit now
 		StandIn.Seconds(0.1f);
 		Assert.Equal(Color.red, gc.shieldsLeftText.color);   // the text flashes
 		Builders(2);
@@ -69,7 +69,7 @@ public class InMatchTests : GameTest
 		StandIn.Seconds(2.1f);
 		Assert.Contains("BLUE FORCE FIELD COMPLETED", StandIn.Log);
 		Assert.True(gc.blueTowerForceField.activeSelf);
-		Assert.False(Field<bool>(gc, "nu"));
+		Assert.False(Field<bool>(gc, "blueShieldDown"));
 	}
 
 	[Fact]
@@ -146,7 +146,7 @@ public class InMatchTests : GameTest
 		Play();
 		int type = TakeCrate(), time = new[] { 15, 10, 20 }[type];  // fog, sleep or speed, for its time
 		Assert.False(gc.powerUpGroupLeft.activeSelf || gc.powerUpGroupRight.activeSelf);
-		bool On() => type == 0 ? Field<int>(gc, "of") == 1 && gc.leftFogBank2P.activeSelf // blue's fog hides its island from red
+		bool On() => type == 0 ? Field<int>(gc, "leftFogActive") == 1 && gc.leftFogBank2P.activeSelf // blue's fog hides its island from red
 			: type == 1 ? Villagers("redVillager").All(x => x.status == 8)                   // red's villagers sleep
 			: Villagers("blueVillager").All(x => x.myNavAgent.speed == 3.5f * 1.5f);       // blue's run faster
 		StandIn.Seconds(1.6f);
@@ -182,7 +182,7 @@ public class InMatchTests : GameTest
 		Assert.Contains(target, new[] { 0, 1, 2, 3, 4, 8, 9 }); // one of the nearest, no crate slot
 		Assert.True(gc.launcherControlRightScript.currentCannonBall > 0); // it fired
 		Assert.InRange(AimOff(), 0f, 10f);                   // at the target, give or take its spread
-		Assert.InRange(Off(gc.redLauncherRotation.transform.eulerAngles.y - Field<float>(gc, "mw")), 0f, 10f); // and turned there
+		Assert.InRange(Off(gc.redLauncherRotation.transform.eulerAngles.y - Field<float>(gc, "redAimAngle")), 0f, 10f); // and turned there
 		HitBlue(target);
 		StandIn.Seconds(5);
 		int next = Field<int>(gc, "currentRedTarget");
@@ -199,8 +199,8 @@ public class InMatchTests : GameTest
 		Play(true);
 		while (TakeCrate() != 0) StandIn.Seconds(20);        // until blue takes a fog crate
 		var aims = new System.Collections.Generic.List<float>();
-		for (float mw = Field<float>(gc, "mw"), i = 0; i < 700; i++, StandIn.Frames(1))
-			if (Field<float>(gc, "mw") != mw) { mw = Field<float>(gc, "mw"); aims.Add(AimOff()); } // each new aim, at its target
+		for (float aim = Field<float>(gc, "redAimAngle"), i = 0; i < 700; i++, StandIn.Frames(1))
+			if (Field<float>(gc, "redAimAngle") != aim) { aim = Field<float>(gc, "redAimAngle"); aims.Add(AimOff()); } // each new aim, at its target
 		Assert.True(aims.Count >= 3);
 		Assert.All(aims, off => Assert.InRange(off, 7.5f, 9f)); // a miss: 7.5-9 degrees off the target
 	}

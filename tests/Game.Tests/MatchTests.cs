@@ -80,7 +80,7 @@ public class MatchTests : GameTest
 		Assert.True(gc.powerUpGroupLeft.transform.position.y > 7);          // above the sea
 		Fire(gc.launcherControlLeftScript, gc.launcherTouchLeft, gc.powerUpGroupLeft.transform.position);
 		Assert.False(gc.powerUpGroupLeft.activeSelf);                      // struck, and blue took it
-		Assert.Equal(-1, Field<int>(gc, "oc"));
+		Assert.Equal(-1, Field<int>(gc, "activePowerUpSide"));
 		Assert.Empty(StandIn.Exceptions);
 	}
 
@@ -231,7 +231,7 @@ public class MatchTests : GameTest
 		gc.powerUpGroupRight.SetActive(true);
 		Hit(1, "crateRightGroup");
 		Assert.False(gc.powerUpGroupRight.activeSelf || gc.powerUpGroupLeft.activeSelf);
-		Assert.Equal(1, Field<int>(gc, "oc"));                             // red took the crate
+		Assert.Equal(1, Field<int>(gc, "activePowerUpSide"));                             // red took the crate
 		gc.tutorialTarget.SetActive(true);
 		Hit(-1, "tutorialTarget");
 		Assert.False(gc.tutorialTarget.activeSelf);
