@@ -145,11 +145,11 @@ public static class Scene
 	// The islands, plainly: 35 hexes a side in 7 rows of 5 in their side's group (playerGroupRight/Left), red on the right (x > 0)
 	// with the tower hexes 14, 19 and 24 at the back, the ground at 8.1 (villager.cs:1001); blue mirrored through the centre; boxes
 	// for the islands and the ocean. The scene holds the groups at x ±10, y -1.5: where a two-player game puts them, less the wide
-	// screen's margin (gameController.2.cs:275), so there the islands are only that margin further apart.
+	// screen's margin (gameController.EffectsAndLocalGames.cs:275), so there the islands are only that margin further apart.
 	static Vector3 Group(int side) => new Vector3(10 * side, -1.5f, 0);
 	static Vector3 Hex(int h) => new Vector3(h % 5 * 3.5f, 9.6f, (h / 5 - 3) * 2.5f);
 	static Vector3 Blue(int h) => Vector3.Scale(Hex(h), new Vector3(-1, 1, -1));
-	static Vector3 World(Vector3 at, int side) => Vector3.Scale(at, new Vector3(1, 1, 1.1f)) + Group(side); // the buildings' groups are stretched in z (gameController.2.cs:338)
+	static Vector3 World(Vector3 at, int side) => Vector3.Scale(at, new Vector3(1, 1, 1.1f)) + Group(side); // the buildings' groups are stretched in z (gameController.EffectsAndLocalGames.cs:338)
 	static readonly (string name, Vector3 at, Vector3 size)[] boxes = {
 		("islandRight", new Vector3(17, 7.1f, 0), new Vector3(18, 2, 19)), ("islandLeft", new Vector3(-17, 7.1f, 0), new Vector3(18, 2, 19)),
 		("ocean", new Vector3(0, 5.1f, 0), new Vector3(400, 2, 400)),
@@ -229,7 +229,7 @@ public static class Scene
 			t.GetComponent<SpriteRenderer>().sprite = t.greenHex;
 		}
 		var upLeft = ((GameObject)sceneObjects["powerUpIslandLeft"]).transform; // the left crate in its power-up island, which stands so that
-		upLeft.position = Crate(-1) - new Vector3(-0.22f, 3.64f, 0); // the crate's spot is where a two-player game sets it (gameController.2.cs:309)
+		upLeft.position = Crate(-1) - new Vector3(-0.22f, 3.64f, 0); // the crate's spot is where a two-player game sets it (gameController.EffectsAndLocalGames.cs:309)
 		((GameObject)sceneObjects["crateLeftGroup"]).transform.SetParent(upLeft, false);
 		foreach (var (n, at, size) in boxes)
 		{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A villager button of the guest's selection; gameController.13.cs recolours all four together.
+/// A villager button of the guest's selection; gameController.BotVillagers.cs recolours all four together.
 /// </summary>
 public class guestButton : MonoBehaviour {
 
