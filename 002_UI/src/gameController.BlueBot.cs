@@ -42,7 +42,7 @@ public partial class gameController : MonoBehaviour {
 			blueTargets[a] = targetLoc[redBuildingsHex[blueTargetList[a]]];
 		}
         Vector3 launcherPos = blueBuildingsGroup[0].transform.position;
-		Vector3 closest3Pos = new Vector3 (5000f, 5000f, 5000f);
+		Vector3 closest3Distances = new Vector3 (5000f, 5000f, 5000f);
 		Vector3 closest3Buildings = Vector3.zero;
         float targetDistance = 0f;
 		// Keeps the three nearest red buildings by distance in a running sorted triple (x nearest,
@@ -55,20 +55,20 @@ public partial class gameController : MonoBehaviour {
                 continue;
             }
             targetDistance = Vector3.Distance(launcherPos, redBuildingsGroup[y].transform.position);
-			if(targetDistance<closest3Pos.x) {
-				closest3Pos.z = closest3Pos.y;
-				closest3Pos.y = closest3Pos.x;
-				closest3Pos.x = targetDistance;
+			if(targetDistance<closest3Distances.x) {
+				closest3Distances.z = closest3Distances.y;
+				closest3Distances.y = closest3Distances.x;
+				closest3Distances.x = targetDistance;
 				closest3Buildings.z = closest3Buildings.y;
 				closest3Buildings.y = closest3Buildings.x;
 				closest3Buildings.x = y;
-			} else if (targetDistance < closest3Pos.y) {
-				closest3Pos.z = closest3Pos.y;
-				closest3Pos.y = targetDistance;
+			} else if (targetDistance < closest3Distances.y) {
+				closest3Distances.z = closest3Distances.y;
+				closest3Distances.y = targetDistance;
 				closest3Buildings.z = closest3Buildings.y;
 				closest3Buildings.y = y;
-			} else if (targetDistance < closest3Pos.z) {
-				closest3Pos.z = targetDistance;
+			} else if (targetDistance < closest3Distances.z) {
+				closest3Distances.z = targetDistance;
 				closest3Buildings.z = y;
 			}
         }
@@ -864,7 +864,7 @@ public partial class gameController : MonoBehaviour {
 				selectedTarget = currentBlueTarget;
 			} else if (blueBuildingsActive > 1 && redSideItemsDestroyed < 9) {
 				closestDistance = 1000f;
-				int cssi = -1;
+				int closestSideItem = -1;
 				if (blueItemTarget != -1) {
 					if (!redSideItems [blueItemTarget].activeSelf) {
 						blueShotsAtTarget = 0;
@@ -873,11 +873,11 @@ public partial class gameController : MonoBehaviour {
 								checkDistance = Vector3.Distance (redSideItems [blueItemTarget].transform.position, redSideItems [k].transform.position);
 								if (checkDistance < closestDistance) {
 									closestDistance = checkDistance;
-									cssi = k;
+									closestSideItem = k;
 								}
 							}
 						}
-						blueItemTarget = cssi;
+						blueItemTarget = closestSideItem;
 					}
 				} else {
 					closestDistance = 1000f;
@@ -910,14 +910,14 @@ public partial class gameController : MonoBehaviour {
                 redLauncherType = 1 + int.Parse(Combu.CombuManager.localUser.customData["selectedLauncher"].ToString());
                 redChosenIsland = "island" + int.Parse(Combu.CombuManager.localUser.customData["selectedIsland"].ToString());
             } else {
-                redLauncherType = 1 + int.Parse(CryptoPlayerPrefs.GetInt("selectedLauncher", 1).ToString());
+                redLauncherType = 1 + CryptoPlayerPrefs.GetInt("selectedLauncher", 1);
                 redChosenIsland = "island" + CryptoPlayerPrefs.GetInt("selectedIsland", 0);
             }
         } else {
-			redLauncherType = 1 + int.Parse(CryptoPlayerPrefs.GetInt ("opponentSelectedLauncher", 1).ToString ());
+			redLauncherType = 1 + CryptoPlayerPrefs.GetInt ("opponentSelectedLauncher", 1);
 			redChosenIsland = "island" + CryptoPlayerPrefs.GetInt ("opponentSelectedIsland", 0);
         }
-        GameObject tempRedBuilding = null;
+        GameObject cannonBallTemp = null;
 		redBuildingsGroup[0] = Instantiate(Resources.Load("prefabs/" + redChosenIsland + "/redTeam/R_gunTower_" + redLauncherType, typeof(GameObject))) as GameObject;
 		redBuildingsGroup[1] = Instantiate(Resources.Load("prefabs/" + redChosenIsland + "/redTeam/R_building1", typeof(GameObject))) as GameObject;
 		redBuildingsGroup[2] = Instantiate(Resources.Load ("prefabs/" + redChosenIsland + "/redTeam/R_building2", typeof(GameObject))) as GameObject;
@@ -937,9 +937,9 @@ public partial class gameController : MonoBehaviour {
 				redBuildingsGroup [a].name = redBuildingsGroup [a].name.Substring (0, redBuildingsGroup [a].name.Length - 7);
 			}
 			redBuildingsGroup [a].transform.parent = redGroup.transform;
-			tempRedBuilding = Instantiate(Resources.Load("prefabs/" + redChosenIsland + "/redTeam/redArtillery", typeof(GameObject))) as GameObject;
-			tempRedBuilding.transform.parent = redCannonBallGroups[a].transform;
-			redCannonBallScripts[a] = tempRedBuilding.GetComponent<cannonball> ();
+			cannonBallTemp = Instantiate(Resources.Load("prefabs/" + redChosenIsland + "/redTeam/redArtillery", typeof(GameObject))) as GameObject;
+			cannonBallTemp.transform.parent = redCannonBallGroups[a].transform;
+			redCannonBallScripts[a] = cannonBallTemp.GetComponent<cannonball> ();
 			redCannonBallScripts [a].ParentInfo (redCannonBallGroups [a], gameObject, audioRight, audioLeft);
 			launcherControlRightScript.cannonBalls [a] = redCannonBallScripts [a];
 		}

@@ -331,11 +331,11 @@ public partial class gameController : MonoBehaviour{
 		}
 	}
 	/// <summary>
-	/// Fills redBuildingsHex when a is true, otherwise blueBuildingsHex. Index 0 is the tower and
+	/// Fills redBuildingsHex when isRed is true, otherwise blueBuildingsHex. Index 0 is the tower and
 	/// indices 1 to 9 are the other buildings. This must run before Place*Buildings, which index
 	/// the position arrays with these values.
 	/// </summary>
-	public void RandomizeBuildingPosition(bool a){
+	public void RandomizeBuildingPosition(bool isRed){
 		// Range(0, 4) yields 0 to 3, one of four fixed tower hexes: 10, 14, 19 or 24.
 		// Single-player always forces hex 14.
 		var tempTowerPosition = UnityEngine.Random.Range(0, 4); //which point the two towers can be in (unique cords specific to their structure)
@@ -343,28 +343,28 @@ public partial class gameController : MonoBehaviour{
 			tempTowerPosition = 1;
 		}
 		switch(tempTowerPosition){
-			case 0: if(a == true){//red
+			case 0: if(isRed == true){//red
 					redBuildingsHex[0] = 10;
 				}
 				else{//blue
 					blueBuildingsHex[0] = 10;
 				}
 				break;
-			case 1: if(a == true){
+			case 1: if(isRed == true){
 					redBuildingsHex[0] = 14;
 				}
 				else{
 					blueBuildingsHex[0] = 14;
 				}
 				break;
-			case 2: if(a == true){
+			case 2: if(isRed == true){
 					redBuildingsHex[0] = 19;
 				}
 				else{
 					blueBuildingsHex[0] = 19;
 				}
 				break;
-			case 3: if(a == true){
+			case 3: if(isRed == true){
 					redBuildingsHex[0] = 24;
 				}
 				else{
@@ -403,28 +403,28 @@ public partial class gameController : MonoBehaviour{
 				buildingPosition = UnityEngine.Random.Range(0, 3);
 			}
 			switch(buildingPosition){
-				case 0: if(a == true){//red
+				case 0: if(isRed == true){//red
 						redBuildingsHex[curBuilding] = (int)hexQuads[curSpot].x;
 					}
 					else{//blue
 						blueBuildingsHex[curBuilding] = (int)hexQuads[curSpot].x;
 					}
 					break;
-				case 1: if(a == true){
+				case 1: if(isRed == true){
 						redBuildingsHex[curBuilding] = (int)hexQuads[curSpot].y;
 					}
 					else{
 						blueBuildingsHex[curBuilding] = (int)hexQuads[curSpot].y;
 					}
 					break;
-				case 2: if(a == true){
+				case 2: if(isRed == true){
 						redBuildingsHex[curBuilding] = (int)hexQuads[curSpot].z;
 					}
 					else{
 						blueBuildingsHex[curBuilding] = (int)hexQuads[curSpot].z;
 					}
 					break;
-				case 3: if(a == true){
+				case 3: if(isRed == true){
 						redBuildingsHex[curBuilding] = (int)hexQuads[curSpot].w;
 					}
 					else{

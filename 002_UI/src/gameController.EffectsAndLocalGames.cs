@@ -39,7 +39,7 @@ public partial class gameController : MonoBehaviour
                 // Other modes sort along x. sortingFixer is 1 or -1 to match the side being
                 // viewed, so x = 2 gives 355 with 1 and 315 with -1.
                 redWaterSplashElements[j].sortingOrder =
-                    ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 335);
+                    ((int)(waterSplashPos.x * 10f * sortingFixer) + 335);
             }
         }
 
@@ -50,51 +50,51 @@ public partial class gameController : MonoBehaviour
         redWaterSplashParticles.Play();
     }
 
-    private void RedCannonBallSmoke(int whichparticle, Vector3 waterSplashPos)
+    private void RedCannonBallSmoke(int whichparticle, Vector3 effectPos)
     {
         redSmoke.SetActive(true);
         if (local2PlayerGame)
         {
             // The smoke uses base 2010 instead of 2040, so it sits 30 orders below a splash or hit
             // at the same point and draws behind it.
-            redSmokeElements.sortingOrder = (2010 - (int)((waterSplashPos.z + 100f) * 10f));
+            redSmokeElements.sortingOrder = (2010 - (int)((effectPos.z + 100f) * 10f));
         }
         else
         {
             // The offset is 305 instead of 335, which keeps the smoke 30 orders behind the other
             // effects on this axis as well.
-            redSmokeElements.sortingOrder = ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 305);
+            redSmokeElements.sortingOrder = ((int)(effectPos.x * 10f * sortingFixer) + 305);
         }
 
-        redSmoke.transform.position = waterSplashPos;
+        redSmoke.transform.position = effectPos;
         redSmokeParticles.Simulate(0f, true, true);
         redSmokeParticles.Play();
     }
 
-    private void RedCannonBallExplosion(int whichparticle, Vector3 waterSplashPos)
+    private void RedCannonBallExplosion(int whichparticle, Vector3 effectPos)
     {
         redHit.SetActive(true);
         if (local2PlayerGame)
         {
-            redHitElements.sortingOrder = (2040 - (int)((waterSplashPos.z + 100f) * 10f));
+            redHitElements.sortingOrder = (2040 - (int)((effectPos.z + 100f) * 10f));
         }
         else
         {
-            redHitElements.sortingOrder = ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 335);
+            redHitElements.sortingOrder = ((int)(effectPos.x * 10f * sortingFixer) + 335);
         }
 
         // The hit smoke copies the hit's order so the two layers always sort together.
         redHitSmoke.sortingOrder = redHitElements.sortingOrder;
-        redHit.transform.position = new Vector3(waterSplashPos.x, waterSplashPos.y, waterSplashPos.z);
+        redHit.transform.position = effectPos;
         redHitParticles.Simulate(0f, true, true);
         redHitParticles.Play();
     }
 
-    private void RedBuildingExplosionPlay(int whichparticle2, Vector3 waterSplashPos)
+    private void RedBuildingExplosionPlay(int whichparticle2, Vector3 effectPos)
     {
         // The explosion is placed one unit lower on z than the impact, which is toward the camera
         // in the two-player view.
-        redExplosion.transform.position = new Vector3(waterSplashPos.x, waterSplashPos.y, waterSplashPos.z - 1f);
+        redExplosion.transform.position = new Vector3(effectPos.x, effectPos.y, effectPos.z - 1f);
         redExplosionParticles.Simulate(0f, true, true);
         redExplosionParticles.Play();
         if (local2PlayerGame)
@@ -103,7 +103,7 @@ public partial class gameController : MonoBehaviour
             // between the others.
             for (int i = 0; i < 9; i++)
             {
-                redExplosionElements[i].sortingOrder = 2040 - (int)((waterSplashPos.z + 100f) * 10f);
+                redExplosionElements[i].sortingOrder = 2040 - (int)((effectPos.z + 100f) * 10f);
             }
         }
         else
@@ -111,7 +111,7 @@ public partial class gameController : MonoBehaviour
             for (int j = 0; j < 9; j++)
             {
                 redExplosionElements[j].sortingOrder =
-                    ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 335);
+                    ((int)(effectPos.x * 10f * sortingFixer) + 335);
             }
         }
     }
@@ -134,7 +134,7 @@ public partial class gameController : MonoBehaviour
             for (int j = 0; j < 5; j++)
             {
                 blueWaterSplashElements[j].sortingOrder =
-                    ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 335);
+                    ((int)(waterSplashPos.x * 10f * sortingFixer) + 335);
             }
         }
 
@@ -143,34 +143,34 @@ public partial class gameController : MonoBehaviour
         blueWaterSplashParticles.Play();
     }
 
-    private void BlueCannonBallSmoke(int whichparticle, Vector3 waterSplashPos)
+    private void BlueCannonBallSmoke(int whichparticle, Vector3 effectPos)
     {
         blueSmoke.SetActive(true);
         if (local2PlayerGame)
         {
-            blueSmokeElements.sortingOrder = (2010 - (int)((waterSplashPos.z + 100f) * 10f));
+            blueSmokeElements.sortingOrder = (2010 - (int)((effectPos.z + 100f) * 10f));
         }
         else
         {
-            blueSmokeElements.sortingOrder = ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 305);
+            blueSmokeElements.sortingOrder = ((int)(effectPos.x * 10f * sortingFixer) + 305);
         }
 
-        blueSmoke.transform.position = waterSplashPos;
+        blueSmoke.transform.position = effectPos;
         blueSmokeParticles.Simulate(0f, true, true);
         blueSmokeParticles.Play();
     }
 
-    private void BlueCannonBallExplosion(int whichparticle, Vector3 waterSplashPos)
+    private void BlueCannonBallExplosion(int whichparticle, Vector3 effectPos)
     {
         blueHit.SetActive(true);
-        blueHit.transform.position = new Vector3(waterSplashPos.x, waterSplashPos.y, waterSplashPos.z);
+        blueHit.transform.position = effectPos;
         if (local2PlayerGame)
         {
-            blueHitElements.sortingOrder = (2040 - (int)((waterSplashPos.z + 100f) * 10f));
+            blueHitElements.sortingOrder = (2040 - (int)((effectPos.z + 100f) * 10f));
         }
         else
         {
-            blueHitElements.sortingOrder = ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 335);
+            blueHitElements.sortingOrder = ((int)(effectPos.x * 10f * sortingFixer) + 335);
         }
 
         blueHitSmoke.sortingOrder = blueHitElements.sortingOrder;
@@ -181,16 +181,16 @@ public partial class gameController : MonoBehaviour
     /// <summary>
     /// This mirrors RedBuildingExplosionPlay for the blue side.
     /// </summary>
-    private void BlueBuildingExplosionPlay(int whichparticle2, Vector3 waterSplashPos)
+    private void BlueBuildingExplosionPlay(int whichparticle2, Vector3 effectPos)
     {
-        blueExplosion.transform.position = new Vector3(waterSplashPos.x, waterSplashPos.y, waterSplashPos.z - 1f);
+        blueExplosion.transform.position = new Vector3(effectPos.x, effectPos.y, effectPos.z - 1f);
         blueExplosionParticles.Simulate(0f, true, true);
         blueExplosionParticles.Play();
         if (local2PlayerGame)
         {
             for (int i = 0; i < 9; i++)
             {
-                blueExplosionElements[i].sortingOrder = 2040 - (int)((waterSplashPos.z + 100f) * 10f);
+                blueExplosionElements[i].sortingOrder = 2040 - (int)((effectPos.z + 100f) * 10f);
             }
         }
         else
@@ -198,7 +198,7 @@ public partial class gameController : MonoBehaviour
             for (int j = 0; j < 9; j++)
             {
                 blueExplosionElements[j].sortingOrder =
-                    ((int)(waterSplashPos.x * 10f * (float)sortingFixer) + 335);
+                    ((int)(effectPos.x * 10f * sortingFixer) + 335);
             }
         }
     }
@@ -253,28 +253,26 @@ public partial class gameController : MonoBehaviour
         {
             highQualityOcean.SetActive(true);
             lowQualityOcean.SetActive(false);
-            TCP2_CameraDepth component = myCamera.GetComponent<TCP2_CameraDepth>();
-            component.RenderDepth = true;
+            myCamera.GetComponent<TCP2_CameraDepth>().RenderDepth = true;
         }
         else
         {
             highQualityOcean.SetActive(false);
             lowQualityOcean.SetActive(true);
-            TCP2_CameraDepth component2 = myCamera.GetComponent<TCP2_CameraDepth>();
-            component2.RenderDepth = false;
+            myCamera.GetComponent<TCP2_CameraDepth>().RenderDepth = false;
         }
 
-        // The layout widens only above an aspect ratio of 1.4. At 16:9 (1.778), num2 = 0.178 /
+        // The layout widens only above an aspect ratio of 1.4. At 16:9 (1.778), sideShift = 0.178 /
         // 0.44 * 3.75 ≈ 1.52 and the field of view ≈ 23 - 0.278 * 3.75 ≈ 21.96.
-        float num = (float)Screen.width / (float)Screen.height;
-        if (num > 1.4f)
+        float aspect = Screen.width / (float)Screen.height;
+        if (aspect > 1.4f)
         {
-            // num2 reaches its cap of 3.75 at aspect ratio 2.04 and above.
-            float num2 = Mathf.Clamp(num - 1.6f, 0f, 0.44f) / 0.44f * 3.75f;
-            myCamera.fieldOfView = 23f - (num - 1.5f) * 3.75f;
-            playerGroupRight.transform.localPosition = new Vector3(10f + num2, -1.5f, 0f);
-            launcherTouchRight.transform.localPosition = new Vector3(60f - num2, 11.4f, 0f);
-            playerGroupLeft.transform.localPosition = new Vector3(-10f - num2, -1.5f, 0f);
+            // sideShift reaches its cap of 3.75 at aspect ratio 2.04 and above.
+            float sideShift = Mathf.Clamp(aspect - 1.6f, 0f, 0.44f) / 0.44f * 3.75f;
+            myCamera.fieldOfView = 23f - (aspect - 1.5f) * 3.75f;
+            playerGroupRight.transform.localPosition = new Vector3(10f + sideShift, -1.5f, 0f);
+            launcherTouchRight.transform.localPosition = new Vector3(60f - sideShift, 11.4f, 0f);
+            playerGroupLeft.transform.localPosition = new Vector3(-10f - sideShift, -1.5f, 0f);
             launcherTouchLeft.transform.localPosition = new Vector3(60f, 11.4f, 0f);
         }
         else
@@ -527,15 +525,13 @@ public partial class gameController : MonoBehaviour
         {
             highQualityOcean.SetActive(true);
             lowQualityOcean.SetActive(false);
-            TCP2_CameraDepth component = myCamera.GetComponent<TCP2_CameraDepth>();
-            component.RenderDepth = true;
+            myCamera.GetComponent<TCP2_CameraDepth>().RenderDepth = true;
         }
         else
         {
             highQualityOcean.SetActive(false);
             lowQualityOcean.SetActive(true);
-            TCP2_CameraDepth component2 = myCamera.GetComponent<TCP2_CameraDepth>();
-            component2.RenderDepth = false;
+            myCamera.GetComponent<TCP2_CameraDepth>().RenderDepth = false;
         }
 
         // Turning off local2PlayerGame makes the effects sort by x with sortingFixer.
@@ -545,10 +541,10 @@ public partial class gameController : MonoBehaviour
             host = true;
             sortingFixer = 1;
             // Keeps host as it was across SelectingRed and InitializeBuildings.
-            bool j = host;
+            bool savedHost = host;
             InitializeBuildings();
             SelectingRed(false);
-            host = j;
+            host = savedHost;
         }
         else
         {
@@ -627,12 +623,12 @@ public partial class gameController : MonoBehaviour
 
         mmCameraObject.SetActive(false);
         myCameraObject.SetActive(true);
-        // The value num is 0 at 16:9 (1.778) and 1 at 1.25 (1.778 - 0.528), so the field of view
+        // The value widthModifier is 0 at 16:9 (1.778) and 1 at 1.25 (1.778 - 0.528), so the field of view
         // runs from 9.3 to 10.5 on narrower screens.
-        float num = Mathf.Clamp((1.778f - (float)Screen.width / (float)Screen.height) / 0.528f, 0f, 1f);
+        float widthModifier = Mathf.Clamp((1.778f - Screen.width / (float)Screen.height) / 0.528f, 0f, 1f);
         myCameraObject.transform.localPosition = new Vector3(208.7f, 121.4f, 0f);
         myCameraObject.transform.localEulerAngles = new Vector3(29.1f, -90f, 0f);
-        myCamera.fieldOfView = 9.3f + 1.2f * num;
+        myCamera.fieldOfView = 9.3f + 1.2f * widthModifier;
         combuScript.checkingForChallenge = false;
         onlineGame = false;
         mainMenuGUI.SetActive(false);
@@ -666,11 +662,11 @@ public partial class gameController : MonoBehaviour
         // only active objects.
         if (!host)
         {
-            GameObject[] array = GameObject.FindGameObjectsWithTag("rotator");
-            Vector3 vector = new Vector3(1f, -1f, 1f);
-            for (int k = 0; k < array.Length; k++)
+            GameObject[] rotators = GameObject.FindGameObjectsWithTag("rotator");
+            Vector3 flippedScale = new Vector3(1f, -1f, 1f);
+            for (int k = 0; k < rotators.Length; k++)
             {
-                array[k].transform.localScale = vector;
+                rotators[k].transform.localScale = flippedScale;
             }
         }
     }

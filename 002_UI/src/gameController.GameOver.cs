@@ -625,7 +625,7 @@ public partial class gameController : MonoBehaviour
                             if (randomIconPosition.x != -1)
                             {
                                 //create easter egg card
-                                GameObject newCard = Instantiate(unlockCardIcon) as GameObject;
+                                GameObject newCard = Instantiate(unlockCardIcon);
                                 // The card is parented to the scene object named
                                 // unlockCardPosition. If that object is missing, Find returns null
                                 // and this line throws.
@@ -643,7 +643,7 @@ public partial class gameController : MonoBehaviour
                                 if (randomFrontBackPartPosition.x != -1)
                                 {
                                     //create villager card
-                                    GameObject newCard = Instantiate(unlockCardVillager) as GameObject;
+                                    GameObject newCard = Instantiate(unlockCardVillager);
                                     newCard.transform.parent = waitPoint.transform;
                                     newCard.transform.localPosition = Vector3.zero;
 
@@ -656,7 +656,7 @@ public partial class gameController : MonoBehaviour
                                     if (randomLauncherPosition.x != -1)
                                     {
                                         //create launcher card
-                                        GameObject newCard = Instantiate(unlockCardLauncher) as GameObject;
+                                        GameObject newCard = Instantiate(unlockCardLauncher);
                                         newCard.transform.parent = waitPoint.transform;
                                         newCard.transform.localPosition = Vector3.zero;
 
@@ -674,7 +674,7 @@ public partial class gameController : MonoBehaviour
                             if (randomFrontBackPartPosition.x != -1)
                             {
                                 //create villager card
-                                GameObject newCard = Instantiate(unlockCardVillager) as GameObject;
+                                GameObject newCard = Instantiate(unlockCardVillager);
                                 newCard.transform.parent = waitPoint.transform;
                                 newCard.transform.localPosition = Vector3.zero;
 
@@ -687,7 +687,7 @@ public partial class gameController : MonoBehaviour
                                 if (randomIconPosition.x != -1)
                                 {
                                     //create easter egg card
-                                    GameObject newCard = Instantiate(unlockCardIcon) as GameObject;
+                                    GameObject newCard = Instantiate(unlockCardIcon);
                                     newCard.transform.parent = waitPoint.transform;
                                     newCard.transform.localPosition = Vector3.zero;
 
@@ -700,7 +700,7 @@ public partial class gameController : MonoBehaviour
                                     if (randomLauncherPosition.x != -1)
                                     {
                                         //create launcher card
-                                        GameObject newCard = Instantiate(unlockCardLauncher) as GameObject;
+                                        GameObject newCard = Instantiate(unlockCardLauncher);
                                         newCard.transform.parent = waitPoint.transform;
                                         newCard.transform.localPosition = Vector3.zero;
 
@@ -719,7 +719,7 @@ public partial class gameController : MonoBehaviour
                             if (randomLauncherPosition.x != -1)
                             {
                                 //create launcher card
-                                GameObject newCard = Instantiate(unlockCardLauncher) as GameObject;
+                                GameObject newCard = Instantiate(unlockCardLauncher);
                                 newCard.transform.parent = waitPoint.transform;
                                 newCard.transform.localPosition = Vector3.zero;
 
@@ -731,7 +731,7 @@ public partial class gameController : MonoBehaviour
                                 if (randomFrontBackPartPosition.x != -1)
                                 {
                                     //create villager card
-                                    GameObject newCard = Instantiate(unlockCardVillager) as GameObject;
+                                    GameObject newCard = Instantiate(unlockCardVillager);
                                     newCard.transform.parent = waitPoint.transform;
                                     newCard.transform.localPosition = Vector3.zero;
 
@@ -743,7 +743,7 @@ public partial class gameController : MonoBehaviour
                                     if (randomIconPosition.x != -1)
                                     {
                                         //create easter egg card
-                                        GameObject newCard = Instantiate(unlockCardIcon) as GameObject;
+                                        GameObject newCard = Instantiate(unlockCardIcon);
                                         newCard.transform.parent = waitPoint.transform;
                                         newCard.transform.localPosition = Vector3.zero;
 

@@ -59,7 +59,7 @@ public partial class gameController : MonoBehaviour {
 	
 		int index = 0;
 		
-		string sideInfoTwo = sideInfo;
+		string remainingCodes = sideInfo;
 		
 		GameObject ourHexTile = null;
 		
@@ -77,9 +77,9 @@ public partial class gameController : MonoBehaviour {
 		for (int i = 0;  i< 35;  i++)  
 		{  
 		
-			index = sideInfoTwo.IndexOf(",");
+			index = remainingCodes.IndexOf(",");
 		
-			tileCode = sideInfoTwo.Substring(0, index);
+			tileCode = remainingCodes.Substring(0, index);
 			
 			// Single-character codes are zero-padded to match the prefab names: "5" becomes "05"
 			// and loads hexTile_05. Negative codes such as "-1" are already two characters and
@@ -237,7 +237,7 @@ public partial class gameController : MonoBehaviour {
         ourHexTile.transform.localScale = new Vector3(1, 1, 1);
 		
 		// Drops the code just read and its comma. For example, "12,-1,..." becomes "-1,...".
-		sideInfoTwo = sideInfoTwo.Substring(index + 1, sideInfoTwo.Length - index - 1);
+		remainingCodes = remainingCodes.Substring(index + 1, remainingCodes.Length - index - 1);
 		
 		} 
 				
@@ -273,7 +273,7 @@ public void PlaceGuestTiles (string sideInfo){
 	
 		int index = 0;
 		
-		string sideInfoTwo = sideInfo;
+		string remainingCodes = sideInfo;
 		
 		GameObject ourHexTile = null;
 		
@@ -288,9 +288,9 @@ public void PlaceGuestTiles (string sideInfo){
 		for (int i = 0;  i< 35;  i++)  
 		{  
 		
-			index = sideInfoTwo.IndexOf(",");
+			index = remainingCodes.IndexOf(",");
 		
-			tileCode = sideInfoTwo.Substring(0, index);
+			tileCode = remainingCodes.Substring(0, index);
 			
 			
 			if (tileCode.Length == 1) {
@@ -445,7 +445,7 @@ public void PlaceGuestTiles (string sideInfo){
 			
 			ourHexTile.transform.localScale = new Vector3(1, 1, 1);
 			
-		sideInfoTwo = sideInfoTwo.Substring(index + 1, sideInfoTwo.Length - index - 1);
+		remainingCodes = remainingCodes.Substring(index + 1, remainingCodes.Length - index - 1);
 		
 		} 
 				

@@ -20,7 +20,7 @@ public partial class gameController : MonoBehaviour
 			{
 				// Server time is in milliseconds, so the wait is 5 to just under 16 seconds from
 				// now.
-				spawnPowerUpTimer = TNet.TNManager.serverTime + (long)UnityEngine.Random.Range(5000, 16000);
+				spawnPowerUpTimer = TNet.TNManager.serverTime + UnityEngine.Random.Range(5000, 16000);
 				// The int overload of Range excludes the max: type is 0 to 2, side is 0 or 1.
 				nextPowerUpType = Random.Range(0, 3);
 				nextPowerUpSide = Random.Range(0, 2);

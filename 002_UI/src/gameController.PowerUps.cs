@@ -562,7 +562,7 @@ public partial class gameController : MonoBehaviour {
 	}
 	
 	public void ExtractVillagers(bool asRed, int playerIsland, string vData) {//setting survivor data based on player
-		int lenx = 0;
+		int segmentLength = 0;
 		// The island is located by the letter 'A' + playerIsland; if that letter is absent,
 		// IndexOf returns -1 and the Substring below receives a bad start or length and throws.
 		int indexOfIsland = vData.IndexOf((char)(65+playerIsland));//65 is "A"
@@ -570,36 +570,35 @@ public partial class gameController : MonoBehaviour {
 		// Segment length runs up to the next island's letter; for the last island, or one whose
 		// next letter the data lacks, the segment runs to the end of the string.
 		if (vData.IndexOf((char)(65 + playerIsland + 1)) > -1) {
-			lenx = vData.IndexOf((char)(65 + playerIsland + 1)) - indexOfIsland;
+			segmentLength = vData.IndexOf((char)(65 + playerIsland + 1)) - indexOfIsland;
 		} else {
-			lenx = vData.Length - indexOfIsland;
+			segmentLength = vData.Length - indexOfIsland;
 		}
 		
 		// Skips the island letter and the character after it; the remaining text is read as single
 		// digits at even offsets 0, 2, 4, 6 for the four villagers and offset 8 for the mascot, so
 		// it must hold at least nine characters.
-		vData = vData.Substring(indexOfIsland + 2, lenx - 2);//remove the island letter and colon
-		int commaPosn = vData.IndexOf(",");
+		vData = vData.Substring(indexOfIsland + 2, segmentLength - 2);//remove the island letter and colon
 		
-		String newString1 = "";
-		String newString2 = "";
-		String newString3 = "";
-		String newString4 = "";
+		String villagerName1 = "";
+		String villagerName2 = "";
+		String villagerName3 = "";
+		String villagerName4 = "";
 		for (int i = 0 ; i < 4 ; i++) {
 			switch (i) {
 			case 0:
 				// Each stored digit d becomes the name "villager" + (d + 1), e.g. digit 0 gives
 				// "villager1"; a non-digit character makes int.Parse throw.
-				newString1 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
+				villagerName1 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
 				break;
 			case 1:
-				newString2 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
+				villagerName2 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
 				break;
 			case 2:
-				newString3 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
+				villagerName3 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
 				break;
 			case 3:
-				newString4 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
+				villagerName4 = "villager" + (1 + int.Parse(vData.Substring((i * 2), 1)));
 				break;
 			}
 		}
@@ -607,22 +606,20 @@ public partial class gameController : MonoBehaviour {
 		// The mascot digit is clamped to 0..5 before adding 1, so the key is always "mascot1" to
 		// "mascot6", e.g. digit 9 gives "mascot6".
 		int mascotInt = Mathf.Clamp(int.Parse(vData.Substring(8, 1)), 0, 5) + 1;
-		String vKey = "mascot" + mascotInt;
+		String mascotName = "mascot" + mascotInt;
 		
 		if (asRed) {//red
-			int myIsland = CryptoPlayerPrefs.GetInt("redIsland",playerIsland);
-			CryptoPlayerPrefs.SetString("redVillager1",newString1);
-			CryptoPlayerPrefs.SetString("redVillager2",newString2);
-			CryptoPlayerPrefs.SetString("redVillager3",newString3);
-			CryptoPlayerPrefs.SetString("redVillager4",newString4);
-			CryptoPlayerPrefs.SetString("redMascot",vKey);
+			CryptoPlayerPrefs.SetString("redVillager1",villagerName1);
+			CryptoPlayerPrefs.SetString("redVillager2",villagerName2);
+			CryptoPlayerPrefs.SetString("redVillager3",villagerName3);
+			CryptoPlayerPrefs.SetString("redVillager4",villagerName4);
+			CryptoPlayerPrefs.SetString("redMascot",mascotName);
 		} else {//blue
-			int myIsland = CryptoPlayerPrefs.GetInt("blueIsland",playerIsland);
-			CryptoPlayerPrefs.SetString("blueVillager1",newString1);
-			CryptoPlayerPrefs.SetString("blueVillager2",newString2);
-			CryptoPlayerPrefs.SetString("blueVillager3",newString3);
-			CryptoPlayerPrefs.SetString("blueVillager4",newString4);
-			CryptoPlayerPrefs.SetString("blueMascot",vKey);
+			CryptoPlayerPrefs.SetString("blueVillager1",villagerName1);
+			CryptoPlayerPrefs.SetString("blueVillager2",villagerName2);
+			CryptoPlayerPrefs.SetString("blueVillager3",villagerName3);
+			CryptoPlayerPrefs.SetString("blueVillager4",villagerName4);
+			CryptoPlayerPrefs.SetString("blueMascot",mascotName);
 		}
 	}
 

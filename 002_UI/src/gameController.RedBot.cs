@@ -70,7 +70,7 @@ public partial class gameController : MonoBehaviour
         Vector3 launcherPos = redBuildingsGroup[0].transform.position;
         // The 5000 sentinel is larger than any expected distance, so the first three buildings
         // scanned always fill the three slots.
-        Vector3 closest3Pos = new Vector3(5000.0f, 5000.0f, 5000.0f);
+        Vector3 closest3Distances = new Vector3(5000.0f, 5000.0f, 5000.0f);
         Vector3 closest3Buildings = Vector3.zero;
         float targetDistance = 0.0f;
 
@@ -88,27 +88,27 @@ public partial class gameController : MonoBehaviour
             }
 
             targetDistance = Vector3.Distance(launcherPos, blueBuildingsGroup[a].transform.position);
-            if (targetDistance < closest3Pos.x)
+            if (targetDistance < closest3Distances.x)
             {
-                closest3Pos.z = closest3Pos.y; //move previous value down 2 spots
-                closest3Pos.y = closest3Pos.x; //move previous value down 1 spot
-                closest3Pos.x = targetDistance; //insert the new target at the front
+                closest3Distances.z = closest3Distances.y; //move previous value down 2 spots
+                closest3Distances.y = closest3Distances.x; //move previous value down 1 spot
+                closest3Distances.x = targetDistance; //insert the new target at the front
 
                 closest3Buildings.z = closest3Buildings.y;
                 closest3Buildings.y = closest3Buildings.x;
                 closest3Buildings.x = a;
             }
-            else if (targetDistance < closest3Pos.y)
+            else if (targetDistance < closest3Distances.y)
             {
-                closest3Pos.z = closest3Pos.y; //move previous value down 2 spots
-                closest3Pos.y = targetDistance; //insert new target at 2nd spot
+                closest3Distances.z = closest3Distances.y; //move previous value down 2 spots
+                closest3Distances.y = targetDistance; //insert new target at 2nd spot
 
                 closest3Buildings.z = closest3Buildings.y;
                 closest3Buildings.y = a;
             }
-            else if (targetDistance < closest3Pos.z)
+            else if (targetDistance < closest3Distances.z)
             {
-                closest3Pos.z = targetDistance; //insert new target at 3rd spot
+                closest3Distances.z = targetDistance; //insert new target at 3rd spot
                 closest3Buildings.z = a;
             }
         }
@@ -1193,7 +1193,7 @@ public partial class gameController : MonoBehaviour
                 if (redBuildingsActive > 1 && blueSideItemsDestroyed < 9)
                 {
                     closestTarget = 1000.0f;
-                    int closestToothbrush = -1;
+                    int closestSideItem = -1;
                     if (redItemTarget != -1)
                     {
                         if (blueSideItems[redItemTarget].activeSelf == false)
@@ -1210,11 +1210,11 @@ public partial class gameController : MonoBehaviour
                                     if (thisTarget < closestTarget)
                                     {
                                         closestTarget = thisTarget;
-                                        closestToothbrush = a;
+                                        closestSideItem = a;
                                     }
                                 }
                             }
-                            redItemTarget = closestToothbrush;
+                            redItemTarget = closestSideItem;
                         }
                     }
                     else

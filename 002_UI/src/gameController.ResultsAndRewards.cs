@@ -196,7 +196,7 @@ public partial class gameController : MonoBehaviour {
 		winningChestObject.transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), 0.5f).SetEase(Ease.OutBack);
 		// Maps each wager tier to a chest sprite. Any other wager leaves the sprite that is
 		// already set.
-		switch (int.Parse(CryptoPlayerPrefs.GetInt("Wager").ToString()))
+		switch (CryptoPlayerPrefs.GetInt("Wager"))
 		{
 			case 25:
 				winningChestSprite.spriteName = "goldCoins_500";
@@ -232,7 +232,6 @@ public partial class gameController : MonoBehaviour {
 		
 		
 		winningNewCoinsText.text = "VICTORY COINS:\n" + CryptoPlayerPrefs.GetInt("Wager").ToString();
-		winningNewCoinsText.text = "VICTORY COINS:\n" + CryptoPlayerPrefs.GetInt("Wager").ToString();
 		winningCoinsText.text = "" + CryptoPlayerPrefs.GetInt("Wager").ToString() + "COINS!";
 		
 		
@@ -249,9 +248,9 @@ public partial class gameController : MonoBehaviour {
 				if ((CombuManager.localUser.customData["selectedLauncher"].ToString()!="0" && host) || (CombuManager.localUser.customData["selectedLauncher"].ToString()!="0" && !host)) {
 					int coins = CryptoPlayerPrefs.GetInt("redCoinsWon");
 					if ((CombuManager.localUser.customData["selectedLauncher"].ToString()=="3" && host) || (CombuManager.localUser.customData["selectedLauncher"].ToString()=="3" && !host)) {
-						coins = Mathf.RoundToInt((float) coins * 1.3f);
+						coins = Mathf.RoundToInt(coins * 1.3f);
 					} else {
-						coins = Mathf.RoundToInt((float) coins * 1.2f);
+						coins = Mathf.RoundToInt(coins * 1.2f);
 					}
 					// The boosted total is stored back under redCoinsWon. Both the bonus text
 					// below and the total shown after the wait read this stored value.
@@ -369,15 +368,15 @@ public partial class gameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// a picks the larger (win) amount. Wagers outside the listed tiers add no villagers and leave
+	/// won picks the larger (win) amount. Wagers outside the listed tiers add no villagers and leave
 	/// villagersAdded at its previous value.
 	/// </summary>
-	void AddNewVillagers(bool a) {
+	void AddNewVillagers(bool won) {
 
-		switch (int.Parse(CryptoPlayerPrefs.GetInt("Wager").ToString()))
+		switch (CryptoPlayerPrefs.GetInt("Wager"))
 		{
 			case 25:
-			if (a) {
+			if (won) {
 				CombuManager.localUser.customData["Villagers"] = int.Parse(CombuManager.localUser.customData["Villagers"].ToString()) + 100;
 				CryptoPlayerPrefs.SetInt("villagersAdded", 100);
 			} else {
@@ -386,7 +385,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 			case 100:
-			if (a) {
+			if (won) {
 				CombuManager.localUser.customData["Villagers"] = int.Parse(CombuManager.localUser.customData["Villagers"].ToString()) + 200;
 				CryptoPlayerPrefs.SetInt("villagersAdded", 200);
 			} else {
@@ -395,7 +394,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 			case 500:
-			if (a) {
+			if (won) {
 				CombuManager.localUser.customData["Villagers"] = int.Parse(CombuManager.localUser.customData["Villagers"].ToString()) + 500;
 				CryptoPlayerPrefs.SetInt("villagersAdded", 500);
 			} else {
@@ -404,7 +403,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 			case 2500:
-			if (a) {
+			if (won) {
 				CombuManager.localUser.customData["Villagers"] = int.Parse(CombuManager.localUser.customData["Villagers"].ToString()) + 1000;
 				CryptoPlayerPrefs.SetInt("villagersAdded", 1000);
 			} else {
@@ -413,7 +412,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 			case 10000:
-			if (a) {
+			if (won) {
 				CombuManager.localUser.customData["Villagers"] = int.Parse(CombuManager.localUser.customData["Villagers"].ToString()) + 1500;
 				CryptoPlayerPrefs.SetInt("villagersAdded", 1500);
 			} else {
@@ -422,7 +421,7 @@ public partial class gameController : MonoBehaviour {
 			}
 			break;
 			case 25000:
-			if (a) {
+			if (won) {
 				CombuManager.localUser.customData["Villagers"] = int.Parse(CombuManager.localUser.customData["Villagers"].ToString()) + 2000;
 				CryptoPlayerPrefs.SetInt("villagersAdded", 2000);
 			} else {
@@ -571,25 +570,25 @@ public partial class gameController : MonoBehaviour {
 				// The margin is opponentScore minus ourScore, in steps of 10. For example, 40
 				// against 15 gives 25 and "A pretty good win." A zero or negative margin falls
 				// into the first message.
-				int ourScoreVal = opponentScore - ourScore;
+				int damageMargin = opponentScore - ourScore;
 		
-				if (ourScoreVal < 10) {
+				if (damageMargin < 10) {
 					gameOverText5.text = "WOAH! A squeaker!";
-				} else if (ourScoreVal < 20) {
+				} else if (damageMargin < 20) {
 					gameOverText5.text = "Wow, that was close!";
-				} else if (ourScoreVal < 30) {
+				} else if (damageMargin < 30) {
 					gameOverText5.text = "A pretty good win.";
-				} else if (ourScoreVal < 40) {
+				} else if (damageMargin < 40) {
 					gameOverText5.text = "A nice win!";
-				} else if (ourScoreVal < 50) {
+				} else if (damageMargin < 50) {
 					gameOverText5.text = "A solid win!";
-				} else if (ourScoreVal < 60) {
+				} else if (damageMargin < 60) {
 					gameOverText5.text = "A bigtime spanking!";
-				} else if (ourScoreVal < 70) {
+				} else if (damageMargin < 70) {
 					gameOverText5.text = "Owned 'em! Bigtime!";
-				} else if (ourScoreVal < 80) {
+				} else if (damageMargin < 80) {
 					gameOverText5.text = "A MAJOR beatdown!";
-				} else if (ourScoreVal < 90) {
+				} else if (damageMargin < 90) {
 					gameOverText5.text = "A MASSIVE WIN!!!";
 				} else {
 					gameOverText5.text = "YOU CRUSHED 'EM!!!";
@@ -616,25 +615,25 @@ public partial class gameController : MonoBehaviour {
 			} else {
 				// The margin here is ourScore minus opponentScore, the reverse of the winning
 				// branch, and uses the same steps of 10.
-				int ourScoreVal = ourScore - opponentScore;
+				int damageMargin = ourScore - opponentScore;
 			
-				if (ourScoreVal < 10) {
+				if (damageMargin < 10) {
 					gameOverText5.text = "They got SO lucky!";
-				} else if (ourScoreVal < 20) {
+				} else if (damageMargin < 20) {
 					gameOverText5.text = "Awwww, just barely!";
-				} else if (ourScoreVal < 30) {
+				} else if (damageMargin < 30) {
 					gameOverText5.text = "Hmm, not good.";
-				} else if (ourScoreVal < 40) {
+				} else if (damageMargin < 40) {
 					gameOverText5.text = "Ouch. That hurt.";
-				} else if (ourScoreVal < 50) {
+				} else if (damageMargin < 50) {
 					gameOverText5.text = "Yup, you lost.";
-				} else if (ourScoreVal < 60) {
+				} else if (damageMargin < 60) {
 					gameOverText5.text = "You got spanked!";
-				} else if (ourScoreVal < 70) {
+				} else if (damageMargin < 70) {
 					gameOverText5.text = "They crushed you!!";
-				} else if (ourScoreVal < 80) {
+				} else if (damageMargin < 80) {
 					gameOverText5.text = "You lost, BIGTIME!!!";
-				} else if (ourScoreVal < 90) {
+				} else if (damageMargin < 90) {
 					gameOverText5.text = "YOU GOT OWNED!!!";
 				} else {
 					gameOverText5.text = "DID YOU EVEN TRY?";

@@ -219,18 +219,18 @@ public partial class gameController : MonoBehaviour {
 		// Tile shape is picked from a decimal mask. It starts at 10000, so the leading 1 is always
 		// present, and each lower digit marks one neighbour whose code is above 2. Red weights are
 		// 1000 for (x-1,y-1), 100 for (x,y-2), 10 for (x+1,y+1) and 1 for (x,y+2).
-		int loadOrder=10000;
+		int neighbourMask=10000;
 		GameObject detailedItem;
-		int redCounter=1;
-		int redCounterTwo=1;
-		int redCounterThree=1;
+		int sheepNumber=1;
+		int hayNumber=1;
+		int cornNumber=1;
 		// Item slots 0 to 2 hold sheep, 3 to 5 hold hay and 6 to 8 hold corn. The counters pick
 		// the slot within each group.
 		if(redSide==true)
 		{
 			for(j=0;j<35;j++)
 			{
-				loadOrder=10000;
+				neighbourMask=10000;
 				detailedItem=null;
 
 				switch (redCompleted[j])
@@ -248,8 +248,8 @@ public partial class gameController : MonoBehaviour {
 						// pieces face 180 degrees.
 						if(local2PlayerGame==true)
 							detailedItem.transform.localEulerAngles=new Vector3(0,0,0);
-						detailedItem.name="redSideItemOne"+redCounter;
-						switch(redCounter)
+						detailedItem.name="redSideItemOne"+sheepNumber;
+						switch(sheepNumber)
 						{
 						case 1:
 							redSideItems[0]=detailedItem;
@@ -265,7 +265,7 @@ public partial class gameController : MonoBehaviour {
 							break;
 						}
 					}
-					redCounter+=1;
+					sheepNumber+=1;
 					redTileNumber[j]=-1;
 					break;
 				case 1: if(placeObject==true)
@@ -276,8 +276,8 @@ public partial class gameController : MonoBehaviour {
 						detailedItem.transform.localPosition=redPositions[j];
 						if(local2PlayerGame==true)
 							detailedItem.transform.localEulerAngles=new Vector3(0,0,0);
-						detailedItem.name="redSideItemTwo"+redCounterTwo;
-						switch(redCounterTwo)
+						detailedItem.name="redSideItemTwo"+hayNumber;
+						switch(hayNumber)
 						{
 						case 1:
 							redSideItems[3]=detailedItem;
@@ -293,7 +293,7 @@ public partial class gameController : MonoBehaviour {
 							break;
 						}
 					}
-					redCounterTwo+=1;
+					hayNumber+=1;
 					redTileNumber[j]=-2;
 					break;
 				case 2: if(placeObject==true)
@@ -304,8 +304,8 @@ public partial class gameController : MonoBehaviour {
 						detailedItem.transform.localPosition=redPositions[j];
 						if(local2PlayerGame==true)
 							detailedItem.transform.localEulerAngles=new Vector3(0,0,0);
-						detailedItem.name="redSideItemThree"+redCounterThree;
-						switch(redCounterThree)
+						detailedItem.name="redSideItemThree"+cornNumber;
+						switch(cornNumber)
 						{
 						case 1:
 							redSideItems[6]=detailedItem;
@@ -321,7 +321,7 @@ public partial class gameController : MonoBehaviour {
 							break;
 						}
 					}
-					redCounterThree+=1;
+					cornNumber+=1;
 					redTileNumber[j]=-3;
 					break;
 
@@ -331,25 +331,25 @@ public partial class gameController : MonoBehaviour {
 					// is skipped rather than used as an index.
 					if(tileGridLocation[j].x>0 && tileGridLocation[j].y>0 && tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]]>2)
 					{
-						loadOrder+=1000;
+						neighbourMask+=1000;
 					}
 					if(tileGridLocation[j].y>1 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]]>2)
 					{
-						loadOrder+=100;
+						neighbourMask+=100;
 					}
 					if(tileGridLocation[j].x<4 && tileGridLocation[j].y<16 && tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]]>2)
 					{
-						loadOrder+=10;
+						neighbourMask+=10;
 					}
 					if(tileGridLocation[j].y<15 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]]>2)
 					{
-						loadOrder+=1;
+						neighbourMask+=1;
 					}
 
 					// Example: neighbours at (x-1,y-1) and (x,y+2) give 10000+1000+1 = 11001,
 					// which selects hexTile_05. Several masks share a prefab, such as 11100 and
 					// 11000 both using hexTile_02.
-					switch(loadOrder)
+					switch(neighbourMask)
 					{
 					case 10000:
 						if(placeObject==true)
@@ -439,22 +439,22 @@ public partial class gameController : MonoBehaviour {
 				case 4: 
 					if(tileGridLocation[j].x>0 && tileGridLocation[j].y>0 && tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]]>2)
 					{
-						loadOrder+=1000;
+						neighbourMask+=1000;
 					}
 					if(tileGridLocation[j].y>1 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]]>2)
 					{
-						loadOrder+=100;
+						neighbourMask+=100;
 					}
 					if(tileGridLocation[j].x<4 && tileGridLocation[j].y<16 && tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]]>2)
 					{
-						loadOrder+=10;
+						neighbourMask+=10;
 					}
 					if(tileGridLocation[j].y<15 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]!=-1 && redCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]]>2)
 					{
-						loadOrder+=1;
+						neighbourMask+=1;
 					}
 
-					switch(loadOrder)
+					switch(neighbourMask)
 					{
 					case 10000:
 						if(placeObject==true)
@@ -558,29 +558,29 @@ public partial class gameController : MonoBehaviour {
 			// before the tiles are sent.
 			if(onlineGame==true)
 			{
-				string tileCounter=string.Empty;
+				string tilesString=string.Empty;
 				for(j=0;j<35;j++)
 				{
-					tileCounter = tileCounter + string.Empty + redTileNumber[j]+",";
+					tilesString = tilesString + string.Empty + redTileNumber[j]+",";
 				}
 				tnetRFCscript.SendSelectedIsland (int.Parse (CombuManager.localUser.customData ["selectedIsland"].ToString ()));
 				tnetRFCscript.SendSelectedLauncher (int.Parse (CombuManager.localUser.customData ["selectedLauncher"].ToString ()));
 				tnetRFCscript.SendSelectedVillagers (CombuManager.localUser.customData ["selectedVillagers"].ToString ());
 
-				tnetRFCscript.SendHostTiles (tileCounter);
+				tnetRFCscript.SendHostTiles (tilesString);
 			}
 			// DontRequireReceiver lets items without an UpdateSortingOrder handler ignore the
 			// message instead of logging an error.
 			redSideItemGroup.BroadcastMessage("UpdateSortingOrder",SendMessageOptions.DontRequireReceiver);
 		}
-		redCounter=1;
-		redCounterTwo=1;
-		redCounterThree=1;
+		sheepNumber=1;
+		hayNumber=1;
+		cornNumber=1;
 		if(blueSide==true)
 		{
 			for(j=0;j<35;j++)
 			{
-				loadOrder=10000;
+				neighbourMask=10000;
 				switch (blueCompleted[j])
 				{
 				case 0:
@@ -590,8 +590,8 @@ public partial class gameController : MonoBehaviour {
 					detailedItem.transform.localPosition=bluePositions[j];
 					if(local2PlayerGame==true)
 						detailedItem.transform.localEulerAngles=new Vector3(0,180,0);
-					detailedItem.name="blueSideItemOne"+redCounter;
-					switch(redCounter)
+					detailedItem.name="blueSideItemOne"+sheepNumber;
+					switch(sheepNumber)
 					{
 					case 1:
 						blueSideItems[0]=detailedItem;
@@ -606,7 +606,7 @@ public partial class gameController : MonoBehaviour {
 						blueSideItemPosition[2]=j;
 						break;
 					}
-					redCounter+=1;
+					sheepNumber+=1;
 					blueTileNumber[j]=-1;
 					break;
 				case 1:
@@ -616,8 +616,8 @@ public partial class gameController : MonoBehaviour {
 					detailedItem.transform.localPosition=bluePositions[j];
 					if(local2PlayerGame==true)
 						detailedItem.transform.localEulerAngles=new Vector3(0,180,0);
-					detailedItem.name="blueSideItemTwo"+redCounterTwo;
-					switch(redCounterTwo)
+					detailedItem.name="blueSideItemTwo"+hayNumber;
+					switch(hayNumber)
 					{
 					case 1:
 						blueSideItems[3]=detailedItem;
@@ -632,7 +632,7 @@ public partial class gameController : MonoBehaviour {
 						blueSideItemPosition[5]=j;
 						break;
 					}
-					redCounterTwo+=1;
+					hayNumber+=1;
 					blueTileNumber[j]=-2;
 					break;
 				case 2:
@@ -642,8 +642,8 @@ public partial class gameController : MonoBehaviour {
 					detailedItem.transform.localPosition=bluePositions[j];
 					if(local2PlayerGame==true)
 						detailedItem.transform.localEulerAngles=new Vector3(0,180,0);
-					detailedItem.name="blueSideItemThree"+redCounterThree;
-					switch(redCounterThree)
+					detailedItem.name="blueSideItemThree"+cornNumber;
+					switch(cornNumber)
 					{
 					case 1:
 						blueSideItems[6]=detailedItem;
@@ -658,7 +658,7 @@ public partial class gameController : MonoBehaviour {
 						blueSideItemPosition[8]=j;
 						break;
 					}
-					redCounterThree+=1;
+					cornNumber+=1;
 					blueTileNumber[j]=-3;
 					break;
 
@@ -669,21 +669,21 @@ public partial class gameController : MonoBehaviour {
 					// here, while on the red side that neighbour gives 10010.
 					if(tileGridLocation[j].x>0 && tileGridLocation[j].y>0 && tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]]>2)
 					{
-						loadOrder+=10;
+						neighbourMask+=10;
 					}
 					if(tileGridLocation[j].y>1 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]]>2)
 					{
-						loadOrder+=1;
+						neighbourMask+=1;
 					}
 					if(tileGridLocation[j].x<4 && tileGridLocation[j].y<16 && tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]]>2)
 					{
-						loadOrder+=1000;
+						neighbourMask+=1000;
 					}
 					if(tileGridLocation[j].y<15 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]]>2)
 					{
-						loadOrder+=100;
+						neighbourMask+=100;
 					}
-					switch(loadOrder)
+					switch(neighbourMask)
 					{
 					case 10000:
 						masterTile = Instantiate (Resources.Load("prefabs/cliff/hexTile_01", typeof(GameObject)))as GameObject	;
@@ -755,21 +755,21 @@ public partial class gameController : MonoBehaviour {
 				case 4:
 					if(tileGridLocation[j].x>0 && tileGridLocation[j].y>0 && tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x-1,(int)tileGridLocation[j].y-1]]>2)
 					{
-						loadOrder+=10;
+						neighbourMask+=10;
 					}
 					if(tileGridLocation[j].y>1 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y-2]]>2)
 					{
-						loadOrder+=1;
+						neighbourMask+=1;
 					}
 					if(tileGridLocation[j].x<4 && tileGridLocation[j].y<16 && tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x+1,(int)tileGridLocation[j].y+1]]>2)
 					{
-						loadOrder+=1000;
+						neighbourMask+=1000;
 					}
 					if(tileGridLocation[j].y<15 && tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]!=-1 && blueCompleted[tileArray[(int)tileGridLocation[j].x,(int)tileGridLocation[j].y+2]]>2)
 					{
-						loadOrder+=100;
+						neighbourMask+=100;
 					}
-					switch(loadOrder)
+					switch(neighbourMask)
 					{
 					case 10000:
 						masterTile = Instantiate (Resources.Load("prefabs/cliff/hexTile_00", typeof(GameObject)))as GameObject	;
@@ -846,17 +846,17 @@ public partial class gameController : MonoBehaviour {
 			}
 			if(onlineGame==true)
 			{
-				string tileCounter=string.Empty;
+				string tilesString=string.Empty;
 				for(j=0;j<35;j++)
 				{
-					tileCounter = tileCounter + string.Empty + blueTileNumber[j]+",";
+					tilesString = tilesString + string.Empty + blueTileNumber[j]+",";
 				}
 				tnetRFCscript.SendSelectedIsland (int.Parse (CombuManager.localUser.customData ["selectedIsland"].ToString ()));
 				tnetRFCscript.SendSelectedLauncher (int.Parse (CombuManager.localUser.customData ["selectedLauncher"].ToString ()));
 				tnetRFCscript.SendSelectedVillagers (CombuManager.localUser.customData ["selectedVillagers"].ToString ());
 				// The blue layout is sent as the guest's tiles, while the red layout is sent as
 				// the host's tiles.
-				tnetRFCscript.SendGuestTiles (tileCounter);
+				tnetRFCscript.SendGuestTiles (tilesString);
 			}
 		}
 		Transform tempTransform;

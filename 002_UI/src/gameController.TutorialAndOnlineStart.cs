@@ -27,13 +27,13 @@ public partial class gameController : MonoBehaviour
         
         // The current host flag is saved here and put back after these two calls, so whatever they
         // do to host does not carry into the rest of the tutorial setup.
-        bool deleteMe = host;
+        bool savedHost = host;
         // Buildings are initialized before side selection so that SelectingRed works on a fresh
         // layout. SelectingRed only starts a coroutine, so its body runs after this method
         // continues.
         InitializeBuildings();
         SelectingRed(true);
-        host = deleteMe;
+        host = savedHost;
         
         powerUpIslandLeft.SetActive(true);
         powerUpIslandRight.SetActive(true);

@@ -510,22 +510,22 @@ public partial class gameController : MonoBehaviour {
 			case "islandLeft" : 
 
 				audioLeft.PlayOneShot (snd_ground);
-				int gx = 0; 
+				int leftZBand = 0; 
 				// The z position is mapped to an even band from 0 to 16, with lower z giving a
-				// higher number. For example, z = -5 lies between -7.9 and -4, so gx = 10, and z =
+				// higher number. For example, z = -5 lies between -7.9 and -4, so leftZBand = 10, and z =
 				// 20 gives 0. The band is passed as the first argument to the smoke effect.
-				if (hitPosition.z < -19f) {gx=16;}
-				else if (hitPosition.z < -12f) {gx=14;}
-				else if (hitPosition.z < -7.9) {gx=12;}
-				else if (hitPosition.z < -4f) {gx=10;}
-				else if (hitPosition.z < 0f) {gx=8;}
-				else if (hitPosition.z < 5.6) {gx=6;}
-				else if (hitPosition.z < 9.8) {gx=4;}
-				else if (hitPosition.z < 15.8) {gx=2;}
-				else {gx=0;}
+				if (hitPosition.z < -19f) {leftZBand=16;}
+				else if (hitPosition.z < -12f) {leftZBand=14;}
+				else if (hitPosition.z < -7.9) {leftZBand=12;}
+				else if (hitPosition.z < -4f) {leftZBand=10;}
+				else if (hitPosition.z < 0f) {leftZBand=8;}
+				else if (hitPosition.z < 5.6) {leftZBand=6;}
+				else if (hitPosition.z < 9.8) {leftZBand=4;}
+				else if (hitPosition.z < 15.8) {leftZBand=2;}
+				else {leftZBand=0;}
 
 				if (first == 1) {
-					RedCannonBallSmoke (gx, hitPosition);
+					RedCannonBallSmoke (leftZBand, hitPosition);
 					if (gameActive) {
 						hitPointRed.SetActive(true);
 						hitPointRed.transform.position = hitPosition;
@@ -537,7 +537,7 @@ public partial class gameController : MonoBehaviour {
 					}
 				}
 				if (first == -1) {
-					BlueCannonBallSmoke (gx, hitPosition);
+					BlueCannonBallSmoke (leftZBand, hitPosition);
 					if (gameActive) {
 						hitPointBlue.SetActive(true);
 						hitPointBlue.transform.position = hitPosition;
@@ -559,21 +559,21 @@ public partial class gameController : MonoBehaviour {
 
 				audioRight.PlayOneShot (snd_ground);
 
-				int hx = 0; 
+				int rightZBand = 0; 
 				// The bands differ from the left island's. Only z from 5.2 up to just below 5.6
-				// gives hx = 4. For example, z = 3 gives 6 and z = 10 gives 2.
-				if (hitPosition.z < -19.3) {hx=16;}
-				else if (hitPosition.z < -12.9) {hx=14;}
-				else if (hitPosition.z < -10.8) {hx=12;}
-				else if (hitPosition.z < -5.4) {hx=10;}
-				else if (hitPosition.z < 0.8) {hx=8;}
-				else if (hitPosition.z < 5.2) {hx=6;}
-				else if (hitPosition.z < 5.6) {hx=4;}
-				else if (hitPosition.z < 15.2) {hx=2;}
-				else {hx=0;}
+				// gives rightZBand = 4. For example, z = 3 gives 6 and z = 10 gives 2.
+				if (hitPosition.z < -19.3) {rightZBand=16;}
+				else if (hitPosition.z < -12.9) {rightZBand=14;}
+				else if (hitPosition.z < -10.8) {rightZBand=12;}
+				else if (hitPosition.z < -5.4) {rightZBand=10;}
+				else if (hitPosition.z < 0.8) {rightZBand=8;}
+				else if (hitPosition.z < 5.2) {rightZBand=6;}
+				else if (hitPosition.z < 5.6) {rightZBand=4;}
+				else if (hitPosition.z < 15.2) {rightZBand=2;}
+				else {rightZBand=0;}
 
 				if (first == 1) {
-					RedCannonBallSmoke (hx, hitPosition);
+					RedCannonBallSmoke (rightZBand, hitPosition);
 					if (gameActive) {
 						hitPointRed.SetActive(true);
 						hitPointRed.transform.position = hitPosition;
@@ -583,7 +583,7 @@ public partial class gameController : MonoBehaviour {
 					}
 				}
 				if (first == -1) {
-					BlueCannonBallSmoke (hx, hitPosition);
+					BlueCannonBallSmoke (rightZBand, hitPosition);
 					if (gameActive) {
 						hitPointBlue.SetActive(true);
 						hitPointBlue.transform.position = hitPosition;
