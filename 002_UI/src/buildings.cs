@@ -126,8 +126,7 @@ public class buildings : MonoBehaviour
 		isDestroyed = false;
 		destroyedInitialScale = destroyedBuildingGroup.transform.localScale;
 		baseColor = new Vector4(0.81f, 0.81f, 0.81f, 1f);
-		GameObject gameObject = GameObject.Find("gameController");
-		controller = gameObject.GetComponent<gameController>();
+		controller = GameObject.Find("gameController").GetComponent<gameController>();
 		if (catapult)
 		{
 			if (playerSide == 1)
@@ -160,32 +159,29 @@ public class buildings : MonoBehaviour
 	public void BounceBuilding()
 	{
 		buildingGroup.transform.DOScale(new Vector3(1.125f, 0.975f, 0.875f), 0.3f);
-		Tweener tweener = buildingGroup.transform.DOScale(new Vector3(0.95f, 1.025f, 1.075f), 0.3f);
-		tweener.SetDelay(0.3f);
-		Tweener tweener2 = buildingGroup.transform.DOScale(new Vector3(1.05f, 0.975f, 0.95f), 0.3f);
-		tweener2.SetDelay(0.6f);
-		Tweener tweener3 = buildingGroup.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f);
-		tweener3.SetDelay(0.9f).OnComplete(BounceBuilding);
+		buildingGroup.transform.DOScale(new Vector3(0.95f, 1.025f, 1.075f), 0.3f).SetDelay(0.3f);
+		buildingGroup.transform.DOScale(new Vector3(1.05f, 0.975f, 0.95f), 0.3f).SetDelay(0.6f);
+		buildingGroup.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f).SetDelay(0.9f).OnComplete(BounceBuilding);
 	}
 
-	public void VillagerReportingIn(GameObject a, int b)
+	public void VillagerReportingIn(GameObject villagerObject, int villagerId)
 	{
-		switch (b)
+		switch (villagerId)
 		{
 		case 1:
-			villager1Object = a;
+			villager1Object = villagerObject;
 			villager1Script = villager1Object.GetComponent<villager>();
 			break;
 		case 2:
-			villager2Object = a;
+			villager2Object = villagerObject;
 			villager2Script = villager2Object.GetComponent<villager>();
 			break;
 		case 3:
-			villager3Object = a;
+			villager3Object = villagerObject;
 			villager3Script = villager3Object.GetComponent<villager>();
 			break;
 		case 4:
-			villager4Object = a;
+			villager4Object = villagerObject;
 			villager4Script = villager4Object.GetComponent<villager>();
 			break;
 		}
@@ -247,12 +243,9 @@ public class buildings : MonoBehaviour
 	public void TowerHit()
 	{
 		buildingGroup.transform.DOScale(new Vector3(1.25f, 0.95f, 0.75f), 0.15f);
-		Tweener tweener = buildingGroup.transform.DOScale(new Vector3(0.9f, 1.05f, 1.15f), 0.15f);
-		tweener.SetDelay(0.15f);
-		Tweener tweener2 = buildingGroup.transform.DOScale(new Vector3(1.1f, 0.95f, 0.9f), 0.15f);
-		tweener2.SetDelay(0.3f);
-		Tweener tweener3 = buildingGroup.transform.DOScale(new Vector3(1f, 1f, 1f), 0.15f);
-		tweener3.SetDelay(0.45f);
+		buildingGroup.transform.DOScale(new Vector3(0.9f, 1.05f, 1.15f), 0.15f).SetDelay(0.15f);
+		buildingGroup.transform.DOScale(new Vector3(1.1f, 0.95f, 0.9f), 0.15f).SetDelay(0.3f);
+		buildingGroup.transform.DOScale(new Vector3(1f, 1f, 1f), 0.15f).SetDelay(0.45f);
 	}
 
 	public void BuildingHit()
@@ -260,22 +253,16 @@ public class buildings : MonoBehaviour
 		if (!isDestroyed)
 		{
 			buildingGroup.transform.DOScale(new Vector3(1.25f, 0.75f, 0.75f), 0.15f);
-			Tweener tweener = buildingGroup.transform.DOScale(new Vector3(0.9f, 1.15f, 1.15f), 0.15f);
-			tweener.SetDelay(0.15f);
-			Tweener tweener2 = buildingGroup.transform.DOScale(new Vector3(1.1f, 0.9f, 0.9f), 0.15f);
-			tweener2.SetDelay(0.3f);
-			Tweener tweener3 = buildingGroup.transform.DOScale(new Vector3(1f, 1f, 1f), 0.15f);
-			tweener3.SetDelay(0.45f);
+			buildingGroup.transform.DOScale(new Vector3(0.9f, 1.15f, 1.15f), 0.15f).SetDelay(0.15f);
+			buildingGroup.transform.DOScale(new Vector3(1.1f, 0.9f, 0.9f), 0.15f).SetDelay(0.3f);
+			buildingGroup.transform.DOScale(new Vector3(1f, 1f, 1f), 0.15f).SetDelay(0.45f);
 		}
 		else
 		{
 			destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x * 1.25f, destroyedInitialScale.y, destroyedInitialScale.z * 0.75f), 0.15f);
-			Tweener tweener4 = destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x * 0.9f, destroyedInitialScale.y, destroyedInitialScale.z * 1.15f), 0.15f);
-			tweener4.SetDelay(0.15f);
-			Tweener tweener5 = destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x * 1.1f, destroyedInitialScale.y, destroyedInitialScale.z * 0.9f), 0.15f);
-			tweener5.SetDelay(0.3f);
-			Tweener tweener6 = destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x, destroyedInitialScale.y, destroyedInitialScale.z), 0.15f);
-			tweener6.SetDelay(0.45f);
+			destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x * 0.9f, destroyedInitialScale.y, destroyedInitialScale.z * 1.15f), 0.15f).SetDelay(0.15f);
+			destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x * 1.1f, destroyedInitialScale.y, destroyedInitialScale.z * 0.9f), 0.15f).SetDelay(0.3f);
+			destroyedBuildingGroup.transform.DOScale(new Vector3(destroyedInitialScale.x, destroyedInitialScale.y, destroyedInitialScale.z), 0.15f).SetDelay(0.45f);
 		}
 		repairProgress = 0f;
 		if (playerSide == 1 && controller.redBuildingToRepair == id)
@@ -306,11 +293,11 @@ public class buildings : MonoBehaviour
 		}
 		if (playerSide == 1)
 		{
-			controller.RedBuildingHit(id, base.gameObject.transform.position + new Vector3(0f, 2f, 0f), true);
+			controller.RedBuildingHit(id, transform.position + new Vector3(0f, 2f, 0f), true);
 		}
 		else
 		{
-			controller.BlueBuildingHit(id, base.gameObject.transform.position + new Vector3(0f, 2f, 0f), true);
+			controller.BlueBuildingHit(id, transform.position + new Vector3(0f, 2f, 0f), true);
 		}
 	}
 
@@ -330,12 +317,11 @@ public class buildings : MonoBehaviour
 			}
 		}
 		colliders.SetActive(false);
-		if ((bool)catapultGroup && doSwapBuildings)
+		if (catapultGroup && doSwapBuildings)
 		{
 			catapultGroup.SetActive(false);
 		}
-		Tweener tweener = buildingGroup.transform.DOScale(new Vector3(1.25f, 0.75f, 0.75f), 0.15f);
-		tweener.OnComplete(SwapBuildings);
+		buildingGroup.transform.DOScale(new Vector3(1.25f, 0.75f, 0.75f), 0.15f).OnComplete(SwapBuildings);
 	}
 
 	public void SwapBuildings()
@@ -372,9 +358,9 @@ public class buildings : MonoBehaviour
 		BuildingHit();
 	}
 
-	public void RepairingBuilding(float a)
+	public void RepairingBuilding(float amount)
 	{
-		repairProgress = Mathf.Clamp(repairProgress + a, 0f, 100f);
+		repairProgress = Mathf.Clamp(repairProgress + amount, 0f, 100f);
 		if (playerSide == 1)
 		{
 			if (controller.onlineGame && Time.time > nextMeterSendTime)
@@ -393,7 +379,7 @@ public class buildings : MonoBehaviour
 			}
 			controller.blueRepairStatusSlider.transform.localScale = new Vector3(repairProgress / 100f, 1f, 1f);
 		}
-		if (!(repairProgress == 100f))
+		if (repairProgress != 100f)
 		{
 			return;
 		}
@@ -424,10 +410,8 @@ public class buildings : MonoBehaviour
 	private IEnumerator StartFadeNow()
 	{
 		yield return new WaitForSeconds(4f);
-		Tweener tweener = destroyedBuildingSpriteRenderer.DOColor(new Vector4(0.43f, 0.66f, 1f, 0.55f), 1.5f);
-		tweener.SetDelay(1f);
-		Tweener tweener2 = buildingSpriteRenderer.DOColor(new Vector4(0.43f, 0.66f, 1f, 0.55f), 1.5f);
-		tweener2.SetDelay(1f);
+		destroyedBuildingSpriteRenderer.DOColor(new Vector4(0.43f, 0.66f, 1f, 0.55f), 1.5f).SetDelay(1f);
+		buildingSpriteRenderer.DOColor(new Vector4(0.43f, 0.66f, 1f, 0.55f), 1.5f).SetDelay(1f);
 	}
 
 	private void FadeToUnderwaterUpdate(float a)

@@ -28,7 +28,7 @@ public partial class cannonball : MonoBehaviour
 	public cannonball matchingCannonBallScript;
 	public GameObject matchingCannonBallGroup;
 	public bool resendCollision;
-	string hNotes;
+	string hitName;
 	public int finalFrame;
 	Vector3 hitV3;
 
@@ -159,7 +159,6 @@ public partial class cannonball : MonoBehaviour
 
 	public void InitializeCannonball()
 	{
-		GameObject tower = null;
 		switch (playerSide) {
 		case 1:
 			StartCoroutine (FindRedGunTower ());
@@ -365,16 +364,16 @@ public partial class cannonball : MonoBehaviour
 		}
 	}
 
-	public void WeWillHit(string sObject, int frameCHeck, Vector3 thePos)
+	public void WeWillHit(string targetName, int hitFrame, Vector3 hitPoint)
 	{
 		// If the twin has not launched yet, the values are applied again once it flies, because
 		// Launch resets finalFrame to 179.
 		if (!flying) {
-			if (gc.onlineGame) {StartCoroutine(DelayHitInfo(sObject, frameCHeck, thePos));}
+			if (gc.onlineGame) {StartCoroutine(DelayHitInfo(targetName, hitFrame, hitPoint));}
 		}
-		finalFrame = frameCHeck;
-		hNotes = sObject;
-		hitV3 = thePos;
+		finalFrame = hitFrame;
+		hitName = targetName;
+		hitV3 = hitPoint;
 	}
 
 	IEnumerator DelayHitInfo (string thisBuilding, int theFrame, Vector3 theHitPoint)
@@ -383,7 +382,7 @@ public partial class cannonball : MonoBehaviour
 			yield return null;
 		}
 		finalFrame = theFrame;
-		hNotes = thisBuilding;
+		hitName = thisBuilding;
 		hitV3 = theHitPoint;
 	}
 
@@ -393,8 +392,8 @@ public partial class cannonball : MonoBehaviour
 		if (myCollisionCheck) {
 			myCollisionCheck = false;
 			flying = false;
-			gc.CannonBallHit (playerSide, transform.position, hNotes, hitV3);
-			if (resendCollision) {gc.ResendCannonBallHit (playerSide, transform.position, hNotes, hitV3);}
+			gc.CannonBallHit (playerSide, transform.position, hitName, hitV3);
+			if (resendCollision) {gc.ResendCannonBallHit (playerSide, transform.position, hitName, hitV3);}
 			resendCollision = false;
 			positioner.SetActive (false);
 		}

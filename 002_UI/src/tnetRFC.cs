@@ -57,13 +57,12 @@ public class tnetRFC : TNBehaviour
     [RFC]
     void IncomingFriendChallenge(int wagerAmount, int challengerID)
     {
-        int wager = wagerAmount;
         bool challengeAllowed = true;
         // Challenges that arrive while the main menu is hidden (for example, mid-game) are ignored
         // entirely, with no reply to the sender.
         if (!mainMenuObject.activeSelf) return;
         opponentPlayerID = challengerID;
-        CryptoPlayerPrefs.SetInt("Wager", wager);
+        CryptoPlayerPrefs.SetInt("Wager", wagerAmount);
         for (int i = 0; i < TNManager.players.Count; i++) { 
             if (TNManager.players[i].id == challengerID)
             {
@@ -86,12 +85,12 @@ public class tnetRFC : TNBehaviour
                         }
                         if (challengeAllowed)
                         {
-                            mainMenuScript.ShowIncomingChallengeMenu(challengerName, wager);
+                            mainMenuScript.ShowIncomingChallengeMenu(challengerName, wagerAmount);
                         }
                     }
                     else
                     {
-                        mainMenuScript.ShowIncomingChallengeMenu(challengerName, wager);
+                        mainMenuScript.ShowIncomingChallengeMenu(challengerName, wagerAmount);
                     }
                 });
                 break;
@@ -356,7 +355,7 @@ public class tnetRFC : TNBehaviour
     }
     public void SendGameStartTime(long startTime)
     {
-        tno.Send("SetOnlineStartTime", Target.Others, startTime); ;
+        tno.Send("SetOnlineStartTime", Target.Others, startTime);
     }
     [RFC]
     public void SetOnlineStartTime(long startTime)
@@ -390,12 +389,12 @@ public class tnetRFC : TNBehaviour
         }
         gameControl.launcherControlLeftScript.LaunchCannonBall(launchTime, launchForce, launchAngle, launchPosition, 0);
     }
-    public void RightShotPreHit(string targetName, int targetIndex, int cannonBallIndex, Vector3 hitPosition)
+    public void RightShotPreHit(string targetName, int hitFrame, int cannonBallIndex, Vector3 hitPosition)
     {
-        tno.Send("WhereRightShotWillHit", Target.Others, targetName, targetIndex, cannonBallIndex, hitPosition, TNManager.serverTime);
+        tno.Send("WhereRightShotWillHit", Target.Others, targetName, hitFrame, cannonBallIndex, hitPosition, TNManager.serverTime);
     }
     [RFC]
-    public void WhereRightShotWillHit(string targetName, int targetIndex, int cannonBallIndex, Vector3 hitPosition, long hitTime)
+    public void WhereRightShotWillHit(string targetName, int hitFrame, int cannonBallIndex, Vector3 hitPosition, long hitTime)
     {
         // The crate hit time is stored before the index check, so it is recorded even when the
         // cannonball index is rejected.
@@ -408,14 +407,14 @@ public class tnetRFC : TNBehaviour
         {
             return;
         }
-        gameControl.redCannonBallScripts[cannonBallIndex].WeWillHit(targetName, targetIndex, hitPosition);
+        gameControl.redCannonBallScripts[cannonBallIndex].WeWillHit(targetName, hitFrame, hitPosition);
     }
-    public void LeftShotPreHit(string targetName, int targetIndex, int cannonBallIndex, Vector3 hitPosition)
+    public void LeftShotPreHit(string targetName, int hitFrame, int cannonBallIndex, Vector3 hitPosition)
     {
-        tno.Send("WhereLeftShotWillHit", Target.Others, targetName, targetIndex, cannonBallIndex, hitPosition, TNManager.serverTime);
+        tno.Send("WhereLeftShotWillHit", Target.Others, targetName, hitFrame, cannonBallIndex, hitPosition, TNManager.serverTime);
     }
     [RFC]
-    public void WhereLeftShotWillHit(string targetName, int targetIndex, int cannonBallIndex, Vector3 hitPosition, long hitTime)
+    public void WhereLeftShotWillHit(string targetName, int hitFrame, int cannonBallIndex, Vector3 hitPosition, long hitTime)
     {
         if (targetName == "crateRightGroup" || targetName == "crateLeftGroup")
         {
@@ -425,7 +424,7 @@ public class tnetRFC : TNBehaviour
         {
             return;
         }
-        gameControl.blueCannonBallScripts[cannonBallIndex].WeWillHit(targetName, targetIndex, hitPosition);
+        gameControl.blueCannonBallScripts[cannonBallIndex].WeWillHit(targetName, hitFrame, hitPosition);
     }
     public void AlertThatBuildingRestored(int buildingArea, double initialBarAmount)
     {
@@ -532,14 +531,14 @@ public class tnetRFC : TNBehaviour
     {
         gameControl.PlaceHostTiles(hostTilesString);
     }
-    public void SendGuestTiles(string hostTilesString)
+    public void SendGuestTiles(string guestTilesString)
     {
-        tno.Send("PlaceGuestTiles", Target.Others, hostTilesString);
+        tno.Send("PlaceGuestTiles", Target.Others, guestTilesString);
     }
     [RFC]
-    public void PlaceGuestTiles(string hostTilesString)
+    public void PlaceGuestTiles(string guestTilesString)
     {
-        gameControl.PlaceGuestTiles(hostTilesString);
+        gameControl.PlaceGuestTiles(guestTilesString);
     }
     public void TellOpponentWeQuit()
     {
@@ -661,35 +660,35 @@ public class tnetRFC : TNBehaviour
             }
         }
     }
-    public void TellOtherNewGoal(bool red, int villagerNum, Vector3 goal, Vector3 disposeLocation)
+    public void TellOtherNewGoal(bool red, int villagerNum, Vector3 villagerPosition, Vector3 goalPosition)
     {
         // Goals are only sent while a game is running.
         if (gameControl.gameActive)
         {
-            tno.Send("VillagerNewGoal", Target.Others, red, villagerNum, goal, disposeLocation);
+            tno.Send("VillagerNewGoal", Target.Others, red, villagerNum, villagerPosition, goalPosition);
         }
     }
     [RFC]
-    public void VillagerNewGoal(bool red, int villagerNum, Vector3 goal, Vector3 disposeLocation)
+    public void VillagerNewGoal(bool red, int villagerNum, Vector3 villagerPosition, Vector3 goalPosition)
     {
         if (red)
         {
             switch (villagerNum)
             {
                 case 1:
-                    redVillager1.NewGoal(goal, disposeLocation);
+                    redVillager1.NewGoal(villagerPosition, goalPosition);
                     break;
 
                 case 2:
-                    redVillager2.NewGoal(goal, disposeLocation);
+                    redVillager2.NewGoal(villagerPosition, goalPosition);
                     break;
 
                 case 3:
-                    redVillager3.NewGoal(goal, disposeLocation);
+                    redVillager3.NewGoal(villagerPosition, goalPosition);
                     break;
 
                 case 4:
-                    redVillager4.NewGoal(goal, disposeLocation);
+                    redVillager4.NewGoal(villagerPosition, goalPosition);
                     break;
             }
         }
@@ -698,48 +697,48 @@ public class tnetRFC : TNBehaviour
             switch (villagerNum)
             {
                 case 1:
-                    blueVillager1.NewGoal(goal, disposeLocation);
+                    blueVillager1.NewGoal(villagerPosition, goalPosition);
                     break;
 
                 case 2:
-                    blueVillager2.NewGoal(goal, disposeLocation);
+                    blueVillager2.NewGoal(villagerPosition, goalPosition);
                     break;
 
                 case 3:
-                    blueVillager3.NewGoal(goal, disposeLocation);
+                    blueVillager3.NewGoal(villagerPosition, goalPosition);
                     break;
 
                 case 4:
-                    blueVillager4.NewGoal(goal, disposeLocation);
+                    blueVillager4.NewGoal(villagerPosition, goalPosition);
                     break;
             }
         }
     }
-    public void TellOtherStartBuilding(bool red, int villagerNum, Vector3 launcherPosition, int whatTileWeRebuild)
+    public void TellOtherStartBuilding(bool red, int villagerNum, Vector3 villagerPosition, int whatTileWeRebuild)
     {
-        tno.Send("VillagerStartBuilding", Target.Others, red, villagerNum, launcherPosition, whatTileWeRebuild);
+        tno.Send("VillagerStartBuilding", Target.Others, red, villagerNum, villagerPosition, whatTileWeRebuild);
     }
     [RFC]
-    public void VillagerStartBuilding(bool red, int villagerNum, Vector3 launcherPosition, int whatTileWeRebuild)
+    public void VillagerStartBuilding(bool red, int villagerNum, Vector3 villagerPosition, int whatTileWeRebuild)
     {
         if (red)
         {
             switch (villagerNum)
             {
                 case 1:
-                    redVillager1.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    redVillager1.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
 
                 case 2:
-                    redVillager2.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    redVillager2.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
 
                 case 3:
-                    redVillager3.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    redVillager3.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
 
                 case 4:
-                    redVillager4.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    redVillager4.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
             }
         }
@@ -748,48 +747,48 @@ public class tnetRFC : TNBehaviour
             switch (villagerNum)
             {
                 case 1:
-                    blueVillager1.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    blueVillager1.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
 
                 case 2:
-                    blueVillager2.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    blueVillager2.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
 
                 case 3:
-                    blueVillager3.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    blueVillager3.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
 
                 case 4:
-                    blueVillager4.ToldToStartBuilding(launcherPosition, whatTileWeRebuild);
+                    blueVillager4.ToldToStartBuilding(villagerPosition, whatTileWeRebuild);
                     break;
             }
         }
     }
-    public void TellOtherReturnToLauncher(bool red, int villagerNum, Vector3 launcherPosition)
+    public void TellOtherReturnToLauncher(bool red, int villagerNum, Vector3 villagerPosition)
     {
-        tno.Send("VillagerReturnToLauncher", Target.Others, red, villagerNum, launcherPosition);
+        tno.Send("VillagerReturnToLauncher", Target.Others, red, villagerNum, villagerPosition);
     }
     [RFC]
-    public void VillagerReturnToLauncher(bool red, int villagerNum, Vector3 launcherPosition)
+    public void VillagerReturnToLauncher(bool red, int villagerNum, Vector3 villagerPosition)
     {
         if (red)
         {
             switch (villagerNum)
             {
                 case 1:
-                    redVillager1.ToldToReturnToLauncher(launcherPosition);
+                    redVillager1.ToldToReturnToLauncher(villagerPosition);
                     break;
 
                 case 2:
-                    redVillager2.ToldToReturnToLauncher(launcherPosition);
+                    redVillager2.ToldToReturnToLauncher(villagerPosition);
                     break;
 
                 case 3:
-                    redVillager3.ToldToReturnToLauncher(launcherPosition);
+                    redVillager3.ToldToReturnToLauncher(villagerPosition);
                     break;
 
                 case 4:
-                    redVillager4.ToldToReturnToLauncher(launcherPosition);
+                    redVillager4.ToldToReturnToLauncher(villagerPosition);
                     break;
             }
         }
@@ -798,48 +797,48 @@ public class tnetRFC : TNBehaviour
             switch (villagerNum)
             {
                 case 1:
-                    blueVillager1.ToldToReturnToLauncher(launcherPosition);
+                    blueVillager1.ToldToReturnToLauncher(villagerPosition);
                     break;
 
                 case 2:
-                    blueVillager2.ToldToReturnToLauncher(launcherPosition);
+                    blueVillager2.ToldToReturnToLauncher(villagerPosition);
                     break;
 
                 case 3:
-                    blueVillager3.ToldToReturnToLauncher(launcherPosition);
+                    blueVillager3.ToldToReturnToLauncher(villagerPosition);
                     break;
 
                 case 4:
-                    blueVillager4.ToldToReturnToLauncher(launcherPosition);
+                    blueVillager4.ToldToReturnToLauncher(villagerPosition);
                     break;
             }
         }
     }
-    public void TellOtherToDuck(bool red, int villagerNum, Vector3 launcherPosition)
+    public void TellOtherToDuck(bool red, int villagerNum, Vector3 villagerPosition)
     {
-        tno.Send("VillagerTimeToDuck", Target.Others, red, villagerNum, launcherPosition);
+        tno.Send("VillagerTimeToDuck", Target.Others, red, villagerNum, villagerPosition);
     }
     [RFC]
-    public void VillagerTimeToDuck(bool red, int villagerNum, Vector3 launcherPosition)
+    public void VillagerTimeToDuck(bool red, int villagerNum, Vector3 villagerPosition)
     {
         if (red)
         {
             switch (villagerNum)
             {
                 case 1:
-                    redVillager1.TimeToDuck(launcherPosition);
+                    redVillager1.TimeToDuck(villagerPosition);
                     break;
 
                 case 2:
-                    redVillager2.TimeToDuck(launcherPosition);
+                    redVillager2.TimeToDuck(villagerPosition);
                     break;
 
                 case 3:
-                    redVillager3.TimeToDuck(launcherPosition);
+                    redVillager3.TimeToDuck(villagerPosition);
                     break;
 
                 case 4:
-                    redVillager4.TimeToDuck(launcherPosition);
+                    redVillager4.TimeToDuck(villagerPosition);
                     break;
             }
         }
@@ -848,19 +847,19 @@ public class tnetRFC : TNBehaviour
             switch (villagerNum)
             {
                 case 1:
-                    blueVillager1.TimeToDuck(launcherPosition);
+                    blueVillager1.TimeToDuck(villagerPosition);
                     break;
 
                 case 2:
-                    blueVillager2.TimeToDuck(launcherPosition);
+                    blueVillager2.TimeToDuck(villagerPosition);
                     break;
 
                 case 3:
-                    blueVillager3.TimeToDuck(launcherPosition);
+                    blueVillager3.TimeToDuck(villagerPosition);
                     break;
 
                 case 4:
-                    blueVillager4.TimeToDuck(launcherPosition);
+                    blueVillager4.TimeToDuck(villagerPosition);
                     break;
             }
         }
@@ -973,7 +972,7 @@ public class tnetRFC : TNBehaviour
             // The channel id is random in 10 to 99999. The channel is limited to 2 players, and
             // its data carries the host's player id.
             matchChannelID = UnityEngine.Random.Range(10, 100000);
-            TNManager.JoinChannel((matchChannelID), null, false, 2, TNManager.playerID.ToString(), true);
+            TNManager.JoinChannel(matchChannelID, null, false, 2, TNManager.playerID.ToString(), true);
         }
     }
     public void SendHostedMatchIsWaiting(int channelID)
@@ -985,7 +984,7 @@ public class tnetRFC : TNBehaviour
     {
         // The channel data received here is the host's player id string sent by
         // SendHostedMatchIsWaiting.
-        TNManager.JoinChannel((channelID), null, false, 2, channelData, true);
+        TNManager.JoinChannel(channelID, null, false, 2, channelData, true);
     }
     public void DeleteMatchRequest(int levelFinder, int wagerFinder)
     {
@@ -1005,14 +1004,14 @@ public class tnetRFC : TNBehaviour
     }
     IEnumerator StartHeartbeat()
     {
-        float lastHeartbeatSent = 0;
+        float nextHeartbeatTime = 0;
         while (gameControl.gameActive || gameControl.pregameActive)
         {
-            if (Time.time > lastHeartbeatSent)
+            if (Time.time > nextHeartbeatTime)
             {
                 // Sends at most one heartbeat per second, for as long as the pregame or the game
                 // is active.
-                lastHeartbeatSent = Time.time + 1;
+                nextHeartbeatTime = Time.time + 1;
                 tno.Send("IncomingHeartbeat", Target.Others);
             }
             yield return null;

@@ -21,7 +21,7 @@ public class villager : MonoBehaviour
     public bool redVillager;
     int tempAnimFlag;
 
-    int tempStatusFlag = -1;
+    int repairBuildingIndex = -1;
     int tempStatusFlag2;
 
     public GameObject launcherLocation;
@@ -42,7 +42,7 @@ public class villager : MonoBehaviour
     const int statCelebrating = 7;
     const int statSleeping = 8;
 
-    int temp2StatusFlag;
+    int resumeStatus;
     const int top2FLoading = 0;
     const int top2FLeaving = 1;
     const int top2FGoing = 2;
@@ -78,8 +78,7 @@ public class villager : MonoBehaviour
 
     void Awake()
     {
-        GameObject gameController = GameObject.Find("gameController");
-        gc = gameController.GetComponent<global::gameController>();
+        gc = GameObject.Find("gameController").GetComponent<gameController>();
         
         owned = false;
 
@@ -99,7 +98,7 @@ public class villager : MonoBehaviour
             }
         }
 
-        ocean = (GameObject.Find("ocean"));
+        ocean = GameObject.Find("ocean");
     }
 
     void Start()
@@ -496,7 +495,7 @@ public class villager : MonoBehaviour
         else if (animWait)
         {
             //build up build status
-            buildingScript[tempStatusFlag].RepairingBuilding(buildSpeed * tempSpeedMod);
+            buildingScript[repairBuildingIndex].RepairingBuilding(buildSpeed * tempSpeedMod);
         }
         else if (status == statLoading)//villager is in the loading state
         {
@@ -570,7 +569,7 @@ public class villager : MonoBehaviour
     }
 
     /// <summary>
-    /// tempStatusFlag must already hold the index of the building being repaired; it selects both
+    /// repairBuildingIndex must already hold the index of the building being repaired; it selects both
     /// the building tween target and the repair messages.
     /// </summary>
     public void StartBuilding()
@@ -628,18 +627,18 @@ public class villager : MonoBehaviour
         {
             if (!owned)
             {
-                gc.StartingRedBuildingRepair(tempStatusFlag);
+                gc.StartingRedBuildingRepair(repairBuildingIndex);
             }
             // The 4 s tween is tagged "moveToPosition" so ReturnToLauncher can stop it mid-way.
-            transform.DOMove(new Vector3(gc.redBuildingsGroup[tempStatusFlag].transform.position.x + tempV3.x, gc.redBuildingsGroup[tempStatusFlag].transform.position.y + tempV3.y, gc.redBuildingsGroup[tempStatusFlag].transform.position.z + tempV3.z), 4f).SetEase(Ease.OutCubic).SetId("moveToPosition");
+            transform.DOMove(new Vector3(gc.redBuildingsGroup[repairBuildingIndex].transform.position.x + tempV3.x, gc.redBuildingsGroup[repairBuildingIndex].transform.position.y + tempV3.y, gc.redBuildingsGroup[repairBuildingIndex].transform.position.z + tempV3.z), 4f).SetEase(Ease.OutCubic).SetId("moveToPosition");
         }
         else
         {
             if (!owned)
             {
-				gc.StartingBlueBuildingRepair(tempStatusFlag);
+				gc.StartingBlueBuildingRepair(repairBuildingIndex);
             }
-            transform.DOMove(new Vector3(gc.blueBuildingsGroup[tempStatusFlag].transform.position.x + tempV3.x, gc.blueBuildingsGroup[tempStatusFlag].transform.position.y + tempV3.y, gc.blueBuildingsGroup[tempStatusFlag].transform.position.z + tempV3.z), 4f).SetEase(Ease.OutCubic).SetId("moveToPosition");
+            transform.DOMove(new Vector3(gc.blueBuildingsGroup[repairBuildingIndex].transform.position.x + tempV3.x, gc.blueBuildingsGroup[repairBuildingIndex].transform.position.y + tempV3.y, gc.blueBuildingsGroup[repairBuildingIndex].transform.position.z + tempV3.z), 4f).SetEase(Ease.OutCubic).SetId("moveToPosition");
         }
 
 
@@ -651,7 +650,7 @@ public class villager : MonoBehaviour
         //if this is an online game tell the other player to set this villager to building
         if (gc.onlineGame && gc.gameActive && !owned)
         {
-            gc.tnetRFCscript.TellOtherStartBuilding(redVillager, id, transform.position, tempStatusFlag);
+            gc.tnetRFCscript.TellOtherStartBuilding(redVillager, id, transform.position, repairBuildingIndex);
         }
     }
 
@@ -659,7 +658,7 @@ public class villager : MonoBehaviour
     /// Applied when the other player sends a new goal: position is snapped first so both sides
     /// start the path from the same point.
     /// </summary>
-    public void NewGoal(Vector3 tempPos, Vector3 tempPos2)
+    public void NewGoal(Vector3 tempPos, Vector3 goalPosition)
     {
         transform.position = tempPos;
 
@@ -670,7 +669,7 @@ public class villager : MonoBehaviour
 
         status = statGoing;
         animFlag = 3;
-        goal.position = tempPos2;
+        goal.position = goalPosition;
         myNavAgent.enabled = true;
         agent.destination = goal.position;
         anim.speed = 1f;
@@ -679,11 +678,11 @@ public class villager : MonoBehaviour
     }
 
     //this gets called when the other player sends this player the RFC telling it to start building
-    public void ToldToStartBuilding(Vector3 tempPos, int tempStatus)
+    public void ToldToStartBuilding(Vector3 tempPos, int buildingIndex)
     {
         anim.CrossFade("building", 0.3f);
         transform.position = tempPos;
-        tempStatusFlag = tempStatus;
+        repairBuildingIndex = buildingIndex;
         StartBuilding();
     }
 
@@ -720,7 +719,7 @@ public class villager : MonoBehaviour
         if (animWait && tempSpeedMod > 0)
         {
             //build up build status
-            buildingScript[tempStatusFlag].RepairingBuilding(0.2f * tempSpeedMod);
+            buildingScript[repairBuildingIndex].RepairingBuilding(0.2f * tempSpeedMod);
         }
     }
 
@@ -783,7 +782,7 @@ public class villager : MonoBehaviour
     }
 
     /// <summary>
-    /// temp2StatusFlag keeps the state to resume after ducking; once it equals top2FFiring (4, the
+    /// resumeStatus keeps the state to resume after ducking; once it equals top2FFiring (4, the
     /// same value as statLaunching) it is not overwritten.
     /// </summary>
     public void StartDucking()
@@ -793,9 +792,9 @@ public class villager : MonoBehaviour
         myNavAgent.enabled = false;
 
         anim.CrossFade("ducking", 0.1f);
-        if (temp2StatusFlag != top2FFiring) 
+        if (resumeStatus != top2FFiring) 
         {
-            temp2StatusFlag = status;
+            resumeStatus = status;
         }
         animFlag = 1;
     }
@@ -813,7 +812,7 @@ public class villager : MonoBehaviour
         myNavAgent.speed = runSpeed * tempSpeedMod;
         if (status != statSleeping) 
         {
-            temp2StatusFlag = status;
+            resumeStatus = status;
         }
         animFlag = 7;
         status = statSleeping;
@@ -861,7 +860,7 @@ public class villager : MonoBehaviour
                         {
                             if (status == statSleeping) 
                             {
-                                temp2StatusFlag = top2FGoing;
+                                resumeStatus = top2FGoing;
                             }
                             else
                             {
@@ -892,7 +891,7 @@ public class villager : MonoBehaviour
             // marks that it changed.
             case statSleeping://sleeping
                 
-                switch (temp2StatusFlag) 
+                switch (resumeStatus) 
                 {
                     case top2FLoading://loading
                     case top2FLeaving://leaving
@@ -903,11 +902,11 @@ public class villager : MonoBehaviour
                                 if (gc.redBuildingToRepair != -1)//and if there is a building that needs repair
                                 {
                                     //tell this villager to go to the building to repair when you're done ducking!
-                                    if (temp2StatusFlag != top2FGoing) 
+                                    if (resumeStatus != top2FGoing) 
                                     {
                                         isWaking = true;
                                     }
-                                    temp2StatusFlag = top2FGoing;
+                                    resumeStatus = top2FGoing;
                                 }
                             }
                         }
@@ -918,11 +917,11 @@ public class villager : MonoBehaviour
                                 if (gc.blueBuildingToRepair != -1)//and if there is a building that needs repair
                                 {
                                     //tell this villager to go to the building to repair when you're done ducking!
-                                    if (temp2StatusFlag != top2FGoing) 
+                                    if (resumeStatus != top2FGoing) 
                                     {
                                         isWaking = true;
                                     }
-                                    temp2StatusFlag = top2FGoing;
+                                    resumeStatus = top2FGoing;
                                 }
                             }
                         }
@@ -934,11 +933,11 @@ public class villager : MonoBehaviour
                             if (id > gc.totalRedBuilders)//and I'm not a builder anymore
                             {
                                 //tell this villager to go back to the launcher when you're done ducking!
-                                if (temp2StatusFlag != top2FLeaving) 
+                                if (resumeStatus != top2FLeaving) 
                                 {
                                     isWaking = true;
                                 }
-                                temp2StatusFlag = top2FLeaving;
+                                resumeStatus = top2FLeaving;
                             }
                         }
                         else//if I'm a blue villager
@@ -946,11 +945,11 @@ public class villager : MonoBehaviour
                             if (id > gc.totalBlueBuilders)//and I'm not a builder anymore
                             {
                                 //tell this villager to go back to the launcher when you're done ducking!
-                                if (temp2StatusFlag != top2FLeaving) 
+                                if (resumeStatus != top2FLeaving) 
                                 {
                                     isWaking = true;
                                 }
-                                temp2StatusFlag = top2FLeaving;
+                                resumeStatus = top2FLeaving;
                             }
                         }
                         break;
@@ -988,9 +987,9 @@ public class villager : MonoBehaviour
         {
             if (id <= gc.totalRedBuilders && gc.redBuildingToRepair > -1)
             {
-                if (status < 2 || forceUpdate)
+                if (status < statGoing || forceUpdate)
                 {
-                    tempStatusFlag = gc.redBuildingToRepair;
+                    repairBuildingIndex = gc.redBuildingToRepair;
 
                     if (status == statBuilding)
                     {
@@ -999,7 +998,7 @@ public class villager : MonoBehaviour
 
                     // The goal sits 2 units in front (negative z) of the building at height 8.1,
                     // inside the 1.75 arrival radius check in FixedUpdate.
-                    goal.position = new Vector3(gc.redBuildingsGroup[tempStatusFlag].transform.position.x, 8.1f, gc.redBuildingsGroup[tempStatusFlag].transform.position.z - 2f);
+                    goal.position = new Vector3(gc.redBuildingsGroup[repairBuildingIndex].transform.position.x, 8.1f, gc.redBuildingsGroup[repairBuildingIndex].transform.position.z - 2f);
                     // Sent without an onlineGame check, so tnetRFCscript must exist in every mode.
                     gc.tnetRFCscript.TellOtherNewGoal(redVillager, id, transform.position, goal.position);
                     myNavAgent.enabled = true;
@@ -1013,16 +1012,16 @@ public class villager : MonoBehaviour
         {
             if (id <= gc.totalBlueBuilders && gc.blueBuildingToRepair > -1)
             {
-                if (status < 2 || forceUpdate)
+                if (status < statGoing || forceUpdate)
                 {
-                    tempStatusFlag = gc.blueBuildingToRepair;
+                    repairBuildingIndex = gc.blueBuildingToRepair;
 
                     if (status == statBuilding)
                     {
                         LeavingBuilding();
                     }
 
-                    goal.position = new Vector3(gc.blueBuildingsGroup[tempStatusFlag].transform.position.x, 8.1f, gc.blueBuildingsGroup[tempStatusFlag].transform.position.z - 2f);
+                    goal.position = new Vector3(gc.blueBuildingsGroup[repairBuildingIndex].transform.position.x, 8.1f, gc.blueBuildingsGroup[repairBuildingIndex].transform.position.z - 2f);
                     gc.tnetRFCscript.TellOtherNewGoal(redVillager, id, transform.position, goal.position);
                     myNavAgent.enabled = true;
                     agent.destination = goal.position;
@@ -1089,18 +1088,18 @@ public class villager : MonoBehaviour
     }
 
     /// <summary>
-    /// Resumes the state saved in temp2StatusFlag; the status constants are compared here, and they
+    /// Resumes the state saved in resumeStatus; the status constants are compared here, and they
     /// match the top2F values only for loading, leaving, going and building.
     /// </summary>
     public void FinishedDucking()
     {
-        switch (temp2StatusFlag)
+        switch (resumeStatus)
         {
             case statLeaving://leaving
             case statGoing://going
                 // ReturnToLauncher runs first so BuildingToRepair sees status leaving (below 2)
                 // and accepts a new building.
-                if (temp2StatusFlag == statGoing)
+                if (resumeStatus == statGoing)
                 {
                     ReturnToLauncher();
                     BuildingToRepair(false);
@@ -1220,7 +1219,7 @@ public class villager : MonoBehaviour
             transform.DORotate(new Vector3(0f, Random.Range(-80, -101), 0f), 2f).SetEase(Ease.OutSine);
         }
 
-        if (status == 0)
+        if (status == statLoading)
         {
             switch (id)
             {
