@@ -426,11 +426,11 @@ public class friendsMenu : MonoBehaviour
 			// friendID must still index the same entry in localUser.friends. The coroutine yields
 			// above, so a list reload or ClearFriendInfo (which sets it to -1) during the wait
 			// would change which friend this refers to.
-			int goto_ID = gc.tnetMultiplayerScript.GetFriendID(CombuManager.localUser.friends[friendID].userName + string.Empty);
+			int friendPlayerID = gc.tnetMultiplayerScript.GetFriendID(CombuManager.localUser.friends[friendID].userName + string.Empty);
 			
 			// A return of -1 means no room ID was found for the friend. The info panel is reloaded
 			// so its availability text shows the current state.
-			if(goto_ID == -1)
+			if(friendPlayerID == -1)
 			{
 				addedFriendGroup.SetActive(true);
 				
@@ -447,7 +447,7 @@ public class friendsMenu : MonoBehaviour
 			{
 				Debug.Log("Send challenge to friend now");
 
-				gc.tnetRFCscript.SendChallengeToFriend(goto_ID, matchValue);
+				gc.tnetRFCscript.SendChallengeToFriend(friendPlayerID, matchValue);
 				mainMenuScript.ShowChallengeSentMenu(CombuManager.localUser.friends[friendID].userName);
 			}
 		}
@@ -589,12 +589,10 @@ public class friendsMenu : MonoBehaviour
 	/// <summary>
 	/// Sends a request to add a person as a friend.
 	/// </summary>
-	/// <param name="a">The name.</param>
-	public void AddFriend(string a)
+	/// <param name="friendName">The name.</param>
+	public void AddFriend(string friendName)
 	{
-		string newFriend = a;
-
-		CombuManager.localUser.AddContact(newFriend, eContactType.FRIEND, (success, error) => {
+		CombuManager.localUser.AddContact(friendName, eContactType.FRIEND, (success, error) => {
 			//success
 			if(success) {
 				addedFriendGroup.SetActive(true);
@@ -602,7 +600,7 @@ public class friendsMenu : MonoBehaviour
 				addFriendMenu.SetActive(false);
 				addedFriendMenu.transform.localScale = new Vector3(1f, 0f, 1f);
 
-				addedFriendText.text = "Friend \n" + newFriend + "\nwas added.";
+				addedFriendText.text = "Friend \n" + friendName + "\nwas added.";
 				addedFriendMenu.transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutBack);
 				addedFriendMenu.transform.DOScaleY(1f, 1f).SetDelay(0.25f).OnComplete(HideAddFriendSuccessMenu);
 			}
@@ -612,7 +610,7 @@ public class friendsMenu : MonoBehaviour
 
 				failedToAddFriendMenu.transform.localScale = new Vector3(1f, 0f, 1f);
 
-				failedToAddFriendText.text = "Could not\nfind friend\n" + newFriend + ".";
+				failedToAddFriendText.text = "Could not\nfind friend\n" + friendName + ".";
 				failedToAddFriendMenu.transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutBack);
 				failedToAddFriendMenu.transform.DOScaleY(1f, 2f).SetDelay(0.25f).OnComplete(HideAddFriendFailedMenu);
 			}
@@ -622,14 +620,10 @@ public class friendsMenu : MonoBehaviour
 	/// <summary>
 	/// Adds the friend to the blocked list.
 	/// </summary>
-	/// <param name="a">The name.</param>
-	public void BlockFriend(string a)
+	/// <param name="friendName">The name.</param>
+	public void BlockFriend(string friendName)
 	{
-		// This local variable hides the int field friendID, so the callback below uses the name
-		// passed in.
-		string friendID = a;
-
-		Debug.Log("Trying to block friend " + friendID);
+		Debug.Log("Trying to block friend " + friendName);
 
 		if(friendInfoName.text == "<- Select a friend")
 		{
@@ -647,17 +641,17 @@ public class friendsMenu : MonoBehaviour
 		// Check that this friend currently exists in our friend list.
 		for(int i = 0; i < CombuManager.localUser.friends.Length; ++i)
 		{
-			if(CombuManager.localUser.friends[i].userName == friendID)
+			if(CombuManager.localUser.friends[i].userName == friendName)
 			{
 				Debug.Log("BLOCKING FRIEND!");
-				CombuManager.localUser.AddContact(friendID, eContactType.BLOCKED, (success, error) => {
+				CombuManager.localUser.AddContact(friendName, eContactType.BLOCKED, (success, error) => {
 					//success
 					if(success) {
 						addedFriendGroup.SetActive(true);
 
 						addedFriendMenu.transform.localScale = new Vector3(1f, 0f, 1f);
 
-						addedFriendText.text = "Friend \n" + friendID + "\nwas blocked.";
+						addedFriendText.text = "Friend \n" + friendName + "\nwas blocked.";
 						addedFriendMenu.transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutBack);
 						addedFriendMenu.transform.DOScaleY(1f, 1f).SetDelay(0.25f).OnComplete(HideAddFriendSuccessMenu);
 					}
@@ -667,7 +661,7 @@ public class friendsMenu : MonoBehaviour
 						
 						failedToAddFriendMenu.transform.localScale = new Vector3(1f, 0f, 1f);
 						
-						failedToAddFriendText.text = "Failed\nto block\n" + friendID + ".";
+						failedToAddFriendText.text = "Failed\nto block\n" + friendName + ".";
 						failedToAddFriendMenu.transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutBack);
 						failedToAddFriendMenu.transform.DOScaleY(1f, 2f).SetDelay(0.25f).OnComplete(HideAddFriendFailedMenu);
 					}
@@ -680,8 +674,8 @@ public class friendsMenu : MonoBehaviour
 	/// <summary>
 	/// Removes the friend from the blocked list.
 	/// </summary>
-	/// <param name="a">The name.</param>
-	public void UnblockFriend(string a)
+	/// <param name="friendName">The name.</param>
+	public void UnblockFriend(string friendName)
 	{
 		if(blockedInfoName.text == "<- Select blocked player")
 		{
@@ -703,25 +697,23 @@ public class friendsMenu : MonoBehaviour
 
 		// Unblocking adds the player back as a friend, which uses the same add-contact path and
 		// messages.
-		AddFriend(a);
+		AddFriend(friendName);
 	}
 
 	/// <summary>
 	/// Removes the selected friend from the friend list.
 	/// </summary>
-	/// <param name="a">The name.</param>
-	public void RemoveFriend(string a)
+	/// <param name="friendName">The name.</param>
+	public void RemoveFriend(string friendName)
 	{
-		string friendID = a;
-
-		CombuManager.localUser.RemoveContact(friendID, (success, error) => {
+		CombuManager.localUser.RemoveContact(friendName, (success, error) => {
 			if(success) {
 				addedFriendGroup.SetActive(true);
 
 				addFriendMenu.SetActive(false);
 				addedFriendMenu.transform.localScale = new Vector3(1f, 0f, 1f);
 
-				addedFriendText.text = "Friend \n" + friendID + "\nwas removed.";
+				addedFriendText.text = "Friend \n" + friendName + "\nwas removed.";
 				addedFriendMenu.transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutBack);
 				addedFriendMenu.transform.DOScaleY(1f, 1f).SetDelay(0.25f).OnComplete(HideAddFriendSuccessMenu);
 
@@ -733,7 +725,7 @@ public class friendsMenu : MonoBehaviour
 				
 				failedToAddFriendMenu.transform.localScale = new Vector3(1f, 0f, 1f);
 				
-				failedToAddFriendText.text = "Could not\nremove friend\n" + friendID + ".";
+				failedToAddFriendText.text = "Could not\nremove friend\n" + friendName + ".";
 				failedToAddFriendMenu.transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutBack);
 				failedToAddFriendMenu.transform.DOScaleY(1f, 2f).SetDelay(0.25f).OnComplete(HideAddFriendFailedMenu);
 			}

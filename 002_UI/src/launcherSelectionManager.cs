@@ -90,11 +90,11 @@ public class launcherSelectionManager : MonoBehaviour {
 			confirmationBoxes[i] = GameObject.Find("launcherChosenText" + (i + 1));
 			confirmationBoxes[i].SetActive(false);
 		}
-		confirmationBoxes[int.Parse(CryptoPlayerPrefs.GetInt("selectedLauncher").ToString())].SetActive(true);
+		confirmationBoxes[CryptoPlayerPrefs.GetInt("selectedLauncher")].SetActive(true);
 		
 		// look through lockimages; If there are lockImages, then it's locked
 		Vector2 tempVector;
-		int cardsToUnlock;
+		int cardsEarned;
 		for (int i = 1; i < 4; i++) {
 			tempVector = GetLockValue(i);
 			switch ((int)tempVector.x) {
@@ -109,20 +109,20 @@ public class launcherSelectionManager : MonoBehaviour {
 				break;
 				default:
 					// launcher is still locked behind cards, so show the card progress
-					cardsToUnlock = Mathf.Abs((int)tempVector.y) - Mathf.Abs((int)tempVector.x);
-					lockValueLabels[i].text = cardsToUnlock + "/" + Mathf.Abs(tempVector.y);
+					cardsEarned = Mathf.Abs((int)tempVector.y) - Mathf.Abs((int)tempVector.x);
+					lockValueLabels[i].text = cardsEarned + "/" + Mathf.Abs(tempVector.y);
 				break;
 				
 			}
 		}
-		Vector3 tempVector3 = GetBonusValues();
-		bonusValueLabels[1].text = tempVector3.x + bonusValueLabels[1].text;
-		bonusValueLabels[2].text = tempVector3.y + bonusValueLabels[2].text;
-		bonusValueLabels[3].text = tempVector3.z + bonusValueLabels[3].text;
-		Vector3 tempVector4 = GetJemValues();
-		costLabels[1].text = tempVector4.x.ToString();
-		costLabels[2].text = tempVector4.y.ToString();
-		costLabels[3].text = tempVector4.z.ToString();
+		Vector3 bonusValues = GetBonusValues();
+		bonusValueLabels[1].text = bonusValues.x + bonusValueLabels[1].text;
+		bonusValueLabels[2].text = bonusValues.y + bonusValueLabels[2].text;
+		bonusValueLabels[3].text = bonusValues.z + bonusValueLabels[3].text;
+		Vector3 jemPrices = GetJemValues();
+		costLabels[1].text = jemPrices.x.ToString();
+		costLabels[2].text = jemPrices.y.ToString();
+		costLabels[3].text = jemPrices.z.ToString();
 		
 
 		

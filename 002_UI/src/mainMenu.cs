@@ -432,8 +432,7 @@ public class mainMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		GameObject t = GameObject.Find("tnetMultiplayer");
-		tnetScript = t.GetComponent<tnetMultiplayer>();
+		tnetScript = GameObject.Find("tnetMultiplayer").GetComponent<tnetMultiplayer>();
     tnetScript.mainMenuScript = this.gameObject.GetComponent<mainMenu> ();
 
     StartCoroutine(WaitForInternetCheck());
@@ -636,8 +635,6 @@ public class mainMenu : MonoBehaviour {
 
   IEnumerator LoadNewsImage (News latestNews, string url) {
 
-    Renderer rend = null;
-    Sprite mySprite = null;
 
     Texture2D tempTexture = new Texture2D (4, 4, TextureFormat.DXT1, false);
     WWW www = new WWW (url);
@@ -705,7 +702,7 @@ public class mainMenu : MonoBehaviour {
 
   public void PlayerLoggedIn () {
 		if (!GameObject.Find ("lobbyLocal(Clone)") && !GameObject.Find ("lobbyOnline(Clone)") && !GameObject.Find ("lobbyOnline")) {
-      lobbyModel = Instantiate(lobbyOnlinePrefab) as GameObject;
+      lobbyModel = Instantiate(lobbyOnlinePrefab);
 #if UNITY_TVOS
 #else
       tnetScript.UpdateLobby (lobbyModel);
@@ -1095,7 +1092,7 @@ public class mainMenu : MonoBehaviour {
     gc.redSharks.transform.localEulerAngles = new Vector3 (0, -148, 0);
     gc.blueSharks.transform.localPosition = new Vector3 (3.31f, gc.blueSharks.transform.localPosition.y, -0.62f);    //3.31 z
     gc.blueSharks.transform.localEulerAngles = new Vector3 (0, 136, 0);
-    myCamera.transform.localPosition = new Vector4 (myCamera.transform.localPosition.x, myCamera.transform.localPosition.y, -69.22f);
+    myCamera.transform.localPosition = new Vector3 (myCamera.transform.localPosition.x, myCamera.transform.localPosition.y, -69.22f);
     //place the circles
     StartCoroutine (PlaceCircles ());
 
@@ -1145,14 +1142,14 @@ public class mainMenu : MonoBehaviour {
 
   public void RefreshBuildingIcons () {
 
-    int cornerCheck = 0;
+    int placedBuildings = 0;
 
     if (gc.redBuildingsHex [0] == 999) {
       c_buildingOK [0].enabled = false;
       c_buildingColliders [0].enabled = true;
     }
     else {
-      cornerCheck ++;
+      placedBuildings ++;
       c_buildingOK [0].enabled = true;
       c_buildingColliders [0].enabled = false;
     }
@@ -1164,17 +1161,17 @@ public class mainMenu : MonoBehaviour {
         c_buildingColliders [i].enabled = true;
       }
       else {
-        cornerCheck ++;
+        placedBuildings ++;
         c_buildingOK [i].enabled = true;
         c_buildingColliders [i].enabled = false;
       }
     }
 
-    if (cornerCheck == 10) {
+    if (placedBuildings == 10) {
       c_buildingHeader.text = "PLACE ALL BUILDINGS - DONE";
     }
     else {
-      c_buildingHeader.text = "PLACE ALL BUILDINGS - " + (10 - cornerCheck) + " LEFT";
+      c_buildingHeader.text = "PLACE ALL BUILDINGS - " + (10 - placedBuildings) + " LEFT";
     }
 
   }
@@ -1839,7 +1836,6 @@ public class mainMenu : MonoBehaviour {
 
   public void RemoveBuilding (int building) {
 
-    int chosenItem = -1;
 
     for (int i = 0; i < 10; i ++) {
       if (gc.redBuildingsHex[i] == building) {
@@ -1875,8 +1871,8 @@ public class mainMenu : MonoBehaviour {
 
   public void LoadLevelSelected (int number) {
 
-    int[] tempTest = CryptoPlayerPrefsX.GetIntArray ("levelData" + number, -1, 0);
-    if (tempTest.Length == 10) {
+    int[] savedLevel = CryptoPlayerPrefsX.GetIntArray ("levelData" + number, -1, 0);
+    if (savedLevel.Length == 10) {
       gc.redBuildingsHex = CryptoPlayerPrefsX.GetIntArray ("levelData" + number);
       RebuildIsland (true);
       HideLoadLevelMenu ();
@@ -1885,13 +1881,13 @@ public class mainMenu : MonoBehaviour {
 
   public void ShowSaveLevelMenu () {
 
-    int cornerCheck = 0;
+    int placedBuildings = 0;
     for (int i = 0; i < 10; i ++) {
       if (gc.redBuildingsHex [i] != 999) {
-        cornerCheck++;
+        placedBuildings++;
       }
     }
-    if (cornerCheck < 10) {
+    if (placedBuildings < 10) {
       ShowCantSaveMessage ("Please place all 10 buildings first");
     }
     else {
@@ -1916,13 +1912,13 @@ public class mainMenu : MonoBehaviour {
     CryptoPlayerPrefsX.SetIntArray ("levelData" + number, gc.redBuildingsHex);
 
     //Use the date as the level name
-    string oString = ("" + DateTime.Now);                              //convert it to a string
+    string levelName = ("" + DateTime.Now);                              //convert it to a string
 
-    CryptoPlayerPrefs.SetString ("levelName" + number, oString);
+    CryptoPlayerPrefs.SetString ("levelName" + number, levelName);
     CryptoPlayerPrefs.SetInt ("selectedLevelNumber", number);
 
     if (Combu.CombuManager.instance.isAuthenticated) {
-      saveDataString = oString + ",";
+      saveDataString = levelName + ",";
       for (int k = 0; k < gc.redBuildingsHex.Length; k ++) {
         saveDataString += gc.redBuildingsHex [k] + ",";
       }
@@ -1975,7 +1971,7 @@ public class mainMenu : MonoBehaviour {
     if (lobbyModel) {
       DestroyImmediate (lobbyModel);
     }
-    lobbyModel = Instantiate (lobbyLocalPrefab) as GameObject;
+    lobbyModel = Instantiate (lobbyLocalPrefab);
     tnetScript.UpdateLobby (lobbyModel);
 
     vvLogo.SetActive (false);
@@ -2093,7 +2089,7 @@ public class mainMenu : MonoBehaviour {
       wifiGameSelectionInfo = new UILabel[tnetScript.totalServers];
       for (int i = 0; i < tnetScript.totalServers; i ++) {
         if (tnetScript.serverListInfo[i].playerCount < 2) {
-          wifiGameSelectionObjects [i] = Instantiate (wifiGameSelectionObject) as GameObject;
+          wifiGameSelectionObjects [i] = Instantiate (wifiGameSelectionObject);
           wifiGameSelectionObjects [i].transform.parent = wifiGameSelectionGrid.transform;
           wifiGameSelectionObjects [i].transform.localPosition = new Vector3 (-wifiGameSelectionGrid.transform.localPosition.x, -60 * i, 0f);
           wifiGameSelectionObjects [i].transform.localScale = new Vector3 (1f, 1f, 1f);
@@ -3245,11 +3241,11 @@ public class mainMenu : MonoBehaviour {
     string packageName = "com.melritro.demolauncher";
     AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
     AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject> ("currentActivity");
-    AndroidJavaObject launch = currentActivity.Call<AndroidJavaObject> ("getPackageManager");
+    AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject> ("getPackageManager");
     AndroidJavaObject intent = null;
 
     try {
-      intent = launch.Call<AndroidJavaObject> ("getLaunchIntentForPackage", packageName); 
+      intent = packageManager.Call<AndroidJavaObject> ("getLaunchIntentForPackage", packageName); 
     }
     catch (Exception) {
       exitFailed = true;
@@ -3261,7 +3257,7 @@ public class mainMenu : MonoBehaviour {
       currentActivity.Call ("startActivity", intent);
       unity.Dispose ();
       currentActivity.Dispose ();
-      launch.Dispose ();
+      packageManager.Dispose ();
       intent.Dispose ();
     }
   }
@@ -3526,10 +3522,10 @@ public class mainMenu : MonoBehaviour {
 
   public void SendFeedback (string theBody) {
     theBody = "Sender: " + Combu.CombuManager.localUser.id + "\n" + theBody;
-    CombuForm googleScriptForm = Combu.CombuManager.instance.CreateForm ();
-    googleScriptForm.AddField ("subject", "Volley Village Feeback form");
-    googleScriptForm.AddField ("body", theBody);
-    Combu.CombuManager.instance.CallWebservice (Combu.CombuManager.instance.GetUrl ("send_email.php"), googleScriptForm, (string text, string error) => {
+    CombuForm feedbackForm = Combu.CombuManager.instance.CreateForm ();
+    feedbackForm.AddField ("subject", "Volley Village Feeback form");
+    feedbackForm.AddField ("body", theBody);
+    Combu.CombuManager.instance.CallWebservice (Combu.CombuManager.instance.GetUrl ("send_email.php"), feedbackForm, (string text, string error) => {
       bool success = false;
       if (string.IsNullOrEmpty (error)) {
         Hashtable data = Combu.MiniJsonExtensions.hashtableFromJson (text);
@@ -3637,7 +3633,7 @@ public class mainMenu : MonoBehaviour {
 
     Transform iconTransform = vsIconGroup.transform.Find ("icon");
     vsIcon = iconTransform.gameObject.GetComponent<UISprite> ();
-    Transform iconShadowTransform = iconTransform.transform.Find ("iconShadow");
+    Transform iconShadowTransform = iconTransform.Find ("iconShadow");
     vsIconShadow = iconShadowTransform.gameObject.GetComponent<UISprite> ();
 
     vsIcon.spriteName = "villager" + (int)iconData.y + "_" + suffix;

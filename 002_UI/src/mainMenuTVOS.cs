@@ -15,12 +15,12 @@ public class mainMenuTVOS : MonoBehaviour {
 
 	int screenHeight;
 
-	float upDown;
+	float swipeDistance;
     int screenWidth;
 
 	int currentMenu=1;
 
-	int bt1=1;
+	int selectedButton=1;
 	public CanvasGroup button1;
 	public CanvasGroup button2;
 	public CanvasGroup button3;
@@ -207,18 +207,18 @@ public class mainMenuTVOS : MonoBehaviour {
 			case(1):
 			if (pressed)
 			{
-				upDown = 0;
+				swipeDistance = 0;
 				lastPosition[0].y = UICamera.currentTouch.pos.y;
 			}
 			else
 			{
 				// A swipe must travel more than half the screen height before release to count.
-				// For example, on a 1080-pixel screen the accumulated upDown must be at least 540.
-				if (upDown >= screenHeight / 2f)
+				// For example, on a 1080-pixel screen the accumulated swipeDistance must be at least 540.
+				if (swipeDistance >= screenHeight / 2f)
 				{
 					UpdateMenu(1);
 				}
-				else if (upDown < -screenHeight / 2f)
+				else if (swipeDistance < -screenHeight / 2f)
 				{
 					UpdateMenu(-1);
 				}
@@ -227,17 +227,17 @@ public class mainMenuTVOS : MonoBehaviour {
 			case (2):
 			if (pressed)
 			{
-				upDown = 0;
+				swipeDistance = 0;
 				lastPosition[0].x = UICamera.currentTouch.pos.x;
 			}
 			else
 			{
 				// A swipe must travel more than half the screen width; rightward is red.
-				if (upDown >= screenWidth / 2f)
+				if (swipeDistance >= screenWidth / 2f)
 				{
 					PickSide(1,1);
 				}
-				else if (upDown < -screenWidth / 2f)
+				else if (swipeDistance < -screenWidth / 2f)
 				{
 					PickSide(1, -1);
 				}
@@ -258,12 +258,12 @@ public class mainMenuTVOS : MonoBehaviour {
 			{
 			// Downward finger motion adds positive distance, because the previous y minus the
 			// current y is positive when the finger moves down.
-			upDown += (lastPosition[0].y - UICamera.currentTouch.pos.y);
+			swipeDistance += (lastPosition[0].y - UICamera.currentTouch.pos.y);
 			lastPosition[0].y = UICamera.currentTouch.pos.y;
 			}
 		break;
 		case (2):
-		upDown += (UICamera.currentTouch.pos.x - lastPosition[0].x);
+		swipeDistance += (UICamera.currentTouch.pos.x - lastPosition[0].x);
 		lastPosition[0].x = UICamera.currentTouch.pos.x;
 		break;
 		}
@@ -272,21 +272,21 @@ public class mainMenuTVOS : MonoBehaviour {
 	
 	/// <summary>
 	/// Moves the highlight by a and wraps within 1..4, so 0 becomes 4 and 5 becomes 1. Calling it
-	/// with 0 only repaints the alphas for the current bt1.
+	/// with 0 only repaints the alphas for the current selectedButton.
 	/// </summary>
 	void UpdateMenu(int a)
 	{
-		bt1+=a;
+		selectedButton+=a;
 
-		if(bt1==0)
+		if(selectedButton==0)
 		{
-		bt1=4;
+		selectedButton=4;
 		}
-		if(bt1==5)
+		if(selectedButton==5)
 		{
-		bt1=1;
+		selectedButton=1;
 		}
-		switch(bt1)
+		switch(selectedButton)
 		{
 			case(1):
 			button1.alpha=1;
@@ -318,7 +318,7 @@ public class mainMenuTVOS : MonoBehaviour {
 	
 	public void SelectionMade()
     {
-    	switch(bt1)
+    	switch(selectedButton)
     	{
     		case(1):
     		PlayerPrefs.SetInt("player1Side",1);			
@@ -379,7 +379,7 @@ public class mainMenuTVOS : MonoBehaviour {
 	        currentMenu = 1;
 	        tvOS_mainMenu.SetActive(true);
 	        howToPlayGroup.SetActive(false);
-	        bt1=1;
+	        selectedButton=1;
 	        UpdateMenu(0);
 	        break;
     	}

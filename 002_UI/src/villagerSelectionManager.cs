@@ -12,7 +12,7 @@ public class villagerSelectionManager : MonoBehaviour {
 	//* Private variables
 	private int up;
 	
-	private GameObject okPrefab;
+	private GameObject currentScreen;
 	public GameObject[] selectedVillagerIcon;
 	private GameObject[] newVillagerTile;
 	private GameObject[,] Villagers;
@@ -83,15 +83,15 @@ public class villagerSelectionManager : MonoBehaviour {
 		}
 		selectedTheme = CryptoPlayerPrefs.GetInt("selectedIsland"); // island 1 if it was reset above
 		Debug.Log("here2");
-		if (okPrefab != null) {
-			Destroy(okPrefab);
+		if (currentScreen != null) {
+			Destroy(currentScreen);
 		}
 
 		Debug.Log("Fetching prefabs / island" + selectedTheme + " / villagerSelection");
 		//* Load prefabs
-		okPrefab = Instantiate( Resources.Load("prefabs/island" + selectedTheme + "/villagerSelection", typeof(GameObject)) ) as GameObject;
-		okPrefab.transform.parent = gameObject.transform;
-		okPrefab.transform.localScale = Vector3.one;
+		currentScreen = Instantiate( Resources.Load("prefabs/island" + selectedTheme + "/villagerSelection", typeof(GameObject)) ) as GameObject;
+		currentScreen.transform.parent = gameObject.transform;
+		currentScreen.transform.localScale = Vector3.one;
 		Debug.Log("DONE Fetching");
 		selectedVillagerIcon = new GameObject[5]; // For each main tile
 		Villagers = new GameObject[4,5]; // Options for each tile
@@ -193,8 +193,8 @@ public class villagerSelectionManager : MonoBehaviour {
 		}
 		
 		for (int i = 1 ; i < 5 ; i++) {
-			Vector2 nextVillagerPrice = GetLockValue(i);
-			switch ( (int)nextVillagerPrice.x ) {
+			Vector2 lockStatus = GetLockValue(i);
+			switch ( (int)lockStatus.x ) {
 				case 1:
 					unlockVillagerTile[i].SetActive(false);
 					lock_icon[i].SetActive(false);
@@ -205,8 +205,8 @@ public class villagerSelectionManager : MonoBehaviour {
 					break;
 					
 				default:
-					int cc = Mathf.Abs( (int)nextVillagerPrice.y ) - Mathf.Abs( (int)nextVillagerPrice.x );
-					lockText[i].text = cc + "/" + Mathf.Abs(nextVillagerPrice.y);
+					int cardsEarned = Mathf.Abs( (int)lockStatus.y ) - Mathf.Abs( (int)lockStatus.x );
+					lockText[i].text = cardsEarned + "/" + Mathf.Abs(lockStatus.y);
 					break;
 			}
 		}
@@ -239,7 +239,7 @@ public class villagerSelectionManager : MonoBehaviour {
 	}
 	
 	public void ToggleSelectVillagersMenu() { // Destroy menu
-		Destroy(okPrefab);
+		Destroy(currentScreen);
 		mainMenuScript.ToggleSelectVillagersMenu();
 	}
 	
@@ -578,21 +578,21 @@ public class villagerSelectionManager : MonoBehaviour {
 
 		string firstRow = stringSelected.Substring(0, rowInit);
 		string lastRow = stringSelected.Substring(endRow, stringSelected.Length - endRow);
-		string stringOk = stringSelected.Substring(rowInit, stringSelected.Length - rowInit);
+		string islandRow = stringSelected.Substring(rowInit, stringSelected.Length - rowInit);
 		if (selectedTheme < 26) {
-			stringOk = stringSelected.Substring(rowInit, endRow - rowInit);
+			islandRow = stringSelected.Substring(rowInit, endRow - rowInit);
 		} else {
-			stringOk = stringSelected.Substring(rowInit, stringSelected.Length - rowInit);
+			islandRow = stringSelected.Substring(rowInit, stringSelected.Length - rowInit);
 		}
 				
 		// Add new values
 		if (exclude > -1) { // set 0
-			stringOk = stringOk.Substring(0, exclude*2+2) + "0," + stringOk.Substring(exclude*2+4);
+			islandRow = islandRow.Substring(0, exclude*2+2) + "0," + islandRow.Substring(exclude*2+4);
 		} else { // Set new villager
-			stringOk = stringOk.Substring(0, currentSelectedTile*2+2) + CryptoPlayerPrefs.GetInt("currentSelectedVillager") + "," + stringOk.Substring(currentSelectedTile*2+4);
+			islandRow = islandRow.Substring(0, currentSelectedTile*2+2) + CryptoPlayerPrefs.GetInt("currentSelectedVillager") + "," + islandRow.Substring(currentSelectedTile*2+4);
 		}
-		CryptoPlayerPrefs.SetString("selectedVillagers", firstRow + stringOk +lastRow);
-		CombuManager.localUser.customData["selectedVillagers"] = firstRow + stringOk +lastRow;
+		CryptoPlayerPrefs.SetString("selectedVillagers", firstRow + islandRow +lastRow);
+		CombuManager.localUser.customData["selectedVillagers"] = firstRow + islandRow +lastRow;
 		
 
 		
