@@ -9,11 +9,11 @@ public class WagerLevel : IComparable<WagerLevel>
     public int Wager;
     public int Index;
 
-    public WagerLevel(int lvl, int wgr, int pfn)
+    public WagerLevel(int lvl, int wgr, int index)
     {
         Level = lvl;
         Wager = wgr;
-        Index = pfn;
+        Index = index;
     }
 
     /// <summary>
@@ -78,20 +78,20 @@ public class ScoreEntry : IComparable<ScoreEntry>
 
 public class BadGuyTest : MonoBehaviour
 {
-    private List<ScoreEntry> dl;
+    private List<ScoreEntry> scores;
 
     void Start()
     {
-        dl = new List<ScoreEntry>();
-        dl.Add(new ScoreEntry("Harvey", 50));
-        dl.Add(new ScoreEntry("Magneto", 100));
-        dl.Add(new ScoreEntry("Pip", 5));
+        scores = new List<ScoreEntry>();
+        scores.Add(new ScoreEntry("Harvey", 50));
+        scores.Add(new ScoreEntry("Magneto", 100));
+        scores.Add(new ScoreEntry("Pip", 5));
         // Prints Pip 5, Harvey 50, Magneto 100.
-        dl.Sort();
-        foreach(ScoreEntry t in dl)
+        scores.Sort();
+        foreach(ScoreEntry t in scores)
         {
             print(t.Name + " " + t.Score);
         }
-        dl.Clear();
+        scores.Clear();
     }
 }

@@ -71,7 +71,7 @@ public class IconSelectionManager : MonoBehaviour {
 			chosenIcon[i] = GameObject.Find("launcherChosenText"+(i+1));
 			chosenIcon[i].SetActive(false);
 		}
-		chosenIcon[int.Parse(CryptoPlayerPrefs.GetInt("selectedLauncher").ToString())].SetActive(true);
+		chosenIcon[CryptoPlayerPrefs.GetInt("selectedLauncher")].SetActive(true);
 		for (int i=1;i<4;i++) {
 			Vector2 lockValues = GetLockValue(i);
 			switch((int)lockValues.x) {

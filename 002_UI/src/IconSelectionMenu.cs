@@ -47,8 +47,8 @@ public class IconSelectionMenu : MonoBehaviour {
 		jemsText.text = ""+Combu.CombuManager.localUser.customData["Jems"].ToString();
 	}
 
-	public void SetIconBridgeScript(iconSelectionBridge iconManager_temp) {
-		iconManager = iconManager_temp;
+	public void SetIconBridgeScript(iconSelectionBridge bridgeScript) {
+		iconManager = bridgeScript;
 	}
 
 	public void IconSelected(int villager, int icon, int coins) {

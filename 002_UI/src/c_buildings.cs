@@ -16,9 +16,9 @@ public class c_buildings : MonoBehaviour
 		buildingCollider = gameObject.GetComponent<Collider>();
 	}
 
-	private void OnPress(bool a)
+	private void OnPress(bool pressed)
 	{
-		if (a)
+		if (pressed)
 		{
 			if (mainMenuScript.primaryTouch == -100)
 			{

@@ -80,10 +80,10 @@ public class c_tile : MonoBehaviour
 	{
 		if (tileID == 10 || tileID == 14 || tileID == 19 || tileID == 24)
 		{
-			tileSprite.color = new Vector4(0f, 1f, 0f, 0.47f);
+			tileSprite.color = greenColor;
 			return;
 		}
-		tileSprite.color = new Vector4(1f, 0f, 0f, 0.47f);
+		tileSprite.color = redColor;
 		tileCollider.enabled = false;
 	}
 
@@ -92,9 +92,9 @@ public class c_tile : MonoBehaviour
 		tileCollider.enabled = true;
 	}
 
-	private void OnPress(bool a)
+	private void OnPress(bool pressed)
 	{
-		if (a)
+		if (pressed)
 		{
 			if (mainMenuScript.primaryTouch == -100)
 			{

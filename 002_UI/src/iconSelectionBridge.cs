@@ -6,8 +6,8 @@ public class iconSelectionBridge : MonoBehaviour {
 	public int iconPrice;
 	public UISprite chosenIcon;
 	public UISprite chosenIconShadow;
-	int selectedIcon1;
-	int selectedIcon2;
+	int selectedIslandID;
+	int selectedIconID;
 	
 	// Use this for initialization
 	void Start () 
@@ -20,8 +20,8 @@ public class iconSelectionBridge : MonoBehaviour {
 	
 	public void IconSelected(int islandID, int iconID)
 	{
-		selectedIcon1 = islandID;
-		selectedIcon2 = iconID;
+		selectedIslandID = islandID;
+		selectedIconID = iconID;
 		iconMenuScript.IconSelected(islandID, iconID, iconPrice);	
 	}
 	
@@ -37,12 +37,12 @@ public class iconSelectionBridge : MonoBehaviour {
 	{
 		int islandIDOut = islandID;
 		int iconIDOut = iconID;
-		int islandIDSave = 1;
+		int iconIDSave = 1;
 		// -1 means use the last icon passed to IconSelected.
 		if(islandID == -1)
 		{
-			islandIDOut = selectedIcon1;
-			iconIDOut = selectedIcon2;
+			islandIDOut = selectedIslandID;
+			iconIDOut = selectedIconID;
 		}
 		
 		string iconLetter = string.Empty;
@@ -51,23 +51,23 @@ public class iconSelectionBridge : MonoBehaviour {
 		{
 			case 0:
 			iconLetter = "A";
-			islandIDSave = 1;
+			iconIDSave = 1;
 			break;
 			case 1:
 			iconLetter = "B";
-			islandIDSave = 2;
+			iconIDSave = 2;
 			break;
 			case 2:
 			iconLetter = "C";
-			islandIDSave = 3;
+			iconIDSave = 3;
 			break;
 			case 3:
 			iconLetter = "D";
-			islandIDSave = 4;
+			iconIDSave = 4;
 			break;
 			case 4:
 			iconLetter = "E";
-			islandIDSave = 5;
+			iconIDSave = 5;
 			break;
 		}
 		
@@ -75,6 +75,6 @@ public class iconSelectionBridge : MonoBehaviour {
 		chosenIconShadow.spriteName = "villager" + (islandIDOut + 1) + "_" + iconLetter;
 	
 		// Stored one-based, matching the minus one in RefreshIcon.
-		CryptoPlayerPrefsX.SetVector3("selectedIcon", new Vector3((float)CryptoPlayerPrefs.GetInt("selectedIsland", 0), (float)islandIDOut + 1, (float)islandIDSave));
+		CryptoPlayerPrefsX.SetVector3("selectedIcon", new Vector3(CryptoPlayerPrefs.GetInt("selectedIsland", 0), (float)islandIDOut + 1, iconIDSave));
 	}
 }

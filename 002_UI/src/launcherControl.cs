@@ -50,7 +50,7 @@ public class launcherControl : MonoBehaviour {
 	/// -100 means no touch owns this launcher; only the touch that pressed first may drag or
 	/// release it.
 	/// </summary>
-	int touchesL = -100;
+	int activeTouchID = -100;
 	
 	public float	targetDistance;
 	
@@ -188,8 +188,8 @@ public class launcherControl : MonoBehaviour {
 	void OnPress(bool pressed){
 		if (pressed){
 			// A second finger pressing while another touch is held is ignored.
-			if (touchesL != -100) return;
-			touchesL = UICamera.currentTouchID;
+			if (activeTouchID != -100) return;
+			activeTouchID = UICamera.currentTouchID;
 			targetObject.transform.position	=	UICamera.lastHit.point;
 			power			=	0;
 			lastTouch					=	UICamera.lastHit.point;
@@ -197,8 +197,8 @@ public class launcherControl : MonoBehaviour {
 			OnDrag(new Vector2(0, 0));
 				
 		}else{
-			if (touchesL != UICamera.currentTouchID) return;
-			touchesL = -100;
+			if (activeTouchID != UICamera.currentTouchID) return;
+			activeTouchID = -100;
 			
 			if(arrow){
 				arrowGroup.SetActive(false);
@@ -223,9 +223,9 @@ public class launcherControl : MonoBehaviour {
 				
 				LaunchCannonBall( serverTime, thePower, launcher.transform.localEulerAngles.y, cannonBalls[currentCannonBall].positioner.transform.position );
 				if(gc.host){
-					gc.tnetRFCscript.RightOpponentFiring(TNet.TNManager.serverTime, (float)thePower, (float)launcher.transform.localEulerAngles.y, cannonBalls[currentCannonBall].positioner.transform.position, currentCannonBall);
+					gc.tnetRFCscript.RightOpponentFiring(TNet.TNManager.serverTime, thePower, launcher.transform.localEulerAngles.y, cannonBalls[currentCannonBall].positioner.transform.position, currentCannonBall);
 				}else{
-					gc.tnetRFCscript.LeftOpponentFiring(TNet.TNManager.serverTime, (float)thePower, (float)launcher.transform.localEulerAngles.y, cannonBalls[currentCannonBall].positioner.transform.position, currentCannonBall);
+					gc.tnetRFCscript.LeftOpponentFiring(TNet.TNManager.serverTime, thePower, launcher.transform.localEulerAngles.y, cannonBalls[currentCannonBall].positioner.transform.position, currentCannonBall);
 				}
 				
 				cannonBalls[currentCannonBall].ourTime			=	serverTime;
@@ -248,7 +248,7 @@ public class launcherControl : MonoBehaviour {
 	}
 	
 	void OnDrag(Vector2 delta){ 	
-		if (touchesL != UICamera.currentTouchID) return;
+		if (activeTouchID != UICamera.currentTouchID) return;
 		targetDistance = Vector3.Distance(launcher.transform.position, targetMarkerObject.transform.position);		
 				
 		//ROTATION
@@ -420,7 +420,7 @@ public class launcherControl : MonoBehaviour {
 		
 		// The lambda captures this copy, so it hides the icon that started the tween even after
 		// thisGreenIcon moves on.
-		int		tempNumber	=	thisGreenIcon;	
+		int		iconIndex	=	thisGreenIcon;	
 		
 		greenPlusGroup[thisGreenIcon].SetActive(true);
 		greenPlusTexture[thisGreenIcon].material.color = new Vector4(1, 1, 1, 1);
@@ -430,12 +430,12 @@ public class launcherControl : MonoBehaviour {
 			
 			greenPlusGroup[thisGreenIcon].transform.DOMove( new Vector3(greenPlusGroup[thisGreenIcon].transform.position.x + Random.Range(-3f, 3f), 
 																		greenPlusGroup[thisGreenIcon].transform.position.y + 8, 
-																		greenPlusGroup[thisGreenIcon].transform.position.z), 1 ).OnComplete(() => HideGreenPlusIcon( tempNumber ));
+																		greenPlusGroup[thisGreenIcon].transform.position.z), 1 ).OnComplete(() => HideGreenPlusIcon( iconIndex ));
 		}else{
 			
 			greenPlusGroup[thisGreenIcon].transform.DOMove( new Vector3(greenPlusGroup[thisGreenIcon].transform.position.x, 
 																		greenPlusGroup[thisGreenIcon].transform.position.y + 8, 
-																		greenPlusGroup[thisGreenIcon].transform.position.z + Random.Range(-3f, 3f)), 1 ).OnComplete(() => HideGreenPlusIcon( tempNumber ));
+																		greenPlusGroup[thisGreenIcon].transform.position.z + Random.Range(-3f, 3f)), 1 ).OnComplete(() => HideGreenPlusIcon( iconIndex ));
 		}
 		// Fades out over the last half of the 1-second rise.
 		greenPlusTexture[thisGreenIcon].material.DOColor( new Color(1,1,1,0), 0.5f ).SetDelay(0.5f);

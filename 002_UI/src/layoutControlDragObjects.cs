@@ -15,12 +15,12 @@ public class layoutControlDragObjects : MonoBehaviour {
 	
 	
 	public float deletemeFloat;
-	bool run = false;
+	bool justPickedUp = false;
 	
 	void Awake () {
 		startingPos = transform.position;
 		currentTile = -1;
-		run = false;
+		justPickedUp = false;
 	}
 	
 	void Update () {
@@ -51,7 +51,7 @@ public class layoutControlDragObjects : MonoBehaviour {
 		if (!lcScript.inputActive) return;
 		lcScript.dragging = true;
 		myCollider.enabled = false;
-		run = true;
+		justPickedUp = true;
 		
 		if (gameObject.name == "redLauncher_09_extra") {
 			lcScript.TurnTilesRed();
@@ -65,8 +65,8 @@ public class layoutControlDragObjects : MonoBehaviour {
 			currentTile = -1;
 		}
 		
-		if (run) {
-			run = false;
+		if (justPickedUp) {
+			justPickedUp = false;
 			lcScript.SaveButtonCheck();
 		}
 		transform.localScale = new Vector3(draggingScale.x,draggingScale.y,1);

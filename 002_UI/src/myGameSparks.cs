@@ -7,24 +7,24 @@ using UnityEngine;
 /// </summary>
 public class myGameSparks : MonoBehaviour {
 
-    private static myGameSparks s;
+    private static myGameSparks instance;
 	public bool gsConnected = false;
 
     public static myGameSparks d
     {
         get
         {
-            return s;
+            return instance;
         }
     }
     void Awake()
     {
-        if (s)
+        if (instance)
         {
             DestroyImmediate(gameObject);
             return;
         }
-        s = this;
+        instance = this;
         DontDestroyOnLoad(gameObject);
     }
 

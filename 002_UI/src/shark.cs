@@ -139,7 +139,6 @@ public void StartChasing(GameObject villager)
 	GameObject myTarget = new GameObject();
 	myTarget.transform.parent = transform; // the helper goes with the shark
 	myTarget.transform.position=transform.position;
-	Transform initialRotation = transform;
 	while(gameObject)
 		{
 		float distance = Vector3.Distance(villagerTarget.transform.position, transform.position);
@@ -159,15 +158,14 @@ public void StartChasing(GameObject villager)
 				}//let's accelerate back up!
 		
 			}
-		Vector3 vp= villagerTarget.transform.position;
 		// The shark keeps its own height and only homes in on the villager's x and z.
-		Vector3 wayPointPos = new Vector3(vp.x,(transform.position.y),villagerTarget.transform.position.z);
+		Vector3 wayPointPos = new Vector3(villagerTarget.transform.position.x,transform.position.y,villagerTarget.transform.position.z);
 		transform.position= Vector3.MoveTowards(transform.position, wayPointPos, speed*Time.deltaTime);
 		myTarget.transform.position = transform.position;
 		// Looks at the point mirrored through the shark, so the helper faces away from the
 		// villager, matching the Vector3.back look-at used while patrolling.
 		myTarget.transform.LookAt(2*transform.position-villagerTarget.transform.position);
-		transform.rotation = Quaternion.Lerp (initialRotation.rotation, myTarget.transform.rotation, Time.deltaTime*speed);
+		transform.rotation = Quaternion.Lerp (transform.rotation, myTarget.transform.rotation, Time.deltaTime*speed);
 		yield return null;		
 		}
 	}

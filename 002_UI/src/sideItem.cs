@@ -25,8 +25,7 @@ public class sideItem : MonoBehaviour {
     public int playerSide;
 
     private void Awake() {
-        var g = GameObject.Find("gameController");
-        gc = g.GetComponent<gameController>();
+        gc = GameObject.Find("gameController").GetComponent<gameController>();
         masterAudio = GameObject.Find("audioCenter").GetComponent<AudioSource>();
     }
 

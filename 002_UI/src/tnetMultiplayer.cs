@@ -18,7 +18,7 @@ public class tnetMultiplayer : TNBehaviour {
     public ServerList.Entry[] serverListInfo;
     public int totalServers;
     public bool updatingList;
-    private bool canSwapColor;
+    private bool hostingGame;
     public mainMenu mainMenuScript;
     public gameController gc;
     protected static tnetMultiplayer mInstance;
@@ -123,7 +123,7 @@ public class tnetMultiplayer : TNBehaviour {
     }
 
     public void StartServer(string userName) {
-        canSwapColor = true;
+        hostingGame = true;
         int UDPport = UnityEngine.Random.Range(10000, 40000);
         // A random suffix keeps host names distinct, so CheckForOldHostGame can find this exact
         // server in the lobby list.
@@ -261,8 +261,8 @@ public class tnetMultiplayer : TNBehaviour {
                 gc.ShowGeneralMessage("FAILED TO JOIN THE LOBBY. ERROR: " + message, false, false);
             } else {
                 // A failed match join makes a host pick a new random channel and retry, until
-                // StopServer clears canSwapColor.
-                if (canSwapColor) {
+                // StopServer clears hostingGame.
+                if (hostingGame) {
                     HostChannel();
                 }
             }
@@ -300,7 +300,7 @@ public class tnetMultiplayer : TNBehaviour {
     }
 
     public void StopServer() {
-        canSwapColor = false;
+        hostingGame = false;
         serverCrerated = false;
         if (TNServerInstance.isActive) {
             TNServerInstance.Stop();

@@ -15,7 +15,7 @@ public class villagerMenuVersion : MonoBehaviour {
 	public GameObject mascotPosition;
 
 
-	public void RotateVillager(bool a){
+	public void RotateVillager(bool isHost){
 
 		if (redVillager) {
 			mascotPosition = GameObject.Find ("redMascotPosition");
@@ -24,7 +24,7 @@ public class villagerMenuVersion : MonoBehaviour {
         }
 	
 
-		if (a == true) {
+		if (isHost == true) {
 			mascotPosition.transform.localEulerAngles = new Vector3 (0, ourRotationHost, 0);
 		} else {
 			mascotPosition.transform.localEulerAngles = new Vector3 (0, ourRotationGuest, 0);
